@@ -1,0 +1,13 @@
+using UnityEngine;
+
+public static class GameEntryClazz {
+	
+	/// <summary>
+	/// Returns null when no active object has that name.
+	/// </summary>
+	static GameObject safeFind(string s) {
+		GameObject sss = GameObject.Find(s);
+		
+		return sss;
+	}
+}

@@ -1,0 +1,13 @@
+/*
+ * Defines the dialog modes: webview at zero and fast app switch share at one.
+ */
+using UnityEngine;
+
+namespace NativeDialogModes
+{
+	public enum eModes
+	{
+		WEBVIEW_DIALOG_MODE = 0,
+		FAST_APP_SWITCH_SHARE_DIALOG
+	};
+}

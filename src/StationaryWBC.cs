@@ -1,0 +1,25 @@
+using UnityEngine;
+
+public class StationaryWBC : WBCbase {
+
+    private bool visibleItem = false;
+	// Use this for initialization
+	void Start () {
+	
+	}
+	
+	// Update is called once per frame
+	void Update () {
+        // Plays the sighting sound once on first view; visibleItem stays true, so the stop branch
+        // repeats every frame while hidden.
+        if (this.renderer != null && renderer.isVisible && !visibleItem)
+        {
+            visibleItem = true;
+            AudioManager.PlaySoundEvent(GameConstants.GAME_SOUNDS.WB_SEEN);
+        }
+        else if (this.renderer != null && !renderer.isVisible && visibleItem)
+        {
+            AudioManager.StopPlayingSound(GameConstants.GAME_SOUNDS.WB_SEEN);
+        }
+	}
+}

@@ -1,0 +1,35 @@
+using UnityEngine;
+
+public class WorldToViewportTest : MonoBehaviour {
+    public Transform otherTransform;
+    public float width;
+    public float height;
+	// Use this for initialization
+	void Start () {
+        // Throws if the named object is absent, because .transform is read on a null result.
+        otherTransform = GameObject.Find("itemitemitem").transform;
+        CalculateSize();
+	}
+    
+    // Update is called once per frame
+	void Update () {
+        Vector3 temp = Camera.main.WorldToScreenPoint(transform.position);
+        // Moves the point by half the virtual screen size, e.g. 1280x720 gives (640,360).
+        Vector3 modifiervect = new Vector3(width, height, 0) / 2;
+        temp -= modifiervect;
+        if (otherTransform != null)
+        {
+            otherTransform.localPosition = temp;
+        }
+	}
+
+    public void CalculateSize()
+    {
+        UIRoot root = NGUITools.FindInParents<UIRoot>(otherTransform);
+        // Ratio of NGUI virtual height to pixel height; e.g. activeHeight 720 on a 1440 px screen
+        // gives 0.5.
+        float ratio = (float)root.activeHeight / Screen.height;
+        width = Mathf.Ceil(Screen.width * ratio);
+        height = Mathf.Ceil(Screen.height * ratio);
+    }
+}
