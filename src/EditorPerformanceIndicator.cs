@@ -4,7 +4,7 @@ using UnityEngine;
 public class EditorPerformanceIndicator
 {
 
-    public enum IndicatorType { WallPI, TimePI }
+    public enum IndicatorType { WallsPI, TimePI }
 
     /// <summary>
     /// Chooses which concrete indicator type is created in memory.

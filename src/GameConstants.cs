@@ -102,6 +102,10 @@ public class GameConstants
 
 	public static readonly string GAME_FINISHED_PANEL_LABEL = "GameFinishedPopup";
 
+	//Scene indices
+	public static readonly int LEVEL_HOME = 0;
+	public static readonly int LEVEL_MENU = 1;
+
 	public static readonly string LIVES_NUMBER = "LIVES_NUMBER";
 	public static readonly string LAST_DATE_LIFE_CLAIMED = "LastDateLifeClaimed";
 
@@ -178,7 +182,7 @@ public class GameConstants
 
 
 
-	public enum PLAYER_ACTION_TYPE {PLAY, SWIM}
+	public enum PLAYER_ACTION_TYPE {PLAY, SWIM, SWIPE}
 	public enum PLAYER_SWIM_STATE{NORMAL, FAST, SICK, NONE}
 	
 	

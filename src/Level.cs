@@ -23,7 +23,7 @@ public class Level
 	public delegate void SavePointLoadedDelegate(SavePointModel model, bool delayed);
 	#endregion
 	#region LosingReason
-	public enum LosingReasonEnum {None , Energy_Drain,Tentacle,Slow,Virus_Hit,Acid_Pond_Hit,Acid_Drop_Hit,Acid_Hit};
+	public enum LosingReasonEnum {None , Energy_Drain,Tentacle,Slow,Virus_Hit,Acid_Pond_Hit,Acid_Drop_Hit,Acid_Hit,EndedRace,COUNT};
 	#endregion
 	#region Events
 

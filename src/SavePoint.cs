@@ -95,6 +95,16 @@ public class SavePoint : MonoBehaviour
 
     private void OnTriggerEnter2D(Collider2D other)
     {
+        if (!other.CompareTag(GameConstants.PLAYER_OBJ_TAG))
+            return;
+        ReachedSavePoint = true;
+        //Store what the player has here, then make this the point to come back to
+        Level currentLevel = LevelManager.Instance.CurrentLevel;
+        CameraFollow cameraFollow = Camera.main.GetComponent<CameraFollow>();
+        savePointModel.PutOrReplaceValue(GameConstants.ENERGY_KEY, currentLevel.Energy.GetEnergyValue());
+        savePointModel.PutOrReplaceValue(GameConstants.CAMERA_MIN_VALUE, cameraFollow.GetPersistableMinValues());
+        savePointModel.PutOrReplaceValue(GameConstants.CAMERA_MAX_VALUE, cameraFollow.GetPersistableMaxValues());
+        currentLevel.MarkSavePointAsLatest(savePointModel);
     }
 
     private void doFlash()

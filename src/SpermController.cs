@@ -87,6 +87,7 @@ public class SpermController : MonoBehaviour {
                     this.Sperm.rigidbody.AddForce(imp, ForceMode.Impulse);
                 }
             }
+        MoveConstantly();
     }
 
 	void Update () 

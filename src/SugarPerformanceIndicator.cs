@@ -13,7 +13,7 @@ public class SugarPerformanceIndicator : AbstractPerformanceIndicator {
 		return valueToCompareWith;
 	}
 	
-	public void ConsumeMessage(IndicatorMessage message){
+	public override void ConsumeMessage(IndicatorMessage message){
 		if(message.Key == GameConstants.SUGAR_MOLECULE_TAKEN){
 			valueToCompareWith+=1;	
 		}

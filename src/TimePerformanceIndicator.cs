@@ -13,7 +13,7 @@ public class TimePerformanceIndicator : AbstractPerformanceIndicator {
 		return valueToCompareWith;
 	}
 	
-	public void ConsumeMessage(IndicatorMessage message){
+	public override void ConsumeMessage(IndicatorMessage message){
 		if(message.Key == GameConstants.TIME_TAKEN_PLAYER_TO_FINISH){
 			valueToCompareWith = (float)message.Value;	
 		}
