@@ -52,7 +52,7 @@ public static class HostGame
 			switch (verb)
 			{
 				case "frames":
-					Engine.RunFrames(int.Parse(rest));
+					Engine.RunFrames((int)Number(rest));
 					return "";
 				case "wait":
 					Engine.RunSeconds(Number(rest));
@@ -62,7 +62,7 @@ public static class HostGame
 				case "press":
 					return Press(words);
 				case "move":
-					Input.SetMousePosition(new Vector3(Number(words[1]), Number(words[2]), 0f));
+					Input.SetMousePosition(new Vector3(Number(Word(words, 1)), Number(Word(words, 2)), 0f));
 					Engine.Step();
 					return "";
 				case "release":
@@ -75,38 +75,65 @@ public static class HostGame
 					Engine.Step();
 					return "";
 				case "key":
-					Input.SetKey((KeyCode)Enum.Parse(typeof(KeyCode), words[1], true), words.Length < 3 || words[2].ToLowerInvariant() == "down");
+					KeyCode key;
+					string state = Word(words, 2).ToLowerInvariant();
+					if (!Enum.TryParse(Word(words, 1), true, out key) || (state != "down" && state != "up"))
+					{
+						throw new BadCommand();
+					}
+					Input.SetKey(key, state == "down");
 					Engine.Step();
 					return "";
 				case "slide":
 					return Slide(words);
 				case "type":
-					return Type(words[1], rest.Substring(words[1].Length).Trim());
+					return Type(Word(words, 1), rest.Substring(words[1].Length).Trim());
 				case "gui":
 					GUI.Press(rest);
 					Engine.Step();
 					return "";
 				case "show":
 					return Show();
+				case "quit":
+					Engine.QuitRequested = true;
+					return "";
 				default:
 					return "unknown command " + words[0] + " (frames, wait, click, press, move, release, key, slide, type, gui, show, quit)";
 			}
 		}
+		catch (BadCommand)
+		{
+			return "bad command: " + line;
+		}
 		catch (Exception e)
 		{
-			if (e is FormatException || e is ArgumentException || e is IndexOutOfRangeException)
-			{
-				return "bad command: " + line;
-			}
 			// The game's own exceptions are logged and play goes on, as in the Unity player.
 			Console.WriteLine(e.ToString());
 			return "";
 		}
 	}
 
+	class BadCommand : Exception
+	{
+	}
+
+	static string Word(string[] words, int i)
+	{
+		if (i >= words.Length)
+		{
+			throw new BadCommand();
+		}
+		return words[i];
+	}
+
 	static float Number(string text)
 	{
-		return float.Parse(text, CultureInfo.InvariantCulture);
+		float value;
+		if (!float.TryParse(text, NumberStyles.Float, CultureInfo.InvariantCulture, out value))
+		{
+			throw new BadCommand();
+		}
+		return value;
 	}
 
 	/// <summary>
@@ -153,7 +180,7 @@ public static class HostGame
 	/// </summary>
 	static string Press(string[] words)
 	{
-		Vector3 screen = new Vector3(Number(words[1]), Number(words[2]), 0f);
+		Vector3 screen = new Vector3(Number(Word(words, 1)), Number(Word(words, 2)), 0f);
 		Input.SetMousePosition(screen);
 		Input.SetMouseButton(0, true);
 		pressed = null;
@@ -178,13 +205,13 @@ public static class HostGame
 
 	static string Slide(string[] words)
 	{
-		GameObject go = FindActive(words[1]);
+		GameObject go = FindActive(Word(words, 1));
 		UISlider slider = go != null ? go.GetComponent<UISlider>() : null;
 		if (slider == null)
 		{
 			return "no active slider " + words[1];
 		}
-		slider.value = Number(words[2]);
+		slider.value = Number(Word(words, 2));
 		Engine.Step();
 		return "";
 	}

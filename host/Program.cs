@@ -38,10 +38,6 @@ public static class Program
 		string line;
 		while (!Engine.QuitRequested && (line = Console.ReadLine()) != null)
 		{
-			if (line.Trim() == "quit")
-			{
-				break;
-			}
 			string result = HostGame.Run(line);
 			if (result.Length > 0)
 			{
