@@ -249,7 +249,7 @@ public class ComponentsTests
 		UnityEngine.Object.Destroy(input);
 		Engine.Step();
 
-		Assert.Equal(1, Lines(log, "Tap event captured").Count);
+		Assert.Single(Lines(log, "Tap event captured"));
 		Assert.Single(Lines(log, "Swipe event captured. Angel = 0 , distance = 200 , velocity = "));
 		Assert.Equal(20, Lines(log, "Stationary event captured since ").Count);
 	}

@@ -4,6 +4,7 @@
  */
 using System;
 using System.IO;
+using System.Reflection;
 using System.Runtime.CompilerServices;
 using UnityEngine;
 using Xunit;
@@ -26,7 +27,48 @@ static class TestSupport
 	{
 		Engine.Reset();
 		PlayerPrefs.DeleteAll();
+		// As at a new start of the program: the level is read again from PlayerPrefs when next asked for.
+		typeof(LevelManager).GetField("currentLevel", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(LevelManager.Instance, null);
 		LivesController.Instance.LoadFromPersistance();
 		UnityEngine.Random.InitState(1);
+	}
+
+	static bool registered;
+
+	/// <summary>
+	/// A fresh start, then the host's scenes and prefabs, then the scene opened as the player opens it.
+	/// Commands go through HostGame.Run as if typed.
+	/// </summary>
+	public static void StartHost(int scene)
+	{
+		Fresh();
+		if (!registered)
+		{
+			HostGame.Register();
+			registered = true;
+		}
+		HostGame.Start(scene);
+	}
+
+	/// <summary>
+	/// Runs the commands and returns everything printed meanwhile (the game's log and `show`).
+	/// </summary>
+	public static string Play(params string[] commands)
+	{
+		StringWriter output = new StringWriter();
+		TextWriter console = Console.Out;
+		Console.SetOut(output);
+		try
+		{
+			foreach (string command in commands)
+			{
+				output.WriteLine(HostGame.Run(command));
+			}
+		}
+		finally
+		{
+			Console.SetOut(console);
+		}
+		return output.ToString();
 	}
 }

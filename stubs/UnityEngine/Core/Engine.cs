@@ -317,10 +317,10 @@ namespace UnityEngine
 
 		// ---- host hooks ----
 
-		/// Destroys every scene object without messages and clears all run state; keeps scenes, prefabs, resources.
+		/// Destroys every scene object (OnDisable, OnDestroy) and clears all run state; keeps scenes, prefabs, resources.
 		public static void Reset()
 		{
-			foreach (GameObject g in SceneObjects()) DestroyNow(g, false);
+			foreach (GameObject g in SceneObjects()) if (!g.destroyed) DestroyNow(g, true);
 			objects.RemoveAll(g => g.destroyed);
 			comps.RemoveAll(c => c.destroyed);
 			pendingDestroy.Clear();
