@@ -62,8 +62,14 @@ public static class HostGame
 				case "press":
 					return Press(words);
 				case "move":
-					Input.SetMousePosition(new Vector3(Number(Word(words, 1)), Number(Word(words, 2)), 0f));
-					Engine.Step();
+					// A finger drags across frames: the pointer glides there over ten frames.
+					Vector3 from = Input.mousePosition;
+					Vector3 to = new Vector3(Number(Word(words, 1)), Number(Word(words, 2)), 0f);
+					for (int i = 1; i <= 10; i++)
+					{
+						Input.SetMousePosition(Vector3.Lerp(from, to, i / 10f));
+						Engine.Step();
+					}
 					return "";
 				case "release":
 					Input.SetMouseButton(0, false);

@@ -9,9 +9,7 @@ public class AndroidBackActionHelper : MonoBehaviour {
         {
              int levelToSearch = Application.loadedLevel;
 
-            // Literal 2 is used here, while the other branches compare against named level
-            // constants.
-            if(levelToSearch>2){
+            if(levelToSearch>GameConstants.LEVEL_MENU){
                 LevelManager.Instance.PauseGame();
             }
             else if(levelToSearch==GameConstants.LEVEL_MENU){

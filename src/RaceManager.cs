@@ -91,8 +91,8 @@ public class RaceManager : MonoBehaviour
 
             //We use the current number instead of won and use three position instead of only 1
             bool won = contenderCurrentNumber <= 3;
-            // On a win the reason is EndedRace; any other finish stores COUNT.
-            LevelManager.Instance.CurrentLevel.LosingReason = (won) ? Level.LosingReasonEnum.EndedRace : Level.LosingReasonEnum.COUNT;
+            // On a win the reason is EndedRace; any other finish was too slow.
+            LevelManager.Instance.CurrentLevel.LosingReason = (won) ? Level.LosingReasonEnum.EndedRace : Level.LosingReasonEnum.Slow;
 
 
             //We should not return, but update the value of the player on the other exits.

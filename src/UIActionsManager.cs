@@ -74,8 +74,7 @@ public class UIActionsManager : MonoBehaviour {
 		PlayerPrefs.DeleteKey("maxXVelocity");
 		PlayerPrefs.DeleteKey("maxYVelocity");
 		PlayerPrefs.DeleteKey("TotalSugars");
-		// Covers level indices 2 to 9 only; e.g. a key built from index 10 or above survives.
-		for(int i=2;i<10;++i){
+		for(int i=2;i<Application.levelCount;++i){
 			PlayerPrefs.DeleteKey(GameConstants.LEVEL_META_DATA+i);
 			PlayerPrefs.DeleteKey(GameConstants.LEVEL_FINISHED_PREFEIX+i);
 			PlayerPrefs.DeleteKey(GameConstants.LEVEL_STARS_NUMBER_PREFEIX+i);

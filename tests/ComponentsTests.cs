@@ -32,7 +32,7 @@ public class ComponentsTests
 		SetStatic(typeof(WebSoundManager), "playMainMenuMusicForOnce", false);
 		SetStatic(typeof(WebSoundManager), "inMenu", true);
 
-		string log = Capture(() =>
+		string log = TestSupport.Capture(() =>
 		{
 			WebSoundManager.PlayMenuSound();
 			WebSoundManager.PlaySoundEvent(GameConstants.GAME_SOUNDS.SUGAR_TAKEN_SOUND);
@@ -121,7 +121,7 @@ public class ComponentsTests
 		racer.AddComponent<Rigidbody2D>();
 		racer.AddComponent<OtherSperm>();
 
-		string log = Capture(() => Engine.RunSeconds(1f));
+		string log = TestSupport.Capture(() => Engine.RunSeconds(1f));
 
 		Assert.InRange(drifter.transform.position.x, 4.5f, 10f);
 		Assert.Equal(0f, drifter.transform.position.y);
@@ -220,7 +220,7 @@ public class ComponentsTests
 	{
 		Obj("Info", 0f, 0f).AddComponent<SampleInfo>();
 
-		string log = Capture(() => Press("http://itween.pixelplacement.com"));
+		string log = TestSupport.Capture(() => Press("http://itween.pixelplacement.com"));
 
 		Assert.Contains("[Application] open http://itween.pixelplacement.com", log);
 	}
@@ -233,7 +233,7 @@ public class ComponentsTests
 		input.AddComponent<InputHandler>();
 		Input.SetMousePosition(new Vector3(100f, 100f, 0f));
 
-		string log = Capture(() =>
+		string log = TestSupport.Capture(() =>
 		{
 			Mouse(true);
 			Mouse(false);
@@ -275,7 +275,7 @@ public class ComponentsTests
 		TestSuiteSceneEntry sceneEntry = entry.AddComponent<TestSuiteSceneEntry>();
 		sceneEntry.text = "Level #LEVEL_NUMBER#";
 
-		string log = Capture(() =>
+		string log = TestSupport.Capture(() =>
 		{
 			entry.SetActive(true);
 			Obj("Setup", 0f, 0f).AddComponent<TestSuiteSetup>();
@@ -355,21 +355,6 @@ public class ComponentsTests
 		type.GetField(field, BindingFlags.Static | BindingFlags.NonPublic | BindingFlags.Public).SetValue(null, value);
 	}
 
-	static string Capture(Action run)
-	{
-		TextWriter console = Console.Out;
-		StringWriter log = new StringWriter();
-		Console.SetOut(log);
-		try
-		{
-			run();
-		}
-		finally
-		{
-			Console.SetOut(console);
-		}
-		return log.ToString();
-	}
 
 	static List<string> Lines(string log, string start)
 	{

@@ -1,29 +1,320 @@
-using System;
+/*
+ * The race (scenes 2 to 11) played through the host as a player plays it: the level start (J14),
+ * swimming (J15), sugar (J16), hazards and power-ups (J17), rivals and rank (J18) and the finish
+ * (J19). Then the rules the race rests on: EnergyModel's raise, reduce and clamp with the lost event
+ * at 0, and RaceManager's ranking by distance and finishing positions.
+ */
 using System.Linq;
 using UnityEngine;
 using Xunit;
-using Xunit.Abstractions;
 
 public class RaceTests
 {
-	readonly ITestOutputHelper o;
-	public RaceTests(ITestOutputHelper o) { this.o = o; }
-
-	[Fact]
-	public void Scratch()
+	static GameObject Player
 	{
-		TestSupport.StartHost(2);
-		TestSupport.Play("click CloseHelperBtn", "wait 5", "press 900 400");
-		for (int i = 0; i < 70; i++)
-		{
-			TestSupport.Play("wait 1");
-			string line = "t" + i + " P " + Fmt(GameObject.FindWithTag("Player"));
-			foreach (GameObject go in Engine.SceneObjects().Where(g => g.tag == "NPC" && g.activeInHierarchy))
-				line += " | " + go.name.Substring(0, 4) + Fmt(go);
-			o.WriteLine(line);
-		}
-		o.WriteLine(TestSupport.Play("show"));
+		get { return GameObject.FindWithTag(GameConstants.PLAYER_OBJ_TAG); }
 	}
 
-	static string Fmt(GameObject g) => g == null ? "-" : string.Format("({0:0.0},{1:0.0})", g.transform.position.x, g.transform.position.y);
+	static Level CurrentLevel
+	{
+		get { return LevelManager.Instance.CurrentLevel; }
+	}
+
+	static GameObject[] Rivals()
+	{
+		return Engine.SceneObjects().Where(go => go.activeInHierarchy && go.tag == GameConstants.NPC_OBJ_TAG).ToArray();
+	}
+
+	/// <summary>Closes the intro, lets the countdown run, and holds the press in the middle of the screen.</summary>
+	static string StartSwimming(float seconds)
+	{
+		return TestSupport.Play("click CloseHelperBtn", "wait 5", "press 900 400", "wait " + seconds);
+	}
+
+	/// <summary>Holds the press until the player passes x, then moves the finger down: the swimmer dives.</summary>
+	static string SwimToAndDive(float x)
+	{
+		string log = StartSwimming(1);
+		while (Player != null && Player.transform.position.x < x)
+		{
+			log += TestSupport.Play("frames 10");
+		}
+		return log + TestSupport.Play("move 900 350", "move 900 300", "move 900 250", "move 900 200", "wait 8", "show");
+	}
+
+	[Fact]
+	public void TheRaceWaitsForTheIntroThenCountsDownStartsTheRivalsAndTheCameraFollows()
+	{
+		TestSupport.StartHost(2);
+		CameraFollow follow = Camera.main.GetComponent<CameraFollow>();
+		follow.minXAndY.y = -3f;
+		follow.maxXAndY.y = 3f;
+
+		string held = TestSupport.Play("press 900 400", "wait 3", "show");
+		Assert.Contains("IntroLabel: Hold anywhere to swim", held);
+		Assert.Contains("player: x=0.00 y=0.00", held);
+		Assert.NotNull(GameObject.Find("Setup").GetComponent<RaceManager>());
+		Assert.NotNull(GameObject.Find("Setup").GetComponent<MenusManager>());
+		Assert.Equal(24, CurrentLevel.totalLevelSugars);
+
+		string race = TestSupport.Play("release", "click CloseHelperBtn", "wait 5", "press 900 400", "wait 20", "show");
+
+		Assert.DoesNotContain("IntroLabel", race);
+		Assert.Contains("[FMOD] one-shot event:/sx/race/countdown", race);
+		Assert.Contains("[FMOD] one-shot event:/sx/race/start", race);
+		Assert.Null(GameObject.FindWithTag("CountDownTag"));
+		Assert.Equal(5, Rivals().Length);
+		Assert.All(Rivals(), rival => Assert.True(rival.transform.position.x > 60f));
+		Vector3 camera = Camera.main.transform.position;
+		Assert.InRange(Player.transform.position.x - camera.x, -15f, 15f);
+		// The limits ease from the ±3 set above toward floor + bumper and roof - bumper (±1).
+		Assert.InRange(follow.minXAndY.y, -2.5f, -1f);
+		Assert.InRange(follow.maxXAndY.y, 1f, 2.5f);
+	}
+
+	[Fact]
+	public void HoldingSwimsAndDrainsEnergyAndTheBottomLeftCornerIsTurbo()
+	{
+		TestSupport.StartHost(2);
+		string normal = StartSwimming(2);
+		float drained = 0f;
+		CurrentLevel.Energy.OnEnergyDecrement += amount => drained += amount;
+		float x = Player.transform.position.x;
+		TestSupport.Play("wait 2");
+		float normalSpeed = (Player.transform.position.x - x) / 2f;
+		float normalDrain = drained;
+		UISprite turbo = GameObject.Find("TurboButton").GetComponent<UISprite>();
+		Assert.Equal("TurboBtn", turbo.spriteName);
+
+		string fast = TestSupport.Play("release", "press 50 50", "wait 1");
+		x = Player.transform.position.x;
+		drained = 0f;
+		TestSupport.Play("wait 2");
+		float turboSpeed = (Player.transform.position.x - x) / 2f;
+		float turboDrain = drained;
+
+		Assert.Contains("[FMOD] start event:/sx/sperm/swim_normal", normal);
+		Assert.InRange(normalSpeed, 3f, 6f);
+		Assert.InRange(normalDrain, 1.5f, 2.5f);
+		Assert.Contains("[FMOD] start event:/sx/sperm/swim_fast", fast);
+		Assert.Equal("TurboBtnPressed", turbo.spriteName);
+		Assert.True(turboSpeed > normalSpeed + 1f);
+		Assert.InRange(turboDrain, 5.5f, 6.5f);
+		Assert.Equal(CurrentLevel.Energy.GetEnergyValue() / EnergyModel.MAX_UNITS,
+			GameObject.Find("BlueBar").GetComponent<UISprite>().fillAmount, 2);
+	}
+
+	[Fact]
+	public void EatingSugarRaisesEnergyPulsesShowsYummyAndIsBankedAtTheFinish()
+	{
+		TestSupport.StartHost(2);
+		StartSwimming(1);
+		float raised = 0f;
+		CurrentLevel.Energy.OnEnergyIncrement += amount => raised += amount;
+
+		// Along the roof: sugars at x 18, 43 and 65, then the group at 83 that shows the yummy label.
+		string eaten = TestSupport.Play("wait 18", "show");
+
+		Assert.Contains("[FMOD] one-shot event:/sx/sperm/eatsugar", eaten);
+		Assert.Contains("Yummy: Yummy!", eaten);
+		Assert.Contains("sugars: 4 (bank 0)", eaten);
+		Assert.Equal(4 * Player.GetComponent<Sperm>().unitsForSugar, raised);
+		Assert.True(GameObject.Find("EnergyGlow").GetComponent<Animator>().GetBool("Pulse"));
+
+		string finished = TestSupport.Play("wait 60", "show");
+		int sugars = CurrentLevel.Sugars.Count;
+		Assert.True(sugars > 1);
+		Assert.Contains("LevelUpTitle", finished);
+		Assert.Equal(sugars, PlayerPrefs.GetInt("TotalSugars"));
+	}
+
+	[Theory]
+	[InlineData(142f, Level.LosingReasonEnum.Acid_Pond_Hit)]
+	[InlineData(197f, Level.LosingReasonEnum.Virus_Hit)]
+	[InlineData(217f, Level.LosingReasonEnum.Tentacle)]
+	[InlineData(234f, Level.LosingReasonEnum.Acid_Pond_Hit)]
+	public void SteeringDownIntoAKillerLosesTheRace(float diveAt, Level.LosingReasonEnum reason)
+	{
+		TestSupport.StartHost(2);
+
+		string lost = SwimToAndDive(diveAt);
+
+		Assert.Equal(reason, CurrentLevel.LosingReason);
+		Assert.Contains("LostRestartBtn", lost);
+		Assert.Contains("lives: 4", lost);
+	}
+
+	[Theory]
+	[InlineData("YellowVirus", -1.5f, 0f)]
+	[InlineData("GreenVirus", -1.5f, 0f)]
+	[InlineData("AcidWall", 0f, -1.5f)]
+	[InlineData("AcidPond", 0f, 1.5f)]
+	[InlineData("AcidDropGenerator", 0f, -1.5f)]
+	public void VirusesAndAcidDrainThePlayerWhoTouchesThem(string hazard, float dx, float dy)
+	{
+		TestSupport.StartHost(2);
+		StartSwimming(1);
+		float drained = 0f;
+		CurrentLevel.Energy.OnEnergyDecrement += amount => drained += amount;
+		Vector3 at = GameObject.Find(hazard).transform.position + new Vector3(dx, dy, 0f);
+
+		for (int i = 0; i < 12; i++)
+		{
+			Player.transform.position = at;
+			Player.GetComponent<Rigidbody2D>().velocity = new Vector2(-dx, -dy) * 3f;
+			TestSupport.Play("frames 10");
+		}
+
+		Assert.True(drained > 5f, hazard + " drained " + drained);
+	}
+
+	[Fact]
+	public void ArmourStopsTheRedVirusSpeedBoostsAndTheDeepPondKillsARival()
+	{
+		TestSupport.StartHost(2);
+		StartSwimming(3);
+
+		Player.transform.position = GameObject.Find("SpeedPowerUp").transform.position - new Vector3(1f, 0f, 0f);
+		TestSupport.Play("frames 30");
+		Assert.True(Player.GetComponent<Rigidbody2D>().velocity.x > 10f);
+
+		Player.transform.position = GameObject.Find("ArmorPowerUp").transform.position - new Vector3(1f, 0f, 0f);
+		TestSupport.Play("frames 10");
+		Assert.True(Player.GetComponent<VirusTracker>().ArmorOn);
+		Player.transform.position = GameObject.Find("RedVirus").transform.position - new Vector3(1.5f, 0f, 0f);
+		TestSupport.Play("frames 30");
+		Assert.False(Player.GetComponent<Sperm>().DeadSperm);
+
+		GameObject rival = Rivals()[0];
+		rival.transform.position = GameObject.Find("DeepAcidPond").transform.position + new Vector3(0f, 1.2f, 0f);
+		rival.GetComponent<Rigidbody2D>().velocity = new Vector2(0f, -5f);
+		TestSupport.Play("frames 30");
+		Assert.False(rival.GetComponent<Collider2D>().enabled);
+	}
+
+	[Fact]
+	public void RivalsRaceAlongTheRoutesAreRankedByDistanceAndTheirFinishIsAnnounced()
+	{
+		TestSupport.StartHost(2);
+		string start = StartSwimming(10);
+		Assert.Equal(5, RaceManager.Instance.RacersCount - 1);
+		Assert.Contains("rank: 3", TestSupport.Play("show"));
+		Assert.Contains("[FMOD] one-shot event:/sx/ui/medal_third", start);
+		Assert.Contains("MedalLabelHint: 3rd", TestSupport.Play("show"));
+
+		// Green, the fastest rival, reaches the finish first, while the player still races.
+		while (!GameObject.Find("GreenRacer(Clone)").GetComponent<MoveableEntity>().finishedRace)
+		{
+			TestSupport.Play("frames 10");
+		}
+		TestSupport.Play("frames 30");
+
+		Assert.True(GameObject.Find("greenwinner").activeInHierarchy);
+		Assert.True(GameObject.Find("zfirstpositionmedal").activeInHierarchy);
+		Assert.Equal(1, GameObject.Find("GreenRacer(Clone)").GetComponent<MoveableEntity>().racePosition);
+	}
+
+	[Fact]
+	public void FinishingFirstGivesThreeStarsTheGoldMenuAndOpensTheNextLevel()
+	{
+		TestSupport.StartHost(0);
+		TestSupport.Play("click PlayBtn", "wait 2", "click Level01", "wait 3");
+		string race = TestSupport.Play("click CloseHelperBtn", "wait 5", "press 50 50", "wait 23", "release", "press 900 400", "wait 45", "show");
+
+		Assert.Contains("LevelUpTitle: 1st place: gold!", race);
+		Assert.True(GameObject.Find("1stPlace").activeInHierarchy);
+		Assert.Equal(3, PlayerPrefs.GetInt(GameConstants.LEVEL_STARS_NUMBER_PREFEIX + 2));
+		Assert.Equal("true", PlayerPrefs.GetString(GameConstants.LEVEL_FINISHED_PREFEIX + 2));
+		Assert.Contains("[Mixpanel] " + GameConstants.FINISH_LEVEL_KEY, race);
+
+		string menu = TestSupport.Play("click LevelUpLevelsBtn", "wait 3", "show");
+		Assert.Contains("Level01 (ThreeStars)", menu);
+		Assert.Contains("Level02 (NoStars)", menu);
+	}
+
+	[Fact]
+	public void FinishingBehindTheTopThreeLosesAsTooSlow()
+	{
+		TestSupport.StartHost(2);
+
+		string lost = TestSupport.Play("click CloseHelperBtn", "wait 5", "press 900 400", "wait 4", "release", "wait 8", "press 900 400", "wait 70", "show");
+
+		Assert.True(CurrentLevel.PlayerRank > 3);
+		Assert.Equal(Level.LosingReasonEnum.Slow, CurrentLevel.LosingReason);
+		Assert.Contains("LostRestartBtn", lost);
+		Assert.Contains("lives: 4", lost);
+		Assert.Equal(0, PlayerPrefs.GetInt(GameConstants.LEVEL_STARS_NUMBER_PREFEIX + 2));
+	}
+
+	[Fact]
+	public void WinningTheLastLevelShowsTheGameFinishedDialog()
+	{
+		TestSupport.StartHost(11);
+
+		string end = TestSupport.Play("click CloseHelperBtn", "wait 5", "press 50 50", "wait 23", "release", "press 900 400", "wait 45", "show");
+
+		Assert.Contains("GameFinishedLabel: You finished every level!", end);
+		Assert.DoesNotContain("LevelUpTitle", end);
+	}
+
+	[Fact]
+	public void EnergyRisesAndFallsWithinZeroToAHundredAndTheRaceIsLostAtZero()
+	{
+		TestSupport.StartHost(2);
+		EnergyModel energy = new EnergyModel();
+		float raised = 0f, reduced = 0f;
+		int finished = 0;
+		energy.OnEnergyIncrement += amount => raised += amount;
+		energy.OnEnergyDecrement += amount => reduced += amount;
+		energy.OnEnrgyFinishedEvent += () => finished++;
+
+		Assert.Equal(70f, energy.reduceUnitsBy(Level.LosingReasonEnum.Energy_Drain, 30f));
+		Assert.Equal(100f, energy.raiseUnitsBy(50f));
+		energy.SetUnitsValue(120f);
+		Assert.Equal(100f, energy.GetEnergyValue());
+		Assert.False(energy.hasEnergyUnits(101f));
+		Assert.Equal(0, finished);
+
+		Assert.Equal(0f, energy.reduceUnitsBy(Level.LosingReasonEnum.Acid_Drop_Hit, 150f));
+		Assert.Equal(1, finished);
+		Assert.Equal(50f, raised);
+		Assert.Equal(180f, reduced);
+		Assert.Equal(Level.LosingReasonEnum.Acid_Drop_Hit, CurrentLevel.LosingReason);
+	}
+
+	[Theory]
+	[InlineData(3, true)]
+	[InlineData(4, false)]
+	public void RacersAreRankedByDistanceAndOnlyTheTopThreeWin(int finishPosition, bool wins)
+	{
+		TestSupport.Fresh();
+		GameObject player = new GameObject("Player");
+		player.tag = GameConstants.PLAYER_OBJ_TAG;
+		RaceManager race = new GameObject("Race").AddComponent<RaceManager>();
+		Transform[] rivals = new Transform[finishPosition - 1];
+		for (int i = 0; i < rivals.Length; i++)
+		{
+			rivals[i] = new GameObject("Rival" + i).transform;
+			rivals[i].position = new Vector3(10f * (i + 1), 0f, 0f);
+			race.RegisterRacer(rivals[i]);
+		}
+		player.transform.position = new Vector3(5f, 0f, 0f);
+		int announcedRank = 0;
+		bool? won = null;
+		race.OnSpermRankPositionChangedEvent += rank => announcedRank = rank;
+		race.OnRaceFinishedEvent += playerLost => won = playerLost;
+
+		Engine.Step();
+		Assert.Equal(finishPosition, race.PlayerCurrentPosition);
+		Assert.Equal(finishPosition, announcedRank);
+		player.transform.position = new Vector3(1000f, 0f, 0f);
+		Engine.Step();
+		Assert.Equal(1, race.PlayerCurrentPosition);
+
+		foreach (Transform rival in rivals)
+			race.ClaimWinPosition(rival);
+		Assert.Equal(finishPosition, race.ClaimWinPosition(player.transform));
+		Assert.Equal(wins, won);
+		Assert.Equal(finishPosition, CurrentLevel.PlayerRank);
+	}
 }

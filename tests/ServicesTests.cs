@@ -5,6 +5,7 @@
  */
 using System;
 using System.IO;
+using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -14,6 +15,11 @@ public class ServicesTests : IDisposable
 	{
 		TestSupport.Fresh();
 		FB.Logout();
+		// The menus of earlier tests subscribed to these static events and never unsubscribe.
+		foreach (string name in new string[] { "FBInviteEvent", "FBCancelInviteEvent" })
+		{
+			typeof(FBManager).GetField(name, BindingFlags.Static | BindingFlags.NonPublic | BindingFlags.Public).SetValue(null, null);
+		}
 	}
 
 	public void Dispose()
@@ -57,13 +63,13 @@ public class ServicesTests : IDisposable
 		GameStatsManager stats = new GameStatsManager();
 		GameObject holder = new GameObject("Stats");
 
-		string before = Capture(() =>
+		string before = TestSupport.Capture(() =>
 		{
 			stats.StartLevelEvent(3);
 			stats.InstallAndSetupStats(null);
 			stats.DeathEvent();
 		});
-		string after = Capture(() =>
+		string after = TestSupport.Capture(() =>
 		{
 			stats.InstallAndSetupStats(holder.transform);
 			stats.StartLevelEvent(3);
@@ -77,19 +83,4 @@ public class ServicesTests : IDisposable
 		Assert.Contains("[Mixpanel] " + GameConstants.DEATH_EVENT_KEY + " distinct_id=", after);
 	}
 
-	static string Capture(Action run)
-	{
-		TextWriter console = Console.Out;
-		StringWriter log = new StringWriter();
-		Console.SetOut(log);
-		try
-		{
-			run();
-		}
-		finally
-		{
-			Console.SetOut(console);
-		}
-		return log.ToString();
-	}
 }

@@ -27,6 +27,7 @@ static class TestSupport
 	{
 		Engine.Reset();
 		PlayerPrefs.DeleteAll();
+		SettingsAppliedValues.LoadValueFromPersistance();
 		// As at a new start of the program: the level is read again from PlayerPrefs when next asked for.
 		typeof(LevelManager).GetField("currentLevel", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(LevelManager.Instance, null);
 		LivesController.Instance.LoadFromPersistance();
@@ -55,20 +56,31 @@ static class TestSupport
 	/// </summary>
 	public static string Play(params string[] commands)
 	{
-		StringWriter output = new StringWriter();
-		TextWriter console = Console.Out;
-		Console.SetOut(output);
-		try
+		return Capture(() =>
 		{
 			foreach (string command in commands)
 			{
-				output.WriteLine(HostGame.Run(command));
+				Console.WriteLine(HostGame.Run(command));
 			}
+		});
+	}
+
+	/// <summary>
+	/// Everything printed while run runs.
+	/// </summary>
+	public static string Capture(Action run)
+	{
+		TextWriter console = Console.Out;
+		StringWriter log = new StringWriter();
+		Console.SetOut(log);
+		try
+		{
+			run();
 		}
 		finally
 		{
 			Console.SetOut(console);
 		}
-		return output.ToString();
+		return log.ToString();
 	}
 }

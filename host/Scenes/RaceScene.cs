@@ -20,6 +20,7 @@ public static class RaceScene
 		Player();
 		Hazards();
 		Helpers();
+		SceneKit.Obj("AndroidBackAction").AddComponent<AndroidBackActionHelper>();
 	}
 
 	static GameObject Thing(string name, float x, float y, Transform parent = null, string tag = null, int layer = 0)
@@ -192,16 +193,17 @@ public static class RaceScene
 		gv.duration = 3f;
 		gv.EnegryEffectDrainAmount = 15f;
 
-		// The killers sit just beyond the roof (red virus, white blood cell) and under the floor (sticky
-		// pool), out of reach of a swimmer; rivals and tests reach them. The acid wall hangs from the roof.
-		GameObject red = Body(Thing("RedVirus", 194f, 7.5f), true, false);
+		// The killers sit low in the water, between the roof a held press swims along and the floor the
+		// rivals slide on: a player who steers down into them is hit (the sticky pool lies on the floor,
+		// where only the player is caught). Clear of x 160-200, where the acid wall pushes the swimmer down.
+		GameObject red = Body(Thing("RedVirus", 205f, -2.5f), true, false, 1f);
 		red.AddComponent<Animator>();
 		red.AddComponent<RedVirus>().enemyRange = 10f;
 
-		GameObject wbc = Thing("StationaryWBC", 223f, 8f);
+		GameObject wbc = Thing("StationaryWBC", 225f, -2.5f);
 		wbc.AddComponent<CircleCollider2D>().isTrigger = true;
 		wbc.AddComponent<StationaryWBC>();
-		GameObject tentacle = Thing("tentecle", 223f, 7.5f, wbc.transform);
+		GameObject tentacle = Thing("tentecle", 225f, -2f, wbc.transform);
 		Animator grab = tentacle.AddComponent<Animator>();
 		grab.AddEvent("ShouldExpand", 0.3f, "setDistanceFromSperm");
 		grab.AddEvent("ShouldExpand", 0.8f, "didCatch");
@@ -212,7 +214,7 @@ public static class RaceScene
 		range.isTrigger = true;
 		range.radius = 1f;
 		scare.AddComponent<ScareRangeHandler>();
-		Thing("WBCEye", 223f, 8.3f, wbc.transform).AddComponent<WBCEye>();
+		Thing("WBCEye", 225f, -2.2f, wbc.transform).AddComponent<WBCEye>();
 
 		GameObject wall = Thing("AcidWall", 166f, 5f, null, "CollidableEnv");
 		wall.transform.localScale = new Vector3(4f, 1f, 1f);
@@ -232,7 +234,13 @@ public static class RaceScene
 		pond.AddComponent<BoxCollider2D>();
 		pond.AddComponent<StickyPoolSimple>().explodingBubblesPrefabs.Add(Resources.Load("Race/AcidBubble") as GameObject);
 
-		GameObject sticky = Thing("StickyPool", 245f, -7.2f);
+		// A deep acid pond in the water kills a rival (and drains a player of all energy).
+		GameObject deep = Thing("DeepAcidPond", 150f, -2.5f);
+		deep.transform.localScale = new Vector3(3f, 1f, 1f);
+		deep.AddComponent<BoxCollider2D>();
+		deep.AddComponent<StickyPoolSimple>().hurtUnits = 100f;
+
+		GameObject sticky = Thing("StickyPool", 245f, -5.5f);
 		sticky.transform.localScale = new Vector3(4f, 1f, 1f);
 		sticky.AddComponent<BoxCollider2D>().isTrigger = true;
 		sticky.AddComponent<StickyPool>();

@@ -1,0 +1,424 @@
+/*
+ * The race's flow after the start, through the host's race scene and typed commands: losing (J20),
+ * pause and settings (J21), leaving and restarting (J22), save points (J23), the race's progress in
+ * PlayerPrefs (J24), the scene helpers at work in a race (J25) and the performance score (J26). Then
+ * the rules they rest on: the death-reason sentences, when pausing is allowed, the stored settings
+ * and the performance bands.
+ */
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+using Xunit;
+
+public class RaceFlowTests : IDisposable
+{
+	static readonly string[] OutOfEnergy = { "I ain't got no more stamina!", "How I gonna swim with no stamina?",
+		"I gonna get that egg, but me needs stamina!", "How you expect me to win with no stamina?" };
+	static readonly string[] SuddenDeath = { "Dang, that thing killed me!", "A tragic murder!",
+		"I was swimming good until an untimely accident!", "That ain't fair, I got killed!" };
+	static readonly string[] NotInTop3 = { "I gotta swim faster if I want that egg!", "This ain't a walk in the park! Faster!",
+		"You gotta make me swim faster if we're gonna win!", "I move my arms fast, but it ain't good enough!" };
+
+	public RaceFlowTests()
+	{
+		DefaultSettings();
+	}
+
+	public void Dispose()
+	{
+		DefaultSettings();
+	}
+
+	/// <summary>The settings are static: back to a new player's (preset 2, turbo 0) for the next test.</summary>
+	static void DefaultSettings()
+	{
+		PlayerPrefs.DeleteAll();
+		SettingsAppliedValues.LoadValueFromPersistance();
+	}
+
+	static Level Level
+	{
+		get { return LevelManager.Instance.CurrentLevel; }
+	}
+
+	static GameObject Player
+	{
+		get { return GameObject.FindWithTag(GameConstants.PLAYER_OBJ_TAG); }
+	}
+
+	/// <summary>The race scene of level 1, its intro closed and the countdown over.</summary>
+	static void StartRace()
+	{
+		TestSupport.StartHost(2);
+		TestSupport.Play("click CloseHelperBtn", "wait 5");
+	}
+
+	static string Line(string shown, string name)
+	{
+		foreach (string line in shown.Split('\n'))
+		{
+			if (line.StartsWith(name + ": "))
+				return line.Substring(name.Length + 2);
+		}
+		return null;
+	}
+
+	// J20
+	[Fact]
+	public void RunningOutOfEnergyShowsTheLostMenuWithAnEnergySentenceCostsALifeAndIsReported()
+	{
+		// The program starts at home, where GlobalTransform installs the analytics.
+		TestSupport.StartHost(0);
+		HostGame.Start(2);
+		TestSupport.Play("click CloseHelperBtn", "wait 5");
+		Level.Energy.SetUnitsValue(10f);
+
+		string shown = TestSupport.Play("press 50 50", "wait 20", "show");
+
+		Assert.Contains(Line(shown, "StatusLabel"), OutOfEnergy);
+		Assert.Contains("LostRestartBtn", Line(shown, "buttons"));
+		Assert.Equal(4, LivesController.Instance.LivesNumber);
+		Assert.Contains("[Mixpanel] " + GameConstants.DEATH_EVENT_KEY + " ", shown);
+	}
+
+	[Fact]
+	public void TouchingTheRedVirusKillsWithASuddenDeathSentence()
+	{
+		StartRace();
+		GameObject virus = GameObject.Find("RedVirus");
+		Player.transform.position = virus.transform.position + new Vector3(-1.2f, 0f, 0f);
+
+		string shown = TestSupport.Play("wait 5", "show");
+
+		Assert.Equal(Level.LosingReasonEnum.Virus_Hit, Level.LosingReason);
+		Assert.Contains(Line(shown, "StatusLabel"), SuddenDeath);
+		Assert.Equal(4, LivesController.Instance.LivesNumber);
+	}
+
+	// J21
+	[Theory]
+	[InlineData("PauseBtn")]
+	[InlineData("StartLevelBtn")]
+	public void PausingIsRefusedBeforeTheCountdownThenPausesAndResumes(string button)
+	{
+		TestSupport.StartHost(2);
+		string refused = TestSupport.Play("click " + button, "show");
+		TestSupport.Play("click CloseHelperBtn", "wait 5");
+		string paused = TestSupport.Play("click " + button, "show");
+		float pausedScale = Time.timeScale;
+		string resumed = TestSupport.Play("click ResumeBtn", "show");
+
+		Assert.DoesNotContain("ResumeBtn", Line(refused, "buttons"));
+		Assert.Contains("ResumeBtn", Line(paused, "buttons"));
+		Assert.Equal(0f, pausedScale);
+		Assert.DoesNotContain("ResumeBtn", Line(resumed, "buttons"));
+		Assert.Equal(1f, Time.timeScale);
+		Assert.Equal(GameConstants.GameStates.IN_PROGRESS, LevelManager.Instance.CurrentGameState);
+	}
+
+	[Fact]
+	public void PinchSettingsShowSixSlidersTakePresetsAndApplySavesThem()
+	{
+		StartRace();
+		TestSupport.Play("click PauseBtn", "click PinchSettingsBtn");
+		string slid = TestSupport.Play("slide XForceSlider 0.42", "slide DragSlider 0.237", "show");
+		string preset1 = TestSupport.Play("click PredefinedSettings1", "show");
+		string preset2 = TestSupport.Play("click PredefinedSettings2", "show");
+		TestSupport.Play("click Option1", "click Option0");
+		int turboAfterOption0 = SettingsAppliedValues.turboOption;
+		TestSupport.Play("click PredefinedSettings1", "click Option1", "click ApplySettingsBtn");
+
+		Assert.Equal("42", Line(slid, "XForceValue"));
+		Assert.Equal("24", Line(slid, "DeagValue"));
+		foreach (string label in new string[] { "YForceValue", "GravityValue", "MaxXValue", "MaxYValue" })
+			Assert.NotNull(Line(slid, label));
+		Assert.Equal(new string[] { "4", "14", "14", "3", "6", "10" }, SixLabels(preset1));
+		Assert.Equal(new string[] { "30", "22", "10", "1", "8", "10" }, SixLabels(preset2));
+		Assert.Equal(4f, PlayerPrefs.GetFloat("XForceValue"));
+		Assert.Equal(3f, PlayerPrefs.GetFloat("DragValue"));
+		Assert.Equal(0, turboAfterOption0);
+		Assert.Equal(1, PlayerPrefs.GetInt("turboOption"));
+		Assert.Equal(1f, Time.timeScale);
+		Assert.Null(HostGame.FindActive("PinchSettings"));
+	}
+
+	static string[] SixLabels(string shown)
+	{
+		List<string> values = new List<string>();
+		foreach (string label in new string[] { "XForceValue", "YForceValue", "GravityValue", "DeagValue", "MaxXValue", "MaxYValue" })
+			values.Add(Line(shown, label));
+		return values.ToArray();
+	}
+
+	// J22
+	[Fact]
+	public void RestartingSpendsALifeAndStartsTheLevelAgain()
+	{
+		StartRace();
+		TestSupport.Play("press 900 400", "wait 5", "release");
+
+		string shown = TestSupport.Play("click PauseBtn", "click RestartBtn", "frames 2", "show");
+
+		Assert.Equal(4, LivesController.Instance.LivesNumber);
+		Assert.Contains("scene: 2 ", shown);
+		Assert.Contains("player: x=0.00 y=0.00", shown);
+		Assert.Equal(100f, Level.Energy.GetEnergyValue());
+	}
+
+	[Theory]
+	[InlineData("HomeBtn", 0)]
+	[InlineData("LevelsBtn", 1)]
+	public void LeavingMidRaceCostsALife(string button, int scene)
+	{
+		StartRace();
+
+		string shown = TestSupport.Play("click PauseBtn", "click " + button, "frames 2", "show");
+
+		Assert.Contains("scene: " + scene + " ", shown);
+		Assert.Equal(4, LivesController.Instance.LivesNumber);
+	}
+
+	[Theory]
+	[InlineData("NextLevelBtn")]
+	[InlineData("LoadNextLevelBtn")]
+	public void AfterAWinTheNextLevelButtonsOpenTheNextRace(string button)
+	{
+		StartRace();
+		Player.transform.position = new Vector3(RaceScene.Finish - 3f, 0f, 0f);
+		TestSupport.Play("press 900 400", "wait 3", "release", "wait 3");
+
+		string shown = TestSupport.Play("click " + button, "frames 2", "show");
+
+		Assert.Contains("scene: 3 ", shown);
+		Assert.Contains("level: 3", shown);
+	}
+
+	// J23
+	[Fact]
+	public void TheLatestSavePointButtonPutsThePlayerBackThereWithItsEnergy()
+	{
+		StartRace();
+		float savePointX = GameObject.Find("SavePoint").transform.position.x;
+		TestSupport.Play("press 900 400");
+		for (int frame = 0; frame < 3600 && Player.transform.position.x < savePointX; frame++)
+			TestSupport.Play("frames 1");
+		float energyThere = Level.Energy.GetEnergyValue();
+		TestSupport.Play("wait 3", "release");
+		Level.Energy.reduceUnitsBy(Level.LosingReasonEnum.None, 40f);
+
+		string shown = TestSupport.Play("click PauseBtn", "click LatestSavePointBtn", "show");
+
+		Assert.Equal(savePointX, Player.transform.position.x, 0.5f);
+		Assert.Equal(energyThere, Level.Energy.GetEnergyValue(), 0.5f);
+		Assert.Null(HostGame.FindActive("PausedMenu"));
+		Assert.Equal(1f, Time.timeScale);
+	}
+
+	// J24
+	[Fact]
+	public void TheRacesStarsFinishedFlagSugarBankAndLivesAreReadBackAfterARestart()
+	{
+		StartRace();
+		TestSupport.Play("click PauseBtn", "click RestartBtn", "frames 2", "click CloseHelperBtn", "wait 5");
+		TestSupport.Play("press 900 400", "wait 10");
+		int eaten = Level.Sugars.Count;
+		Player.transform.position = new Vector3(RaceScene.Finish - 3f, 0f, 0f);
+		TestSupport.Play("wait 3", "release", "wait 3");
+
+		PlayerPrefs.Reload();
+		LivesController.Instance.LoadFromPersistance();
+		LevelMetaData stored = LevelManager.Instance.GetLevelInformation(2);
+
+		Assert.True(eaten > 0);
+		Assert.Equal(3, stored.numberOfStars);
+		Assert.True(stored.levelPlayedAndFinished);
+		Assert.Equal(eaten, PlayerPrefs.GetInt("TotalSugars"));
+		Assert.Equal(4, LivesController.Instance.LivesNumber);
+	}
+
+	// J25
+	[Fact]
+	public void TheCameraHelpersActAsThePlayerSwimsByThem()
+	{
+		StartRace();
+		Camera camera = Camera.main;
+		Transform layer = GameObject.Find("ParallaxLayer").transform;
+		float layerX = layer.position.x, fieldOfView = camera.fieldOfView, size = camera.orthographicSize;
+		TestSupport.Play("press 900 400", "wait 2");
+		Player.transform.position = new Vector3(GameObject.Find("CameraZChanger").transform.position.x - 3f, 0f, 0f);
+		TestSupport.Play("wait 3");
+		float fieldOfViewAfter = camera.fieldOfView;
+		Player.transform.position = new Vector3(GameObject.Find("CameraZoomTrigger").transform.position.x - 3f, 0f, 0f);
+		TestSupport.Play("wait 3");
+
+		Vector3 player = Player.transform.position;
+		Transform eye = GameObject.Find("WBCEye").transform;
+		Vector3 toPlayer = player - eye.position;
+		float eyeAngle = Mathf.Atan2(toPlayer.y, toPlayer.x) * Mathf.Rad2Deg - 90f;
+		Assert.True(layer.position.x > layerX + 50f, "parallax layer at " + layer.position.x);
+		Assert.True(fieldOfViewAfter > fieldOfView + 1f, "field of view " + fieldOfViewAfter);
+		Assert.True(camera.orthographicSize > size + 1f, "orthographic size " + camera.orthographicSize);
+		Assert.Equal(player.x, GameObject.Find("PlayerGlow").transform.position.x, 0.3f);
+		Assert.Equal(player.y, GameObject.Find("PlayerGlow").transform.position.y, 0.3f);
+		Assert.Equal(Mathf.Repeat(eyeAngle, 360f), Mathf.Repeat(eye.rotation.eulerAngles.z, 360f), 3f);
+	}
+
+	[Fact]
+	public void TheCullingHelpersShowOnlyTheCoursePiecesNearThePlayer()
+	{
+		StartRace();
+		bool rock1AtStart = GameObject.Find("Rock1") != null;
+		bool plant2AtStart = GameObject.Find("Plant2") != null;
+		Player.transform.position = new Vector3(60f, 0f, 0f);
+		TestSupport.Play("wait 1");
+
+		Assert.True(rock1AtStart);
+		Assert.False(plant2AtStart);
+		Assert.Null(GameObject.Find("Rock1"));
+		Assert.NotNull(GameObject.Find("Rock4"));
+		Assert.NotNull(GameObject.Find("Plant2"));
+		Assert.Null(GameObject.Find("Plant12"));
+	}
+
+	[Fact]
+	public void TheSceneHelpersBobStopDripAndPickTheHint()
+	{
+		StartRace();
+		Transform cell = GameObject.Find("FloatingCell").transform;
+		float low = cell.position.y, high = cell.position.y;
+		bool dripped = false;
+		for (int i = 0; i < 180; i++)
+		{
+			TestSupport.Play("frames 1");
+			low = Mathf.Min(low, cell.position.y);
+			high = Mathf.Max(high, cell.position.y);
+			foreach (GameObject go in Engine.SceneObjects())
+				dripped |= go.GetComponent<AcidDrop>() != null;
+		}
+		string shown = TestSupport.Play("show");
+		string hidden = TestSupport.Play("click HideHintBtn", "show");
+
+		Assert.True(high - low > 0.5f, "bobbed " + (high - low));
+		Assert.Equal(0f, GameObject.Find("BlinkingLight").GetComponent<Animator>().speed);
+		Assert.True(dripped);
+		Assert.Contains("MobileHint: ", shown);
+		Assert.DoesNotContain("PCWebHint: ", shown);
+		Assert.DoesNotContain("MobileHint: ", hidden);
+	}
+
+	// J26
+	[Fact]
+	public void TheScoreSumsTheBandsOfTheIndicatorsSetupInstalled()
+	{
+		StartRace();
+		float atStart = Level.GetTotalContribution();
+		Level.ConsumeMessage(GameConstants.TIME_TAKEN_PLAYER_TO_FINISH, 75f);
+		for (int i = 0; i < 3; i++)
+			Level.ConsumeMessage(GameConstants.PLAYER_HIT_WALL, null);
+		float afterTimeAndWalls = Level.GetTotalContribution();
+		SugarPerformanceIndicator sugars = new SugarPerformanceIndicator();
+		sugars.AddNewComparisonValue("few", 0f, 0f);
+		sugars.AddNewComparisonValue("some", 2f, 30f);
+		sugars.AddNewComparisonValue("many", 10f, 60f);
+		Level.getLevelPerformanceIndicator().InstallIndicator(sugars);
+		for (int i = 0; i < 2; i++)
+			Level.ConsumeMessage(GameConstants.SUGAR_MOLECULE_TAKEN, null);
+
+		// Walls 0 hits: best (100), time 0: under its first band (0).
+		Assert.Equal(100f, atStart);
+		// Walls 3 hits: good (50), time 75: best (100).
+		Assert.Equal(150f, afterTimeAndWalls);
+		// Sugars 2: some (30).
+		Assert.Equal(180f, Level.GetTotalContribution());
+	}
+
+	// Rules
+	[Theory]
+	[InlineData(Level.LosingReasonEnum.Energy_Drain, "energy")]
+	[InlineData(Level.LosingReasonEnum.Slow, "slow")]
+	[InlineData(Level.LosingReasonEnum.Virus_Hit, "sudden")]
+	[InlineData(Level.LosingReasonEnum.Tentacle, "sudden")]
+	[InlineData(Level.LosingReasonEnum.Acid_Hit, "sudden")]
+	[InlineData(Level.LosingReasonEnum.Acid_Pond_Hit, "sudden")]
+	[InlineData(Level.LosingReasonEnum.Acid_Drop_Hit, "sudden")]
+	[InlineData(Level.LosingReasonEnum.None, "none")]
+	[InlineData(Level.LosingReasonEnum.EndedRace, "none")]
+	public void EachLosingReasonGetsEverySentenceOfItsGroup(Level.LosingReasonEnum reason, string group)
+	{
+		string[] expected = group == "energy" ? OutOfEnergy : group == "slow" ? NotInTop3 : group == "sudden" ? SuddenDeath
+			: new string[] { "You failed !" };
+		HashSet<string> seen = new HashSet<string>();
+		for (int i = 0; i < 200; i++)
+			seen.Add(GameConstants.GetDeathReasonString(reason));
+
+		Assert.Equal(new HashSet<string>(expected), seen);
+	}
+
+	[Fact]
+	public void PausingIsAllowedOnlyOnceTheCountdownHasStartedAndWhileInProgress()
+	{
+		TestSupport.StartHost(2);
+		bool beforeCountdown = LevelManager.Instance.CanPauseGame();
+		TestSupport.Play("click CloseHelperBtn", "frames 2");
+		bool duringCountdown = LevelManager.Instance.CanPauseGame();
+		TestSupport.Play("wait 5");
+		bool racing = LevelManager.Instance.CanPauseGame();
+		LevelManager.Instance.CurrentGameState = GameConstants.GameStates.PAUSED;
+		bool paused = LevelManager.Instance.CanPauseGame();
+
+		Assert.False(beforeCountdown);
+		Assert.True(duringCountdown);
+		Assert.True(racing);
+		Assert.False(paused);
+	}
+
+	[Fact]
+	public void SettingsStartAtPreset2AndPresetsSaveAndLoadBack()
+	{
+		SettingsAppliedValues.LoadValueFromPersistance();
+		float[] unsaved = Settings();
+		SettingsAppliedValues.ApplyPredefinedSettings(1);
+		float[] preset1 = Settings();
+		SettingsAppliedValues.ApplyPredefinedSettings(3);
+		float[] other = Settings();
+		SettingsAppliedValues.turboOption = 1;
+		SettingsAppliedValues.SaveValues();
+		SettingsAppliedValues.ApplyPredefinedSettings(2);
+		SettingsAppliedValues.turboOption = 0;
+		PlayerPrefs.Reload();
+		SettingsAppliedValues.LoadValueFromPersistance();
+
+		Assert.Equal(new float[] { 30, 22, 10, 1, 8, 10 }, unsaved);
+		Assert.Equal(new float[] { 4, 14, 14, 3, 6, 10 }, preset1);
+		Assert.Equal(preset1, other);
+		Assert.Equal(preset1, Settings());
+		Assert.Equal(1, SettingsAppliedValues.turboOption);
+	}
+
+	static float[] Settings()
+	{
+		return new float[] { SettingsAppliedValues.xForceValue, SettingsAppliedValues.yForceValue, SettingsAppliedValues.gravityValue,
+			SettingsAppliedValues.dragValue, SettingsAppliedValues.maxXVelocity, SettingsAppliedValues.maxYVelocity };
+	}
+
+	[Theory]
+	[InlineData(30f, 0f)]
+	[InlineData(60f, 100f)]
+	[InlineData(89.9f, 100f)]
+	[InlineData(90f, 50f)]
+	[InlineData(130f, 10f)]
+	public void AValueScoresTheContributionOfTheBandItFallsIn(float time, float contribution)
+	{
+		PlayerPerformanceIndicatorManager manager = new PlayerPerformanceIndicatorManager();
+		TimePerformanceIndicator indicator = new TimePerformanceIndicator();
+		indicator.AddNewComparisonValue("best", 60f, 100f);
+		indicator.AddNewComparisonValue("good", 90f, 50f);
+		indicator.AddNewComparisonValue("worst", 120f, 10f);
+		manager.InstallIndicator(indicator);
+		manager.InstallIndicator(indicator);
+
+		manager.ConsumeMessage(new IndicatorMessage(GameConstants.TIME_TAKEN_PLAYER_TO_FINISH, time));
+
+		Assert.Equal(contribution, manager.CalculateScoreContributions());
+	}
+}
