@@ -96,7 +96,7 @@ public static class HostGame
 					return Type(Word(words, 1), rest.Substring(words[1].Length).Trim());
 				case "gui":
 					GUI.Press(rest);
-					Engine.Step();
+					Frame();
 					return "";
 				case "show":
 					return Show();
@@ -169,6 +169,20 @@ public static class HostGame
 		return null;
 	}
 
+	/// <summary>
+	/// One frame; when it loads a scene, the new scene's first frame (Start, the first Update) too,
+	/// as the player sees it open.
+	/// </summary>
+	static void Frame()
+	{
+		Camera before = Camera.main;
+		Engine.Step();
+		if (Camera.main != before)
+		{
+			Engine.Step();
+		}
+	}
+
 	static string Click(string name)
 	{
 		GameObject go = FindActive(name);
@@ -177,7 +191,7 @@ public static class HostGame
 			return "no active object " + name;
 		}
 		bool clicked = UIButton.Click(go);
-		Engine.Step();
+		Frame();
 		return clicked ? "" : name + " is disabled";
 	}
 
