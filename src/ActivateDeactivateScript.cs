@@ -64,6 +64,7 @@ public class ActivateDeactivateScript : MonoBehaviour {
 		
 		// Cache the transform
 		m_CashedTransform = transform;
+		cacheColliders(m_CashedTransform);
 
 		// Cache the initial player position just if is not null
 		if (PlayerManager.Instance.GetPlayer() != null) {

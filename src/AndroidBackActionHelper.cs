@@ -4,8 +4,7 @@ public class AndroidBackActionHelper : MonoBehaviour {
 
 	// Update is called once per frame
 	void Update () {
-		// GetKey is true on every frame the key is held, so the action repeats while it is down.
-		if(Application.platform == RuntimePlatform.Android &&  Input.GetKey(KeyCode.Escape))
+		if(Application.platform == RuntimePlatform.Android &&  Input.GetKeyDown(KeyCode.Escape))
         {
              int levelToSearch = Application.loadedLevel;
 

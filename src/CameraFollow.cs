@@ -264,7 +264,7 @@ public class CameraFollow : MonoBehaviour {
 		if(limitsUpdater != null)
 		{
 			limitsUpdater.YDownBumper = limitsUpdater.YDownBumper + CameraOffset;
-			limitsUpdater.YUpBumper = limitsUpdater.YUpBumper - CameraOffset;
+			limitsUpdater.YUpBumper = limitsUpdater.YUpBumper + CameraOffset;
 		}
 	}
 }

@@ -7,7 +7,14 @@ public class GlobalTransform : MonoBehaviour {
 	void Awake () {
 		print("GlobalTransform");
 		
-		// Survives scene loads, so a copy in each loaded scene would add more instances.
+		// One instance survives scene loads and reports for the run; the copy a later scene brings
+		// goes away without reporting anything.
+		if(instance != null)
+		{
+			Destroy(gameObject);
+			return;
+		}
+		instance = this;
 		DontDestroyOnLoad(gameObject);
 		// Static flag makes stats setup and the open-game event happen once per run, even if more
 		// instances wake.
@@ -21,9 +28,14 @@ public class GlobalTransform : MonoBehaviour {
 	}
 	
 	static bool initialized = false;
+	static GlobalTransform instance = null;
 
 	void OnLevelWasLoaded(int levelNumber)
 	{
+		if(instance != this)
+		{
+			return;
+		}
 		// Reports the scene that just finished loading as a page view.
 		GameStatsManager.Instance.OpenPageEvent(Application.loadedLevelName);
 		
@@ -40,6 +52,10 @@ public class GlobalTransform : MonoBehaviour {
 	
 	void OnApplicationQuit()
 	{
+		if(instance != this)
+		{
+			return;
+		}
 		GameStatsManager.Instance.ExitApplicationEvent();
 	}
 }

@@ -13,8 +13,7 @@ public class LatestSavePointScript : MonoBehaviour {
 	/// </summary>
 	void OnClick()
 	{
-		Time.timeScale = 1;
-		LevelManager.Instance.Menus.HideMenu();
+		LevelManager.Instance.ResumeGame();
 		if (PlayerManager.Instance.GetPlayer() == null)
 		{
 			// A missing player is recreated first, so the save point is applied with a delay.

@@ -77,9 +77,11 @@ public class Level
 		{
 			//when we set the level then assign the energy to its starting value
 			energy.SetUnitsValue(EnergyModel.MAX_UNITS);
-			// Setting the number also counts as starting the level: energy was just refilled and a
-			// start event goes to analytics, so any assignment of LevelNumber reports a start.
+			// Setting the number also counts as starting the level: energy was just refilled, the
+			// level's sugar count starts again and a start event goes to analytics, so any assignment
+			// of LevelNumber reports a start.
 			levelNumber = value ;
+			Sugars.LevelWasLoaded();
 
 			GameStatsManager.Instance.StartLevelEvent(levelNumber);
 		}

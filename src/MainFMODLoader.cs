@@ -289,7 +289,7 @@ public class MainFMODLoader : MonoBehaviour {
 	}
 
 	public static void PlayMenuSound() {
-		if (playMusic && menuMusic != null) {
+		if (playMusic && inMenu && menuMusic != null) {
 			menuMusic.start();
 		}
 	}
@@ -397,7 +397,7 @@ public class MainFMODLoader : MonoBehaviour {
 	//Creates the event and plays it; This is the best way to play a OneShot event
 	public static void PlaySoundEvent(GameConstants.GAME_SOUNDS soundEvent) {
 		//Don't play the sound if not allowed
-		if (!playMusic) {
+		if (!PersistanceManager.Instance.IsPlaySound()) {
 			return;
 		}
 		// This allows a sound to be played before any MainFMODLoader exists in the scene.
@@ -555,7 +555,7 @@ public class MainFMODLoader : MonoBehaviour {
 	public static void HandleSwimSounds(GameConstants.PLAYER_SWIM_STATE swimingState) {
 		// An empty dictionary means Start has not loaded the loops yet. Each state leaves at most
 		// one swim loop playing, and NONE leaves none.
-		if (liveInstances.Count == 0 || !playMusic) {
+		if (liveInstances.Count == 0 || !PersistanceManager.Instance.IsPlaySound()) {
 			return;
 		}
 		//Idle

@@ -225,6 +225,18 @@ public class MenusManager : MonoBehaviour
         {
             controller.StartHudTick();
         }
+
+        SugarsCountShowController sugarsCounter = m_CashedLevelUpMenu.GetComponentInChildren<SugarsCountShowController>();
+        if (sugarsCounter != null)
+        {
+            sugarsCounter.TotalLevelSugars = totalLevelSugars;
+            sugarsCounter.StartHudTick();
+        }
+        SugarVisualCounter visualCounter = m_CashedLevelUpMenu.GetComponentInChildren<SugarVisualCounter>();
+        if (visualCounter != null)
+        {
+            visualCounter.setSugarCount(LevelManager.Instance.CurrentLevel.Sugars.Count);
+        }
     }
 
     public void HideLevelUpMenu()

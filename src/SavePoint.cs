@@ -105,6 +105,7 @@ public class SavePoint : MonoBehaviour
         savePointModel.PutOrReplaceValue(GameConstants.CAMERA_MIN_VALUE, cameraFollow.GetPersistableMinValues());
         savePointModel.PutOrReplaceValue(GameConstants.CAMERA_MAX_VALUE, cameraFollow.GetPersistableMaxValues());
         currentLevel.MarkSavePointAsLatest(savePointModel);
+        doFlash();
     }
 
     private void doFlash()

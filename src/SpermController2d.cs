@@ -139,6 +139,7 @@ public class SpermController2d : MonoBehaviour
         destination.x = speed;
         destination.y = this.Sperm.rigidbody2D.velocity.y;
         destination.z = 0;
+        this.Sperm.rigidbody2D.velocity = destination;
     }
     public void DampSpeed()
     {

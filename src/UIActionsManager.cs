@@ -42,16 +42,14 @@ public class UIActionsManager : MonoBehaviour {
 	
 	public void ApplyPinSettings(){
 		PlayClickSound();
-		LevelManager.Instance.Menus.HideMenu(); 
-		Time.timeScale = 1;
+		LevelManager.Instance.ResumeGame();
 		SettingsAppliedValues.SaveValues();
 		PlayerManager.Instance.ApplyPinchSettings();
 	}
 	
 	public void ResumeAndApplyPinSettings(){
 		PlayClickSound();
-		LevelManager.Instance.Menus.HideMenu();
-		Time.timeScale = 1;
+		LevelManager.Instance.ResumeGame();
 		SettingsAppliedValues.SaveValues();
 		PlayerManager.Instance.ApplyPinchSettings();
 	}
@@ -145,6 +143,7 @@ public class UIActionsManager : MonoBehaviour {
 		string message = GameConstants.GetGameDescription(levelToDescribe);
 		string caption = "Spermania: The Race for Life";
 		FBManager.PostTimeline(anywayPage,levelToShare,  message, caption);
+		GameStatsManager.Instance.FBShareEvent();
 	}
 	
 	public void FBLogout(){

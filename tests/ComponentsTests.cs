@@ -61,18 +61,18 @@ public class ComponentsTests
 		Input.SetKey(KeyCode.RightArrow, true);
 		Engine.RunSeconds(1f);
 
-		// Boost: the 3d swimmer goes at 4 x 10 units a second; the 2d one gets no push yet.
+		// Boost: both swimmers go at 4 x 10 units a second.
 		Assert.InRange(swimmer3d.transform.position.x, 36f, 44f);
-		Assert.Equal(0f, swimmer2d.transform.position.x);
+		Assert.InRange(swimmer2d.transform.position.x, 36f, 44f);
 
 		Engine.RunSeconds(1.5f);
-		float x3d = swimmer3d.transform.position.x;
+		float x3d = swimmer3d.transform.position.x, x2d = swimmer2d.transform.position.x;
 		Engine.RunSeconds(1f);
 
 		// After the boost: 10 units a second, nose eased up toward +10 (3d) and +30 degrees (2d).
 		Assert.InRange(swimmer3d.transform.position.x - x3d, 8.5f, 11.5f);
 		Assert.InRange(swimmer3d.transform.eulerAngles.z, 5f, 10.01f);
-		Assert.True(swimmer2d.transform.position.x > 3f, "2d swimmer at " + swimmer2d.transform.position);
+		Assert.InRange(swimmer2d.transform.position.x - x2d, 8.5f, 11.5f);
 		Assert.InRange(swimmer2d.transform.eulerAngles.z, 5f, 30.01f);
 	}
 

@@ -38,12 +38,24 @@ public class HomeMenuTests : IDisposable
 
 		string start = TestSupport.Capture(() => TestSupport.StartHost(0));
 		string levels = TestSupport.Play("click PlayBtn");
+		// Back home and out again: the home scene brings a new GlobalTransform each time.
+		string again = TestSupport.Play("click HomeBtn", "click PlayBtn", "click HomeBtn");
+		GameObject[] globals = Engine.SceneObjects().Where(go => go.GetComponent<GlobalTransform>() != null).ToArray();
+		// The quit message to each (Engine.Quit would also release the sound engine's events).
+		string quit = TestSupport.Capture(() =>
+		{
+			foreach (GameObject go in globals)
+				go.SendMessage("OnApplicationQuit");
+		});
 
 		Assert.NotNull(GameObject.Find("GlobalTransform").GetComponent<MixpanelStatsCollector>());
 		Assert.Contains("[Mixpanel] " + GameConstants.OPEN_GAME_EVENT_KEY + " ", start);
 		Assert.Contains("[FMOD] start event:/mx/menu", start);
 		Assert.Contains("[Mixpanel] " + GameConstants.OPEN_PAGE_EVENT_KEY + " ", levels);
 		Assert.Contains("pageID=LevelMenu", levels);
+		Assert.Equal(new[] { "Home", "LevelMenu", "Home" }, Regex.Matches(again, "pageID=(\\w+)").Select(m => m.Groups[1].Value));
+		Assert.Single(globals);
+		Assert.Single(Regex.Matches(quit, Regex.Escape("[Mixpanel] " + GameConstants.APPLICATION_EXIT_KEY)));
 	}
 
 	[Fact]
@@ -76,6 +88,7 @@ public class HomeMenuTests : IDisposable
 		string musicOff = PlayerPrefs.GetString(GameConstants.PLAY_MUSIC);
 		string on = TestSupport.Play("click SoundBtn", "show");
 		TestSupport.Play("click SfxBtn");
+		string soundOff = TestSupport.Play("click AboutBtn");
 
 		Assert.Equal("No", musicOff);
 		Assert.Contains("[FMOD] stop event:/mx/menu", off);
@@ -84,6 +97,7 @@ public class HomeMenuTests : IDisposable
 		Assert.Contains("[FMOD] start event:/mx/menu", on);
 		Assert.Contains("SoundBtn,", Line(on, "buttons:"));
 		Assert.Equal("No", PlayerPrefs.GetString(GameConstants.PLAY_SOUND));
+		Assert.DoesNotContain("[FMOD] one-shot", soundOff);
 	}
 
 	[Fact]
@@ -163,6 +177,7 @@ public class HomeMenuTests : IDisposable
 		Assert.True(FB.IsLoggedIn);
 		Assert.Contains("InviteBtn", Line(log, "buttons:"));
 		Assert.True(log.IndexOf("[Facebook] Login") < log.IndexOf("[Facebook] Feed"));
+		Assert.Contains("[Mixpanel] " + GameConstants.FBSHARE_KEY + " ", log);
 		Assert.Contains("[Mixpanel] " + GameConstants.FBShareEventResult_KEY, log);
 	}
 
@@ -256,7 +271,8 @@ public class HomeMenuTests : IDisposable
 		string home = TestSupport.Play("click HomeBtn", "show");
 		Application.platform = RuntimePlatform.Android;
 		HostGame.Start(1);
-		string back = TestSupport.Play("key Escape down", "key Escape up", "show");
+		// A back press held for a few frames acts once.
+		string back = TestSupport.Play("key Escape down", "frames 5", "key Escape up", "show");
 		bool quitInMenu = Engine.QuitRequested;
 		TestSupport.Play("key Escape down", "key Escape up");
 

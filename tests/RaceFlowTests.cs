@@ -127,6 +127,8 @@ public class RaceFlowTests : IDisposable
 		TestSupport.Play("click Option1", "click Option0");
 		int turboAfterOption0 = SettingsAppliedValues.turboOption;
 		TestSupport.Play("click PredefinedSettings1", "click Option1", "click ApplySettingsBtn");
+		float scaleAfterApply = Time.timeScale;
+		string pausedAgain = TestSupport.Play("click PauseBtn", "show");
 
 		Assert.Equal("42", Line(slid, "XForceValue"));
 		Assert.Equal("24", Line(slid, "DeagValue"));
@@ -138,8 +140,9 @@ public class RaceFlowTests : IDisposable
 		Assert.Equal(3f, PlayerPrefs.GetFloat("DragValue"));
 		Assert.Equal(0, turboAfterOption0);
 		Assert.Equal(1, PlayerPrefs.GetInt("turboOption"));
-		Assert.Equal(1f, Time.timeScale);
+		Assert.Equal(1f, scaleAfterApply);
 		Assert.Null(HostGame.FindActive("PinchSettings"));
+		Assert.Contains("ResumeBtn", Line(pausedAgain, "buttons"));
 	}
 
 	static string[] SixLabels(string shown)
@@ -203,6 +206,7 @@ public class RaceFlowTests : IDisposable
 		for (int frame = 0; frame < 3600 && Player.transform.position.x < savePointX; frame++)
 			TestSupport.Play("frames 1");
 		float energyThere = Level.Energy.GetEnergyValue();
+		Assert.NotNull(GameObject.Find("flashHolder"));
 		TestSupport.Play("wait 3", "release");
 		Level.Energy.reduceUnitsBy(Level.LosingReasonEnum.None, 40f);
 
@@ -212,6 +216,7 @@ public class RaceFlowTests : IDisposable
 		Assert.Equal(energyThere, Level.Energy.GetEnergyValue(), 0.5f);
 		Assert.Null(HostGame.FindActive("PausedMenu"));
 		Assert.Equal(1f, Time.timeScale);
+		Assert.Contains("ResumeBtn", Line(TestSupport.Play("click PauseBtn", "show"), "buttons"));
 	}
 
 	// J24
@@ -245,9 +250,14 @@ public class RaceFlowTests : IDisposable
 		Transform layer = GameObject.Find("ParallaxLayer").transform;
 		float layerX = layer.position.x, fieldOfView = camera.fieldOfView, size = camera.orthographicSize;
 		TestSupport.Play("press 900 400", "wait 2");
+		CameraLimitsUpdater limits = Player.GetComponent<CameraLimitsUpdater>();
+		float down = limits.YDownBumper, up = limits.YUpBumper;
 		Player.transform.position = new Vector3(GameObject.Find("CameraZChanger").transform.position.x - 3f, 0f, 0f);
 		TestSupport.Play("wait 3");
 		float fieldOfViewAfter = camera.fieldOfView;
+		// A wider view keeps the camera further from both floor and roof.
+		Assert.True(limits.YDownBumper > down + 0.3f, "down bumper " + limits.YDownBumper);
+		Assert.Equal(limits.YDownBumper - down, limits.YUpBumper - up, 3);
 		Player.transform.position = new Vector3(GameObject.Find("CameraZoomTrigger").transform.position.x - 3f, 0f, 0f);
 		TestSupport.Play("wait 3");
 
@@ -269,6 +279,18 @@ public class RaceFlowTests : IDisposable
 		StartRace();
 		bool rock1AtStart = GameObject.Find("Rock1") != null;
 		bool plant2AtStart = GameObject.Find("Plant2") != null;
+		// Pieces whose colliders alone are switched: a near one and a far one.
+		GameObject stones = new GameObject("Stones");
+		Collider2D[] stoneColliders = new Collider2D[2];
+		for (int i = 0; i < 2; i++)
+		{
+			GameObject stone = new GameObject("Stone" + (i + 1));
+			stone.transform.parent = stones.transform;
+			stone.transform.position = new Vector3(60f + 200f * i, 0f, 0f);
+			stone.AddComponent<SpriteRenderer>();
+			stoneColliders[i] = stone.AddComponent<BoxCollider2D>();
+		}
+		stones.AddComponent<ActivateDeactivateScript>().selectedHandleType = ActivateDeactivateScript.HandleTypes.PhysicsEnableCheck;
 		Player.transform.position = new Vector3(60f, 0f, 0f);
 		TestSupport.Play("wait 1");
 
@@ -278,6 +300,8 @@ public class RaceFlowTests : IDisposable
 		Assert.NotNull(GameObject.Find("Rock4"));
 		Assert.NotNull(GameObject.Find("Plant2"));
 		Assert.Null(GameObject.Find("Plant12"));
+		Assert.True(stoneColliders[0].enabled);
+		Assert.False(stoneColliders[1].enabled);
 	}
 
 	[Fact]

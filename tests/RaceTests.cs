@@ -45,12 +45,15 @@ public class RaceTests
 	[Fact]
 	public void TheRaceWaitsForTheIntroThenCountsDownStartsTheRivalsAndTheCameraFollows()
 	{
-		TestSupport.StartHost(2);
+		TestSupport.StartHost(1);
+		string load = TestSupport.Play("click Level01");
 		CameraFollow follow = Camera.main.GetComponent<CameraFollow>();
 		follow.minXAndY.y = -3f;
 		follow.maxXAndY.y = 3f;
 
 		string held = TestSupport.Play("press 900 400", "wait 3", "show");
+		// The race music takes over from the menu's, which stays off.
+		Assert.DoesNotContain("[FMOD] start event:/mx/menu", load.Substring(load.IndexOf("[FMOD] start event:/mx/gameplay")));
 		Assert.Contains("IntroLabel: Hold anywhere to swim", held);
 		Assert.Contains("player: x=0.00 y=0.00", held);
 		Assert.NotNull(GameObject.Find("Setup").GetComponent<RaceManager>());
@@ -126,6 +129,10 @@ public class RaceTests
 		Assert.True(sugars > 1);
 		Assert.Contains("LevelUpTitle", finished);
 		Assert.Equal(sugars, PlayerPrefs.GetInt("TotalSugars"));
+
+		// The next level opened from the menu counts its own sugars from 0.
+		string next = TestSupport.Play("click LevelUpLevelsBtn", "wait 1", "click Level02", "wait 1", "show");
+		Assert.Contains("sugars: 0 (bank " + sugars + ")", next);
 	}
 
 	[Theory]
@@ -223,6 +230,10 @@ public class RaceTests
 
 		Assert.Contains("LevelUpTitle: 1st place: gold!", race);
 		Assert.True(GameObject.Find("1stPlace").activeInHierarchy);
+		// The tally: the sugars eaten counted up, three stars and the first rank's title.
+		Assert.Contains("SugarCounter: " + CurrentLevel.Sugars.Count + "\n", race);
+		Assert.Equal(3, GameObject.Find("StartsContainer").GetComponent<StartsManager>().CurrentStarsNumber);
+		Assert.Contains("SugarsCountLabel: Co-Pilot", race);
 		Assert.Equal(3, PlayerPrefs.GetInt(GameConstants.LEVEL_STARS_NUMBER_PREFEIX + 2));
 		Assert.Equal("true", PlayerPrefs.GetString(GameConstants.LEVEL_FINISHED_PREFEIX + 2));
 		Assert.Contains("[Mixpanel] " + GameConstants.FINISH_LEVEL_KEY, race);

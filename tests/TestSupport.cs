@@ -31,6 +31,8 @@ static class TestSupport
 		// As at a new start of the program: the level is read again from PlayerPrefs when next asked for.
 		typeof(LevelManager).GetField("currentLevel", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(LevelManager.Instance, null);
 		LivesController.Instance.LoadFromPersistance();
+		// The music starts in a menu, as the program does.
+		typeof(MainFMODLoader).GetField("inMenu", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, true);
 		UnityEngine.Random.InitState(1);
 	}
 

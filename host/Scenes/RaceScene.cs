@@ -311,8 +311,6 @@ public static class RaceScene
 		acidParticles.AddComponent<ParticleSystem>();
 		acidParticles.AddComponent<ParticleSystemRenderer>();
 		acidParticles.AddComponent<ParticleSysSLayer>();
-
-		SceneKit.Obj("HUDFlash").AddComponent<HUDFlash>();
 	}
 
 	static GameObject UiSprite(string name, Transform parent, string spriteName = null)
