@@ -361,7 +361,7 @@ public class WebSoundManager : MonoBehaviour
                 break;
 
             case GameConstants.GAME_SOUNDS.RED_VIRUS_SEEN:
-                AudioSource.PlayClipAtPoint(virus_green_burst, new UnityEngine.Vector3(0.0f, 0.0f, 0.0f));
+                AudioSource.PlayClipAtPoint(virus_red_seen, new UnityEngine.Vector3(0.0f, 0.0f, 0.0f));
                 break;
 
             case GameConstants.GAME_SOUNDS.RED_VIRUS_EXPLODE:
@@ -369,7 +369,7 @@ public class WebSoundManager : MonoBehaviour
                 break;
 
             case GameConstants.GAME_SOUNDS.YELLOW_VIRUS_SEEN:
-                AudioSource.PlayClipAtPoint(virus_green_burst, new UnityEngine.Vector3(0.0f, 0.0f, 0.0f));
+                AudioSource.PlayClipAtPoint(virus_yellow_seen, new UnityEngine.Vector3(0.0f, 0.0f, 0.0f));
                 break;
 
             case GameConstants.GAME_SOUNDS.YELLOW_VIRUS_EXPLODE:

@@ -1,7 +1,8 @@
 /*
- * The components that a scene may hold but the game's own scenes don't (J27, J28): each test builds a
- * few objects on the engine stand-in, runs frames with the input the components read, and checks what
- * they do (positions, object counts, Time.timeScale, printed lines).
+ * The web sound backend, played through the host as the web player (J27); then the components that a
+ * scene may hold but the game's own scenes don't (J28): each test builds a few objects on the engine
+ * stand-in, runs frames with the input the components read, and checks what they do (positions, object
+ * counts, Time.timeScale, printed lines).
  */
 using System;
 using System.Collections.Generic;
@@ -19,31 +20,41 @@ public class ComponentsTests
 	}
 
 	[Fact]
-	public void WebSoundManagerLoadsItsClipsAndPlaysEventsSwimLoopsAndMusic()
+	public void OnTheWebPlayerTheGamesSoundsAndMusicPlayOnAudioSourcesNotFMOD()
 	{
-		GameObject loader = Engine.NewPrefab("WebSoundLoader", "WebSoundLoader");
-		WebSoundUrls urls = loader.AddComponent<WebSoundUrls>();
-		foreach (FieldInfo clip in typeof(WebSoundUrls).GetFields())
-		{
-			clip.SetValue(urls, new AudioClip(clip.Name));
-		}
 		// The manager's flags are static and outlive Engine.Reset: start as a fresh process would.
 		SetStatic(typeof(WebSoundManager), "created", false);
 		SetStatic(typeof(WebSoundManager), "playMainMenuMusicForOnce", false);
 		SetStatic(typeof(WebSoundManager), "inMenu", true);
-
-		string log = TestSupport.Capture(() =>
+		RuntimePlatform platform = Application.platform;
+		Application.platform = RuntimePlatform.WindowsWebPlayer;
+		string log;
+		try
 		{
-			WebSoundManager.PlayMenuSound();
-			WebSoundManager.PlaySoundEvent(GameConstants.GAME_SOUNDS.SUGAR_TAKEN_SOUND);
-			WebSoundManager.HandleSwimSounds(GameConstants.PLAYER_SWIM_STATE.FAST);
-			// What the engine sends after a race scene (index 2) has loaded.
-			WebSoundManager.instance.SendMessage("OnLevelWasLoaded", 2);
-			Engine.Step();
-		});
+			log = TestSupport.Capture(() => TestSupport.StartHost(1)) + TestSupport.Play("click Level01", "click CloseHelperBtn", "wait 5",
+				"press 900 400", "wait 10", "release", "click PauseBtn", "click HomeBtn");
+			log += TestSupport.Capture(() =>
+			{
+				AudioManager.PlaySoundEvent(GameConstants.GAME_SOUNDS.RED_VIRUS_SEEN);
+				AudioManager.PlaySoundEvent(GameConstants.GAME_SOUNDS.YELLOW_VIRUS_SEEN);
+			});
+		}
+		finally
+		{
+			Application.platform = platform;
+		}
 
-		Assert.Equal(new[] { "[Audio] play menuMusic", "[Audio] one-shot eatsugarClip", "[Audio] play swimFast",
-			"[Audio] stop menuMusic", "[Audio] play mainMusic1" }, Lines(log, "[Audio]"));
+		Assert.DoesNotContain("[FMOD]", log);
+		string[] expected = { "[Audio] play menuMusic", "[Audio] stop menuMusic", "[Audio] play mainMusic1", "[Audio] one-shot countdownClip",
+			"[Audio] one-shot raceStartClip", "[Audio] play swimNormal", "[Audio] stop swimNormal", "[Audio] stop mainMusic1",
+			"[Audio] play menuMusic", "[Audio] one-shot virus_red_seen", "[Audio] one-shot virus_yellow_seen" };
+		List<string> audio = Lines(log, "[Audio]");
+		int at = 0;
+		foreach (string line in expected)
+		{
+			at = audio.IndexOf(line, at) + 1;
+			Assert.True(at > 0, line + ", in this order, in: " + string.Join(" | ", audio));
+		}
 	}
 
 	[Fact]

@@ -141,7 +141,7 @@ public class HomeMenuTests : IDisposable
 	public void J6_FacebookConnectSwapsButtonsSendsProfileAndStoresTheLogin()
 	{
 		TestSupport.StartHost(0);
-		string login = TestSupport.Play("click OptionsBtn", "click FacebookBtn", "show");
+		string login = TestSupport.Play("click OptionsBtn", "click FacebookBtn", "frames 1", "show");
 		int storedLogin = PlayerPrefs.GetInt(GameConstants.FBCONNECT_KEY);
 		string logout = TestSupport.Play("click LogoutBtn", "show");
 
@@ -172,7 +172,7 @@ public class HomeMenuTests : IDisposable
 	public void J8_ShareLogsInFirstThenPostsAndReportsTheResult()
 	{
 		TestSupport.StartHost(0);
-		string log = TestSupport.Play("click OptionsBtn", "click ShareBtn", "show");
+		string log = TestSupport.Play("click OptionsBtn", "click ShareBtn", "frames 2", "show");
 
 		Assert.True(FB.IsLoggedIn);
 		Assert.Contains("InviteBtn", Line(log, "buttons:"));
@@ -265,6 +265,22 @@ public class HomeMenuTests : IDisposable
 	}
 
 	[Fact]
+	public void J12_AnInviteFromTheNoLivesPanelInARaceRestartsTheLevel()
+	{
+		Environment.SetEnvironmentVariable("FACEBOOK_STUB_INVITES", "11,22");
+		TestSupport.StartHost(2);
+		TestSupport.Play("click CloseHelperBtn", "wait 5", "press 900 400", "wait 2", "release");
+		LoseAllLives();
+		string panel = TestSupport.Play("click PauseBtn", "click RestartBtn", "show");
+		// The login, the profile and the invite each answer on a later frame; the restart spends one of the two new lives.
+		string restarted = TestSupport.Play("click InviteFriendsBtn", "frames 4", "show");
+
+		Assert.Contains("NoLivesText:", panel);
+		Assert.Contains("player: x=0.00 y=0.00", restarted);
+		Assert.Contains("lives: 1", restarted);
+	}
+
+	[Fact]
 	public void J13_HomeButtonAndAndroidBackKeyLeaveTheMenuAndQuitFromHome()
 	{
 		TestSupport.StartHost(1);
@@ -290,6 +306,7 @@ public class HomeMenuTests : IDisposable
 		TestSupport.Play("click CloseHelperBtn", "wait 4", "key Escape down", "key Escape up");
 
 		Assert.Equal(GameConstants.GameStates.PAUSED, LevelManager.Instance.CurrentGameState);
+		Assert.False(Engine.QuitRequested);
 	}
 
 	// ---- J24: a real restart of the program ----

@@ -330,6 +330,22 @@ public class RaceFlowTests : IDisposable
 		Assert.DoesNotContain("MobileHint: ", hidden);
 	}
 
+	[Fact]
+	public void APressStretchesTheAcidPieceAndTheReleaseLetsItGo()
+	{
+		TestSupport.StartHost(2);
+		GameObject acid = GameObject.Find("AcidStretch");
+		Animator animator = acid.GetComponent<Animator>();
+		string held = TestSupport.Play("press 871 609", "wait 1");
+		bool stretched = animator.GetBool("stretch");
+		TestSupport.Play("release", "wait 1");
+
+		Assert.True(stretched);
+		Assert.Contains("1st framne True", held);
+		Assert.True(animator.GetBool("surrender"));
+		Assert.False(acid.GetComponent<SpriteRenderer>().enabled);
+	}
+
 	// J26
 	[Fact]
 	public void TheScoreSumsTheBandsOfTheIndicatorsSetupInstalled()

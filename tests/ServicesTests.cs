@@ -5,7 +5,6 @@
  */
 using System;
 using System.IO;
-using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -15,11 +14,6 @@ public class ServicesTests : IDisposable
 	{
 		TestSupport.Fresh();
 		FB.Logout();
-		// The menus of earlier tests subscribed to these static events and never unsubscribe.
-		foreach (string name in new string[] { "FBInviteEvent", "FBCancelInviteEvent" })
-		{
-			typeof(FBManager).GetField(name, BindingFlags.Static | BindingFlags.NonPublic | BindingFlags.Public).SetValue(null, null);
-		}
 	}
 
 	public void Dispose()
@@ -43,6 +37,8 @@ public class ServicesTests : IDisposable
 		try
 		{
 			FBManager.InviteFriends();
+			// The dialogs answer on later frames: the login, the profile, then the invite.
+			Engine.RunFrames(3);
 		}
 		finally
 		{

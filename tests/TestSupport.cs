@@ -33,6 +33,11 @@ static class TestSupport
 		LivesController.Instance.LoadFromPersistance();
 		// The music starts in a menu, as the program does.
 		typeof(MainFMODLoader).GetField("inMenu", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, true);
+		// The menus of earlier tests subscribed to these static events and never unsubscribe.
+		foreach (string name in new string[] { "FBInviteEvent", "FBCancelInviteEvent" })
+		{
+			typeof(FBManager).GetField(name, BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, null);
+		}
 		UnityEngine.Random.InitState(1);
 	}
 

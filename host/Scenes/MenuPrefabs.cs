@@ -1,9 +1,11 @@
 /*
  * MenuPrefabs: the menu prefabs that src/ loads by Resources path (the feedback, about, no-lives and
- * sperm bank dialogs) and the level button prefab that the level menu's grid refers to. A prefab's
+ * sperm bank dialogs), the level button prefab that the level menu's grid refers to, and the web
+ * player's sound clips (WebSoundLoader: every clip a blank placeholder named after its field). A prefab's
  * buttons can only point at scripts inside the prefab, so each dialog carries its own
  * UIActionsManager (its state is static and shared with the scene's).
  */
+using System.Reflection;
 using UnityEngine;
 
 public static class MenuPrefabs
@@ -53,6 +55,12 @@ public static class MenuPrefabs
 		btn.threeStarNormal = "ThreeStars";
 		btn.threeStarPressed = "ThreeStarsPressed";
 		SceneKit.Label("Number", LevelButton.transform, "");
+
+		WebSoundUrls clips = Engine.NewPrefab("WebSoundLoader", "WebSoundLoader").AddComponent<WebSoundUrls>();
+		foreach (FieldInfo field in typeof(WebSoundUrls).GetFields())
+		{
+			field.SetValue(clips, SceneKit.Clip(field.Name));
+		}
 	}
 
 	/// <summary>

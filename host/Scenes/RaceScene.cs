@@ -40,7 +40,6 @@ public static class RaceScene
 		follow.minXAndY = new Vector2(-50f, -1f);
 		follow.maxXAndY = new Vector2(Finish + 100f, 1f);
 		cam.AddComponent<CameraEventsBroadcaster>();
-		cam.AddComponent<InGameUI>();
 		// Bumpers: the camera keeps 5 units from the floor and roof lines it finds by raycast.
 		SceneKit.Obj("Limit_Ref_Down").transform.position = new Vector3(0f, -5f, 0f);
 		SceneKit.Obj("Limit_Ref_Up").transform.position = new Vector3(0f, 5f, 0f);
@@ -311,6 +310,15 @@ public static class RaceScene
 		acidParticles.AddComponent<ParticleSystem>();
 		acidParticles.AddComponent<ParticleSystemRenderer>();
 		acidParticles.AddComponent<ParticleSysSLayer>();
+
+		// An acid stretch piece in view at the start: a press stretches it until it starts to come
+		// off, the release lets it go and it hides.
+		GameObject stretch = Thing("AcidStretch", 24f, 4f);
+		stretch.AddComponent<BoxCollider2D>().isTrigger = true;
+		Animator pull = stretch.AddComponent<Animator>();
+		pull.AddEvent("stretch", 0.5f, "startedDeattach");
+		pull.AddEvent("surrender", 0.5f, "hideMe");
+		stretch.AddComponent<AcidStretch>();
 	}
 
 	static GameObject UiSprite(string name, Transform parent, string spriteName = null)

@@ -3,11 +3,14 @@
  * Not the real SDK and no network: a local sign-in service. Login signs in a local user whose id and
  * name come from FACEBOOK_STUB_USER_ID (default "1000001") and FACEBOOK_STUB_USER_NAME (default
  * "Local Player"); AppRequest answers the ids listed in FACEBOOK_STUB_INVITES (comma-separated), or a
- * cancel when it is empty. Every call answers at once through its callback and prints a line.
+ * cancel when it is empty. Every call prints a line; Init answers at once, and the dialogs (Login,
+ * AppRequest, Feed) and API calls answer through their callbacks on the next frame, as the SDK's
+ * answers come back once the user has acted.
  */
 using System;
 using System.Collections.Generic;
 using Facebook.MiniJSON;
+using UnityEngine;
 
 namespace Facebook
 {
@@ -55,16 +58,21 @@ public static class FB
 		return string.IsNullOrEmpty(value) ? fallback : value;
 	}
 
-	static void Answer(FacebookDelegate callback, Dictionary<string, object> answer)
+	/// <summary>The callback gets the result on the next frame.</summary>
+	static void Later(FacebookDelegate callback, FBResult result)
 	{
 		if (callback != null)
-			callback(new FBResult(Json.Serialize(answer)));
+			Engine.NextFrame(() => callback(result));
+	}
+
+	static void Answer(FacebookDelegate callback, Dictionary<string, object> answer)
+	{
+		Later(callback, new FBResult(Json.Serialize(answer)));
 	}
 
 	static void NotLoggedIn(FacebookDelegate callback)
 	{
-		if (callback != null)
-			callback(new FBResult("{}", "not logged in"));
+		Later(callback, new FBResult("{}", "not logged in"));
 	}
 
 	public static void Init(InitDelegate onInitComplete, HideUnityDelegate onHideUnity = null, string authResponse = null)
@@ -77,10 +85,16 @@ public static class FB
 
 	public static void Login(string scope = "", FacebookDelegate callback = null)
 	{
-		userId = Env("FACEBOOK_STUB_USER_ID", "1000001");
-		loggedIn = true;
-		Console.WriteLine("[Facebook] Login scope=" + scope + " user=" + userId);
-		Answer(callback, new Dictionary<string, object> { { "is_logged_in", true }, { "user_id", userId }, { "access_token", AccessToken } });
+		string user = Env("FACEBOOK_STUB_USER_ID", "1000001");
+		Console.WriteLine("[Facebook] Login scope=" + scope + " user=" + user);
+		// The user is signed in once the dialog answers.
+		Engine.NextFrame(() =>
+		{
+			userId = user;
+			loggedIn = true;
+			if (callback != null)
+				callback(new FBResult(Json.Serialize(new Dictionary<string, object> { { "is_logged_in", true }, { "user_id", userId }, { "access_token", AccessToken } })));
+		});
 	}
 
 	public static void Logout()
@@ -101,8 +115,7 @@ public static class FB
 		string path = query.Split('?')[0].TrimEnd('/');
 		if (path != "/me" && path != "me")
 		{
-			if (callback != null)
-				callback(new FBResult("{}", "unsupported query " + query));
+			Later(callback, new FBResult("{}", "unsupported query " + query));
 			return;
 		}
 		Dictionary<string, object> user = new Dictionary<string, object>();

@@ -15,6 +15,7 @@ namespace UnityEngine
 		static List<Component> comps = new List<Component>();
 		static Dictionary<int, KeyValuePair<string, Action>> scenes = new Dictionary<int, KeyValuePair<string, Action>>();
 		static List<KeyValuePair<Object, float>> pendingDestroy = new List<KeyValuePair<Object, float>>();
+		static List<Action> nextFrame = new List<Action>();
 		internal static AsyncOperation pendingLoad;
 		internal static bool building;
 
@@ -162,9 +163,28 @@ namespace UnityEngine
 
 		// ---- the frame ----
 
+		/// An answer that comes back from outside the game (a plug-in's dialog): it runs at the start of the next frame.
+		internal static void NextFrame(Action answer)
+		{
+			nextFrame.Add(answer);
+		}
+
 		public static void Step()
 		{
 			Time.inFixed = false;
+			List<Action> answers = nextFrame;
+			nextFrame = new List<Action>();
+			foreach (Action answer in answers)
+			{
+				try
+				{
+					answer();
+				}
+				catch (Exception e)
+				{
+					Messages.Report(e);
+				}
+			}
 			// Start, also for behaviours that appear during Start
 			bool again = true;
 			while (again)
@@ -324,6 +344,7 @@ namespace UnityEngine
 			objects.RemoveAll(g => g.destroyed);
 			comps.RemoveAll(c => c.destroyed);
 			pendingDestroy.Clear();
+			nextFrame.Clear();
 			pendingLoad = null;
 			Coroutines.Reset();
 			Physics2D.Clear();
