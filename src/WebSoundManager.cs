@@ -138,6 +138,7 @@ public class WebSoundManager : MonoBehaviour
 	/// </summary>
 	void StartUpThings()
 	{
+		playMusic = PersistanceManager.Instance.IsPlayMusic();
 		GameObject go = Resources.Load("WebSoundLoader") as GameObject;
 		
 		WebSoundUrls webSoundUrlsComp = go.GetComponent<WebSoundUrls>();
@@ -235,7 +236,7 @@ public class WebSoundManager : MonoBehaviour
 		
         // A menu music request may come before this object exists, so the flag set by
         // PlayMenuSound is honoured once setup is done.
-        if(playMainMenuMusicForOnce)
+        if(playMainMenuMusicForOnce && playMusic)
 		{
 			PlayMenuSoundActual();
 		}
@@ -277,9 +278,28 @@ public class WebSoundManager : MonoBehaviour
 		menuMusicAudioSource.Play();
 	}
 
-    public static void EnableMusic() { }
+    /// <summary>
+    /// Plays the music of where the game is: the menu track in a menu, the race track in a race.
+    /// </summary>
+    public static void EnableMusic()
+    {
+        playMusic = true;
+        if (inMenu)
+        {
+            PlayMenuSoundActual();
+        }
+        else
+        {
+            mainMusicAudioSource.Play();
+        }
+    }
 
-    public static void DisableMusic() { }
+    public static void DisableMusic()
+    {
+        playMusic = false;
+        menuMusicAudioSource.Stop();
+        mainMusicAudioSource.Stop();
+    }
 	
 	/// <summary>
 	/// PlayClipAtPoint is only heard through an AudioListener, so one is added to the main camera
@@ -308,12 +328,12 @@ public class WebSoundManager : MonoBehaviour
 	}
 
     /// <summary>
-    /// Plays a one-shot clip for a game event. It is silent when playMusic is false, and creates
+    /// Plays a one-shot clip for a game event. It is silent when sounds are off, and creates
     /// the manager on first use.
     /// </summary>
     public static void PlaySoundEvent(GameConstants.GAME_SOUNDS soundEvent)
     {
-		if(!playMusic)
+		if(!PersistanceManager.Instance.IsPlaySound())
 		{
 			return;
 		}
@@ -512,7 +532,7 @@ public class WebSoundManager : MonoBehaviour
     /// </summary>
     public static void HandleSwimSounds(GameConstants.PLAYER_SWIM_STATE swimingState)
     {
-        if (swimAudioSource == null)
+        if (swimAudioSource == null || !PersistanceManager.Instance.IsPlaySound())
             return;
 
         if (swimingState == GameConstants.PLAYER_SWIM_STATE.NONE)

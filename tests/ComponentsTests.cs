@@ -28,16 +28,25 @@ public class ComponentsTests
 		SetStatic(typeof(WebSoundManager), "inMenu", true);
 		RuntimePlatform platform = Application.platform;
 		Application.platform = RuntimePlatform.WindowsWebPlayer;
-		string log;
+		string[] race = { "click PlayBtn", "click Level01", "click CloseHelperBtn", "wait 5", "press 900 400", "wait 10", "release" };
+		string log, toggles, silentRace, restart, musicOn;
 		try
 		{
-			log = TestSupport.Capture(() => TestSupport.StartHost(1)) + TestSupport.Play("click Level01", "click CloseHelperBtn", "wait 5",
-				"press 900 400", "wait 10", "release", "click PauseBtn", "click HomeBtn");
+			log = TestSupport.Capture(() => TestSupport.StartHost(0)) + TestSupport.Play(race) + TestSupport.Play("click PauseBtn", "click HomeBtn");
 			log += TestSupport.Capture(() =>
 			{
 				AudioManager.PlaySoundEvent(GameConstants.GAME_SOUNDS.RED_VIRUS_SEEN);
 				AudioManager.PlaySoundEvent(GameConstants.GAME_SOUNDS.YELLOW_VIRUS_SEEN);
 			});
+			// Music, then sounds, off at home: the menu music stops at once, the race is silent.
+			toggles = TestSupport.Play("click OptionsBtn", "click SoundBtn", "click SfxBtn");
+			silentRace = TestSupport.Play(race);
+			// A new start on those flags: no music until it is switched on; sounds stay off.
+			SetStatic(typeof(WebSoundManager), "created", false);
+			SetStatic(typeof(WebSoundManager), "playMainMenuMusicForOnce", false);
+			Engine.Reset();
+			restart = TestSupport.Capture(() => HostGame.Start(0));
+			musicOn = TestSupport.Play("click OptionsBtn", "click SoundBtn") + TestSupport.Play(race);
 		}
 		finally
 		{
@@ -55,6 +64,10 @@ public class ComponentsTests
 			at = audio.IndexOf(line, at) + 1;
 			Assert.True(at > 0, line + ", in this order, in: " + string.Join(" | ", audio));
 		}
+		Assert.Equal(new[] { "[Audio] one-shot selectSoundClip", "[Audio] one-shot selectSoundClip", "[Audio] stop menuMusic",
+			"[Audio] one-shot selectSoundClip" }, Lines(toggles, "[Audio]"));
+		Assert.Empty(Lines(silentRace + restart, "[Audio]"));
+		Assert.Equal(new[] { "[Audio] play menuMusic", "[Audio] stop menuMusic", "[Audio] play mainMusic1" }, Lines(musicOn, "[Audio]"));
 	}
 
 	[Fact]
