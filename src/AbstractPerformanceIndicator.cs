@@ -42,7 +42,7 @@ public abstract class AbstractPerformanceIndicator : IGamePerformanceIndicator
 
     /// <summary>
     /// The thresholds must be in ascending order. Returns the contribution of the band the value
-    /// falls in, or the last one when the value is above the top threshold.
+    /// falls in, or the last one when the value is at or above the top threshold.
     /// </summary>
     public float CalculateScoreContribution()
     {
@@ -71,7 +71,7 @@ public abstract class AbstractPerformanceIndicator : IGamePerformanceIndicator
             if (i == (comparisonValues.Count - 1))
             {
                 //if there is no greater value than our value then use the highest one.
-                if (GetValueToCompareWith() > comparisonValues[i].value)
+                if (GetValueToCompareWith() >= comparisonValues[i].value)
                 {
                     return comparisonValues[i].scoreContribution;
                 }

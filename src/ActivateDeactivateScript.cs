@@ -166,8 +166,8 @@ public class ActivateDeactivateScript : MonoBehaviour {
 				// cache the old player position in order to
 				oldPosition = new Vector3(PlayerManager.Instance.GetPlayer().position.x,PlayerManager.Instance.GetPlayer().position.y,PlayerManager.Instance.GetPlayer().position.z);
 			} else {
-				// check the player distance 
-				distanceTraveled = PlayerManager.Instance.GetPlayer().position.x -oldPosition.x;
+				// check the player distance, forwards or backwards
+				distanceTraveled = Mathf.Abs(PlayerManager.Instance.GetPlayer().position.x -oldPosition.x);
 			}
 			
 		} else {

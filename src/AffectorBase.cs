@@ -132,6 +132,10 @@ public class AffectorBase : MonoBehaviour
 	
 	protected virtual void handleEffectTimePassed(){
 		EffectTimeFinished();
+		if(OnAffectorEnd != null)
+		{
+			OnAffectorEnd(affectedTransform);
+		}
 	}
 	
 	

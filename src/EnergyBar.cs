@@ -134,6 +134,7 @@ public class EnergyBar : MonoBehaviour
 		LevelManager.Instance.CurrentLevel.Energy.OnEnergyDecrement -= OnEnergyDecrement;
 		LevelManager.Instance.CurrentLevel.Energy.OnEnergyIncrement -= OnEnergyIncrement;
 		currentAlphaValue = 0;
+		showingHint = false;
 		alphaIsFalling = false;
 		hintTimeAppeared  = 0;
 		timeAppearedAtLevel = 0;

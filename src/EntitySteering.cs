@@ -83,16 +83,15 @@ public class EntitySteering : MonoBehaviour {
 	void CalculateCollisionCenter()
 	{
 		
-		// Recomputed every frame from the current position; the full bounds size is added, not
-		// half.
+		// Recomputed every frame from the current position plus half the bounds size.
 		collisionCenter =new Vector2(transform.position.x, transform.position.y);
 		var spriteRenderer = transform.GetComponent<SpriteRenderer>();
 		if (spriteRenderer != null)
 		{
 			var dx = spriteRenderer.bounds.size.x;
 			var dy = spriteRenderer.bounds.size.y;				
-			collisionCenter.x += dx;
-			collisionCenter.y += dy;
+			collisionCenter.x += dx/2;
+			collisionCenter.y += dy/2;
 		}
 	}
 	

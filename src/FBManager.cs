@@ -150,6 +150,8 @@ public class FBManager
             Debug.Log("FB Logged in during Init");
             if (FBLoginEvent != null)
                 FBLoginEvent();
+            // Already logged in: the request that started init is served now.
+            CallFacebookAPI();
         }
         else
         {   
@@ -188,8 +190,8 @@ public class FBManager
             PersistanceManager.setFBLogin(false);
             return;
         }
-        // When already logged in at init, only this event fires; the user info request below runs
-        // only on a fresh login.
+        // When already logged in at init, OnInitCompleteWithLogin fires this event and serves the
+        // request itself; the user info request below runs only on a fresh login.
         if (FBLoginEvent != null)
             FBLoginEvent();
         // UserInfoCallback calls CallFacebookAPI again when this succeeds, completing the request
@@ -233,17 +235,18 @@ public class FBManager
     #endregion
     
     /// <summary>
-    /// True when the response has an error or a "cancelled" flag set to true. result.Text must
-    /// parse as a JSON object, or dict is null and TryGetValue throws.
+    /// True when the response has an error or a "cancelled" flag set to true. A text that is no
+    /// JSON object carries no flag, so only the error decides then.
     /// </summary>
     static bool CheckForError(FBResult result)
     {
         //check for error
         Dictionary<string, object> dict = Facebook.MiniJSON.Json.Deserialize(result.Text) as Dictionary<string, object>;
-        object DictCancel;                
+        object DictCancel = null;
         
         bool FBCanceled = false;
-        dict.TryGetValue("cancelled", out DictCancel);
+        if (dict != null)
+            dict.TryGetValue("cancelled", out DictCancel);
         if (DictCancel != null)
         {
             FBCanceled = (bool)DictCancel;
@@ -312,6 +315,9 @@ public class FBManager
         //check for error
         if (CheckForError(result))
         {
+            OnError("Error Response: " + result.Error + " result:" + result.Text);
+            // The login itself succeeded, so the request that triggered it still goes on.
+            CallFacebookAPI();
         }
         else
         {

@@ -9,7 +9,7 @@ public class GuiUtils : MonoBehaviour
 	{
 		float imageAspect = (float)textureComponent.texture.width / textureComponent.texture.height;
 		float cameraAspect = Camera.main.aspect;
-		float scale = percentToScaleWith / (cameraAspect * imageAspect);
+		float scale = percentToScaleWith * imageAspect / cameraAspect;
 		textureComponent.transform.localScale = new Vector3(scale, percentToScaleWith, 1f);
 	}
 	/// <summary>

@@ -58,6 +58,7 @@ public class HUDFlash : MonoBehaviour {
 				currentNumberOfFlshes++;
 				if (currentNumberOfFlshes == numberOfFlashesToDo)
 				{
+					Destroy(flashHolder);
 					Destroy(gameObject);
 				}
 				else

@@ -104,10 +104,11 @@ public class HerbesVirus : VirusBase
             spermScript.transform.position = shakedVector;
 
             Quaternion newRotation = Quaternion.Euler(
-                                     spermScript.transform.rotation.x,
-                                     spermScript.transform.rotation.y,
-                                     spermScript.transform.rotation.z + Random.Range(-rotationShakeIntensity, rotationShakeIntensity)
+                                     spermScript.transform.eulerAngles.x,
+                                     spermScript.transform.eulerAngles.y,
+                                     spermScript.transform.eulerAngles.z + Random.Range(-rotationShakeIntensity, rotationShakeIntensity)
                                      );
+            spermScript.transform.rotation = newRotation;
 
             positionShakeIntensity -= shakeDecay;
             yield return new WaitForSeconds(0.01f);

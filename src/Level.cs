@@ -76,7 +76,7 @@ public class Level
 		set
 		{
 			//when we set the level then assign the energy to its starting value
-			energy.SetUnitsValue(EnergyModel.MAX_UNITS);
+			Energy.SetUnitsValue(EnergyModel.MAX_UNITS);
 			// Setting the number also counts as starting the level: energy was just refilled, the
 			// level's sugar count starts again and a start event goes to analytics, so any assignment
 			// of LevelNumber reports a start.
@@ -271,9 +271,10 @@ public class Level
 	
 	public void NotifyLevelFailed(object sender, EventArgs args)
 	{
-		// Needs at least one OnLevelFailed subscriber; with none, the call throws
-		// NullReferenceException.
-		OnLevelFailed(sender, args);
+		// With no OnLevelFailed subscriber there is nobody to tell.
+		if (OnLevelFailed != null) {
+			OnLevelFailed(sender, args);
+		}
 	}
 
 	/// <summary>
@@ -358,7 +359,7 @@ public class Level
 				{	
 					// The cast unboxes, so the stored value must be a boxed float; a boxed double
 					// or int throws InvalidCastException.
-					energy.SetUnitsValue((float) energyAtSavePoint);
+					Energy.SetUnitsValue((float) energyAtSavePoint);
 				}
 				
 				//Camera size settings
@@ -403,7 +404,7 @@ public class Level
 				
 				if(energyAtSavePoint != null)
 				{					
-					energy.SetUnitsValue((float)energyAtSavePoint);
+					Energy.SetUnitsValue((float)energyAtSavePoint);
 				}
 			}
 		}

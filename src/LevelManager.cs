@@ -313,9 +313,8 @@ public class LevelManager : MonoBehaviour {
     {
         string levelAvailable = PlayerPrefs.GetString(GameConstants.LEVEL_META_DATA + levelNumber);
 
-        // PlayerPrefs.GetString returns an empty string, not null, for a missing key, so this
-        // branch never runs for unknown levels.
-        if (levelAvailable == null)
+        // PlayerPrefs.GetString returns an empty string, not null, for a missing key.
+        if (string.IsNullOrEmpty(levelAvailable))
         {
             return null;
         }

@@ -84,12 +84,8 @@ public class LevelSelectionScript : MonoBehaviour
                 }
             }
 
-            // When a level has no saved data the flag is left unchanged, so the last known value
-            // carries over to the next level.
-            if (levelData != null)
-            {
-                previousLevelCompleted = levelData.levelPlayedAndFinished;
-            }
+            // A level with no saved data has not been finished.
+            previousLevelCompleted = levelData != null && levelData.levelPlayedAndFinished;
 
         }
 

@@ -285,7 +285,7 @@ public class MainFMODLoader : MonoBehaviour {
 	/// </summary>
 	private static void CreateAndAttachToScene() {
 		GameObject go = new GameObject("DontDestroyMe");
-		instance = go.AddComponent<MainFMODLoader>();
+		go.AddComponent<MainFMODLoader>();
 	}
 
 	public static void PlayMenuSound() {
@@ -407,8 +407,9 @@ public class MainFMODLoader : MonoBehaviour {
 		}
 		switch (soundEvent) {
 
-			// SEEN and ACID_POND_IDLE start the persistent looping instances loaded in Start. All
-			// other sounds are fire-and-forget one-shots at the camera position.
+			// SEEN and ACID_POND_IDLE start the persistent looping instances loaded in Start, and
+			// are skipped before it. All other sounds are fire-and-forget one-shots at the camera
+			// position.
 			case GameConstants.GAME_SOUNDS.RACE_COUNT_DOWN:
 				//Music changes with this event
 				FMOD_StudioSystem.instance.PlayOneShot("event:/sx/race/countdown", cashedCamera.transform.position);
@@ -429,31 +430,41 @@ public class MainFMODLoader : MonoBehaviour {
 				FMOD_StudioSystem.instance.PlayOneShot("event:/sx/sperm/energy_depleted", cashedCamera.transform.position);
 				break;
 			case GameConstants.GAME_SOUNDS.GREEN_VIRUS_SEEN:
-				liveInstances[GameConstants.GAME_SOUNDS.GREEN_VIRUS_SEEN].start();
+				if (liveInstances.ContainsKey(GameConstants.GAME_SOUNDS.GREEN_VIRUS_SEEN)) {
+					liveInstances[GameConstants.GAME_SOUNDS.GREEN_VIRUS_SEEN].start();
+				}
 				break;
 			case GameConstants.GAME_SOUNDS.GREEN_VIRUS_EXPLODE:
 				FMOD_StudioSystem.instance.PlayOneShot("event:/sx/enemies/virus_green_burst", cashedCamera.transform.position);
 				break;
 			case GameConstants.GAME_SOUNDS.RED_VIRUS_SEEN:
-				liveInstances[GameConstants.GAME_SOUNDS.RED_VIRUS_SEEN].start();
+				if (liveInstances.ContainsKey(GameConstants.GAME_SOUNDS.RED_VIRUS_SEEN)) {
+					liveInstances[GameConstants.GAME_SOUNDS.RED_VIRUS_SEEN].start();
+				}
 				break;
 			case GameConstants.GAME_SOUNDS.RED_VIRUS_EXPLODE:
 				FMOD_StudioSystem.instance.PlayOneShot("event:/sx/enemies/virus_red_burst", cashedCamera.transform.position);
 				break;
 			case GameConstants.GAME_SOUNDS.YELLOW_VIRUS_SEEN:
-				liveInstances[GameConstants.GAME_SOUNDS.YELLOW_VIRUS_SEEN].start();
+				if (liveInstances.ContainsKey(GameConstants.GAME_SOUNDS.YELLOW_VIRUS_SEEN)) {
+					liveInstances[GameConstants.GAME_SOUNDS.YELLOW_VIRUS_SEEN].start();
+				}
 				break;
 			case GameConstants.GAME_SOUNDS.YELLOW_VIRUS_EXPLODE:
 				FMOD_StudioSystem.instance.PlayOneShot("event:/sx/enemies/virus_yellow_burst", cashedCamera.transform.position);
 				break;
 			case GameConstants.GAME_SOUNDS.WB_SEEN:
-				liveInstances[GameConstants.GAME_SOUNDS.WB_SEEN].start();
+				if (liveInstances.ContainsKey(GameConstants.GAME_SOUNDS.WB_SEEN)) {
+					liveInstances[GameConstants.GAME_SOUNDS.WB_SEEN].start();
+				}
 				break;
 			case GameConstants.GAME_SOUNDS.WB_ATTACK:
 				FMOD_StudioSystem.instance.PlayOneShot("event:/sx/enemies/wbc_attack", cashedCamera.transform.position);
 				break;
 			case GameConstants.GAME_SOUNDS.ACID_POND_IDLE:
-				liveInstances[GameConstants.GAME_SOUNDS.ACID_POND_IDLE].start();
+				if (liveInstances.ContainsKey(GameConstants.GAME_SOUNDS.ACID_POND_IDLE)) {
+					liveInstances[GameConstants.GAME_SOUNDS.ACID_POND_IDLE].start();
+				}
 				break;
 			case GameConstants.GAME_SOUNDS.ACID_POND_IMPACT:
 				FMOD_StudioSystem.instance.PlayOneShot("event:/sx/environment/acidpond_impact", cashedCamera.transform.position);
@@ -554,9 +565,12 @@ public class MainFMODLoader : MonoBehaviour {
 
 	public static void HandleSwimSounds(GameConstants.PLAYER_SWIM_STATE swimingState) {
 		// An empty dictionary means Start has not loaded the loops yet. Each state leaves at most
-		// one swim loop playing, and NONE leaves none.
-		if (liveInstances.Count == 0 || !PersistanceManager.Instance.IsPlaySound()) {
+		// one swim loop playing, and NONE leaves none; with sounds off every state is NONE.
+		if (liveInstances.Count == 0) {
 			return;
+		}
+		if (!PersistanceManager.Instance.IsPlaySound()) {
+			swimingState = GameConstants.PLAYER_SWIM_STATE.NONE;
 		}
 		//Idle
 		if (swimingState == GameConstants.PLAYER_SWIM_STATE.NONE) {

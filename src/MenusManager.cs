@@ -355,6 +355,12 @@ public class MenusManager : MonoBehaviour
     
     private void PickNextAndTween()
     {
+        // Nothing to show for this notification: go on to the next one.
+        if (classesToTween.Count == 0)
+        {
+            Notifications.GetAndDisplayNextNotification();
+            return;
+        }
         TransformScaleTweener item = classesToTween.Dequeue();
         item.StartScaleUpTween();
 

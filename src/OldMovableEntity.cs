@@ -127,6 +127,8 @@ public class OldMovableEntity : MonoBehaviour {
 		
 		position.x += velocity.x * delta;
 		position.y += velocity.y * delta;
+		// The collision centre moves with the entity.
+		collisionCenter = position;
 		
 		transform.localEulerAngles = new Vector3(0,0,Angle(facing));
 		
@@ -185,8 +187,8 @@ public class OldMovableEntity : MonoBehaviour {
 	
 	public void GoTowardsOrAway(Vector2 targetPos, bool forceThrust, bool isAway)
 	{
-  		// The offset is measured from collisionCenter, which this class sets only in Awake; going
-  		// away simply flips the offset.
+  		// The offset is measured from collisionCenter, the entity's current position; going away
+  		// simply flips the offset.
   		Vector2 target = (targetPos)- collisionCenter;
 
   		if(isAway){

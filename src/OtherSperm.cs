@@ -26,9 +26,9 @@ public class OtherSperm : MonoBehaviour
     bool didAttack;
     
     /// <summary>
-    /// Never set in this class, so a racer charges the player only if other code enables this.
+    /// Set on the racer in the scene; only an attacker charges the player.
     /// </summary>
-    bool attacker = false;
+    public bool attacker = false;
 
     public int racePosition;
 

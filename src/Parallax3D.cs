@@ -103,6 +103,8 @@ public class Parallax3D : MonoBehaviour {
 			
 			// test shift the main mirrored pair to 'X' position then re-position the rest based on x clamp and bounds
 			transform.position =new Vector3(XValue - frustumWidth/4, transform.position.y, transform.position.z);
+			// The original is on the left again.
+			inversed = false;
 			MirrorTransform.position = new Vector3(transform.position.x + CalculateTransformExtentBounds(), transform.position.y, zDistance);
 			RecalculateBounds();
 			RecalculateMirroredBounds();
@@ -502,9 +504,9 @@ public class Parallax3D : MonoBehaviour {
 			for(int i=0; i <transformationArray.Count; i++)
 			{
 				tranData = transformationArray[i];
-				// Until some layer's renderer is reported visible nothing wraps, so layers aren't
-				// swapped before they first show on screen.
-				if(tranData.transform.renderer.isVisible)
+				// Until some layer is visible (its renderer, or the bounds of the child sprites it is
+				// built from) nothing wraps, so layers aren't swapped before they first show on screen.
+				if(tranData.transform.renderer.isVisible || (tranData.calculatedBounds.size.x != 0f && GeometryUtility.TestPlanesAABB(planes, tranData.calculatedBounds)))
 				{
 					firstTime = false;
 				}

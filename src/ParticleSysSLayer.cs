@@ -8,10 +8,11 @@ public class ParticleSysSLayer : MonoBehaviour {
     void Start()
     {
         Debug.Log("Gotit to workd s " + this.particleSystem.renderer.sortingLayerName);
-        // Moves particles to the Foreground layer in front of default sprites.
+        this.particleSystem.renderer.sortingLayerID = 10;
+        // Moves particles to the Foreground layer in front of default sprites; the name is set last
+        // so it decides the layer.
         this.particleSystem.renderer.sortingLayerName = "Foreground";
         this.particleSystem.renderer.sortingOrder = 10;
-        this.particleSystem.renderer.sortingLayerID = 10;
         Debug.Log("Gotit to workd s " + this.particleSystem.renderer.sortingLayerName);
     }
 

@@ -1,5 +1,5 @@
 /*
- * On Awake, shows the mobile hint and hides the PC/web hint.
+ * On Awake, shows the mobile hint on a mobile platform and the PC/web hint elsewhere.
  */
 using UnityEngine;
 public class PlatformHintSelector : MonoBehaviour 
@@ -9,8 +9,8 @@ public class PlatformHintSelector : MonoBehaviour
 	
 	void Awake()
 	{
-		NGUITools.SetActive(MobileHint,true);
-		NGUITools.SetActive(PCWebHint,false);
+		NGUITools.SetActive(MobileHint,Application.isMobilePlatform);
+		NGUITools.SetActive(PCWebHint,!Application.isMobilePlatform);
 		
 	}
 }

@@ -119,7 +119,7 @@ public class PlayerManager : MonoBehaviour
                     RaceManager.Instance.RegisterRacer(player);
                 }
 
-                // Turns off the player's collider right after spawning.
+                // Turns the player's collider on right after spawning.
                 ResetLayersCollisions();
 
             }
@@ -341,6 +341,9 @@ public class PlayerManager : MonoBehaviour
             // Deregisters before destroying, so the race sort never holds a destroyed transform.
             RaceManager.Instance.DeRegisterRacer(player);
             Destroy(player.gameObject);
+            // Destroy takes effect at the end of the frame; a ReCreatePlayer before then still
+            // spawns a new player.
+            player = null;
 
         }
     }
@@ -513,7 +516,7 @@ public class PlayerManager : MonoBehaviour
 
         if (spermScript != null)
         {
-            spermScript.rigidbody2D.collider2D.enabled = false;
+            spermScript.rigidbody2D.collider2D.enabled = true;
         }
     }
 

@@ -49,8 +49,7 @@ public class RaceManager : MonoBehaviour
     }
 
     /// <summary>
-    /// Registers the player at startup; if no tagged player exists yet, a null transform is
-    /// registered.
+    /// Registers the player at startup; if no tagged player exists yet, nothing is registered.
     /// </summary>
     private void Awake()
     {
@@ -150,7 +149,7 @@ public class RaceManager : MonoBehaviour
     public void RegisterRacer(Transform transform)
     {
 
-        if (!RacersTransforms.Contains(transform))
+        if (transform != null && !RacersTransforms.Contains(transform))
         {
             RacersTransforms.Add(transform);
 

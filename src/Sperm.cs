@@ -131,9 +131,9 @@ public class Sperm : MonoBehaviour {
     // A press that starts inside the bottom-left square of side 0.35 × screen height turns on
     // turbo. On a 1080-pixel-high screen that square is 378 pixels wide and tall.
     maxIgnoreXY = turboButtonPercentage * Screen.height;
-    // Holds one elapsed-time counter per finger index, so only finger indices 0 and 1 are valid.
-    // The Space key uses index 1.
-    stationaryTime = new float[2];
+    // Holds one elapsed-time counter per finger index, for up to ten fingers. The Space key uses
+    // index 1.
+    stationaryTime = new float[10];
   }
 
   public void ReapplyPinchValues() {
@@ -505,8 +505,8 @@ public class Sperm : MonoBehaviour {
     if (Time.timeScale > 0) {
       if (SettingsAppliedValues.turboOption == 1) {
         // With turbo option 1, a horizontal swipe faster than 50 pixels per second turns turbo on,
-        // and a slower one turns it off.
-        float swipeVelocity = ((fingerPos.x - prevFingerPos.x) / elapsedTime);
+        // and a slower one turns it off; the speed is this frame's travel over this frame's time.
+        float swipeVelocity = ((fingerPos.x - prevFingerPos.x) / Time.deltaTime);
         if (inTurboMode == true) {
           if (swipeVelocity <= velocityThreshold) {
             DisableTurboMode();
@@ -514,6 +514,7 @@ public class Sperm : MonoBehaviour {
         } else {
           if (swipeVelocity > velocityThreshold) {
             EnableTurboMode();
+            turboFingerIndex = fingerIndex;
           }
         }
       }

@@ -144,10 +144,13 @@ public class SpermController : MonoBehaviour {
     public void Restart()
     {
         this.Sperm.position = new Vector3(0, 2.8f, Sperm.position.z);
-        this.firstBoost = true;
         // Multiplying by 4 restores the boost speed only if the previous boost had already divided
         // it; otherwise 40 would become 160.
-        this.speed = this.speed * 4.0f;
+        if (!this.firstBoost)
+        {
+            this.speed = this.speed * 4.0f;
+        }
+        this.firstBoost = true;
         this.boostTimeSpent = 0;
         this.MovingRight = false;
         this.Sperm.rigidbody.velocity = new Vector3(0, 0, 0);

@@ -147,10 +147,13 @@ public class SpermController2d : MonoBehaviour
     public void Restart()
     {
         this.Sperm.position = new Vector3(0, 2.8f, Sperm.position.z);
-        this.firstBoost = true;
         // Multiplying by 4 restores the boost speed only when the previous boost had already
-        // divided it.
-        this.speed = this.speed * 4.0f;
+        // divided it; a boost still running keeps its speed.
+        if (!this.firstBoost)
+        {
+            this.speed = this.speed * 4.0f;
+        }
+        this.firstBoost = true;
         this.boostTimeSpent = 0;
         this.MovingRight = false;
         this.Sperm.rigidbody2D.velocity = new Vector2(0, 0);

@@ -10,8 +10,7 @@ public class StationaryWBC : WBCbase {
 	
 	// Update is called once per frame
 	void Update () {
-        // Plays the sighting sound once on first view; visibleItem stays true, so the stop branch
-        // repeats every frame while hidden.
+        // Plays the sighting sound when it comes into view and stops it when it leaves.
         if (this.renderer != null && renderer.isVisible && !visibleItem)
         {
             visibleItem = true;
@@ -19,6 +18,7 @@ public class StationaryWBC : WBCbase {
         }
         else if (this.renderer != null && !renderer.isVisible && visibleItem)
         {
+            visibleItem = false;
             AudioManager.StopPlayingSound(GameConstants.GAME_SOUNDS.WB_SEEN);
         }
 	}

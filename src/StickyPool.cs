@@ -123,15 +123,14 @@ public class StickyPool : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Surface height is the pool centre plus half its scaled sprite height. The y position is
-	/// multiplied by localScale.y, so with y = 4, scale 2 and sprite height 3 the surface lands at
-	/// 8 + 3 = 11, not 4 + 3.
+	/// Surface height is the pool centre plus half its scaled sprite height, so with y = 4, scale 2
+	/// and sprite height 3 the surface lands at 4 + 3.
 	/// </summary>
 	void CalculatePoolSurfaceCoordinates ()
 	{
 		SpriteRenderer poolCashedSpriteRenderer = m_CashedTransform.GetComponent<SpriteRenderer> ();
 		float spriteHeight = poolCashedSpriteRenderer.sprite.bounds.size.y * m_CashedTransform.localScale.y;
-		float spriteYPosition = m_CashedTransform.position.y * m_CashedTransform.localScale.y;
+		float spriteYPosition = m_CashedTransform.position.y;
 		poolSurfaceCoordinates.x = 0f;
 		poolSurfaceCoordinates.y = spriteYPosition + spriteHeight / 2f;
 	}
@@ -145,7 +144,7 @@ public class StickyPool : MonoBehaviour {
 		SpriteRenderer poolCashedSpriteRenderer = m_CashedTransform.GetComponent<SpriteRenderer> ();
 		float spriteWidth = poolCashedSpriteRenderer.sprite.bounds.size.x * m_CashedTransform.localScale.x;
 		float spriteHeight = poolCashedSpriteRenderer.sprite.bounds.size.y * m_CashedTransform.localScale.y;
-		float spriteYPosition = m_CashedTransform.position.y * m_CashedTransform.localScale.y;
+		float spriteYPosition = m_CashedTransform.position.y;
 
 		for (int i = 0; i < explodingBubblesPrefabs.Count; i ++)
 		{
@@ -279,7 +278,7 @@ public class StickyPool : MonoBehaviour {
 			// second. Once it is within 0.1 of the surface, the side sprites are hidden.
 			spermExitPosition = Mathf.SmoothDampAngle(spermExitPosition, poolSurfaceCoordinates.y, ref strethchVelocity, 1f);
 
-			if(Mathf.Abs(poolSurfaceCoordinates.y) - Mathf.Abs(spermExitPosition) < 0.1f)
+			if(Mathf.Abs(poolSurfaceCoordinates.y - spermExitPosition) < 0.1f)
 			{
 				DeactivateSpriteStretchRenderer();
 			}

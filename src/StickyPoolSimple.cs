@@ -50,7 +50,7 @@ public class StickyPoolSimple : MonoBehaviour {
 	{
 		SpriteRenderer poolCashedSpriteRenderer = m_CashedTransform.GetComponent<SpriteRenderer> ();
 		float spriteHeight = poolCashedSpriteRenderer.sprite.bounds.size.y * m_CashedTransform.localScale.y;
-		float spriteYPosition = m_CashedTransform.position.y * m_CashedTransform.localScale.y;
+		float spriteYPosition = m_CashedTransform.position.y;
 		poolSurfaceCoordinates.x = 0f;
 		poolSurfaceCoordinates.y = spriteYPosition + spriteHeight / 2f;
 	}
@@ -60,7 +60,7 @@ public class StickyPoolSimple : MonoBehaviour {
 		SpriteRenderer poolCashedSpriteRenderer = m_CashedTransform.GetComponent<SpriteRenderer> ();
 		float spriteWidth = poolCashedSpriteRenderer.sprite.bounds.size.x * m_CashedTransform.localScale.x;
 		float spriteHeight = poolCashedSpriteRenderer.sprite.bounds.size.y * m_CashedTransform.localScale.y;
-		float spriteYPosition = m_CashedTransform.position.y * m_CashedTransform.localScale.y;
+		float spriteYPosition = m_CashedTransform.position.y;
 		
 		for (int i = 0; i < explodingBubblesPrefabs.Count; i ++)
 		{

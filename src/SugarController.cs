@@ -75,7 +75,7 @@ public class SugarModel{
 	}
 
 	public void Increment(int value){
-		this.count ++;
+		this.count += value;
 	}
 	
 }

@@ -24,10 +24,14 @@ public class UIActionsManager : MonoBehaviour {
 		if(FBInviteObject==null)FBInviteObject = GameObject.Find("InviteBtn");
 		
 		// Subscribed before FBInit so a login finishing during init still refreshes the buttons;
-		// never unsubscribed, so each Awake adds another handler.
+		// removed again in OnDestroy.
 		FBManager.FBLoginEvent += RefreshFbButtons;
 		FBManager.FBInit();
 		RefreshFbButtons();
+	}
+	
+	void OnDestroy(){
+		FBManager.FBLoginEvent -= RefreshFbButtons;
 	}
 	
 	protected void PlayClickSound(){
@@ -102,8 +106,7 @@ public class UIActionsManager : MonoBehaviour {
 	public void FBInviteFriends(){
 		PlayClickSound();
 		FBManager.InviteFriends();
-		// Handlers are added on every invite tap and each removes only itself when it fires, so a
-		// result that raises just one event leaves the other subscribed.
+		// Handlers are added on every invite tap and whichever fires removes both.
 		FBManager.FBInviteEvent += FBInviteHandler;
 		FBManager.FBCancelInviteEvent += FBCancelInviteHandler;
 		GameStatsManager.Instance.FBInviteFriendsEvent();
@@ -122,6 +125,7 @@ public class UIActionsManager : MonoBehaviour {
         	}
 		}
 		FBManager.FBInviteEvent -= FBInviteHandler;
+		FBManager.FBCancelInviteEvent -= FBCancelInviteHandler;
 	}
 	private void FBCancelInviteHandler(){
 		if(LevelManager.Instance.CurrentGameState == GameConstants.GameStates.PAUSED || (PlayerManager.Instance.GetPlayer()==null && LevelManager.Instance.CurrentGameState!=GameConstants.GameStates.PAUSED )   ){
@@ -133,6 +137,7 @@ public class UIActionsManager : MonoBehaviour {
         	}
 		}
 		FBManager.FBCancelInviteEvent -= FBCancelInviteHandler;
+		FBManager.FBInviteEvent -= FBInviteHandler;
 	}
 	
 	public void FBShareAction(){

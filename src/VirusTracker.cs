@@ -13,15 +13,15 @@ public class VirusTracker : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Only a higher-priority virus replaces the current one and returns true. An equal-priority
-	/// virus returns false but increments the stack count.
+	/// With no current virus, or with a lower-priority one, the new virus takes its place and returns
+	/// true. An equal-priority virus returns false but increments the stack count.
 	/// </summary>
 	public bool canApplyVirus(VirusBase newVirus) {
 		int currentPriority = (currentVirus == null) ? 0 : currentVirus.Priority();
 		if (newVirus.Priority() < currentPriority) {
 			return false;
 		}
-		if (newVirus.Priority() > currentPriority) {
+		if (currentVirus == null || newVirus.Priority() > currentPriority) {
 			if (currentVirus != null) {
 				currentVirus.EffectTimeFinished();
 			}

@@ -122,10 +122,10 @@ public class WebSoundManager : MonoBehaviour
 		else
 		{
 			Destroy(gameObject);
+			// A duplicate leaves the static sources with the survivor.
+			return;
 		}
 
-        // Still true after the else branch, so a duplicate also runs StartUpThings before its
-        // pending Destroy takes effect and reassigns the static sources to components on itself.
         if (created)
         {
            StartUpThings();
@@ -245,17 +245,19 @@ public class WebSoundManager : MonoBehaviour
 
 	
 	/// <summary>
-	/// Only records the request and makes sure a manager exists; playback happens at the end of
-	/// StartUpThings.
+	/// Records the request and makes sure a manager exists; a new manager plays at the end of
+	/// StartUpThings, an existing one plays now while in a menu.
 	/// </summary>
 	public static void PlayMenuSound()
 	{
 		playMainMenuMusicForOnce = true;
-		// When a manager already exists, nothing is started here; the flag is only read during
-		// StartUpThings.
 		if(!created)
 		{
 			CreateAndAttachToScene();
+		}
+		else if(playMusic && inMenu)
+		{
+			PlayMenuSoundActual();
 		}
 	}
 	
@@ -543,15 +545,14 @@ public class WebSoundManager : MonoBehaviour
 
         if (swimingState == GameConstants.PLAYER_SWIM_STATE.FAST)
         {
-            // In this branch and in the else, Play starts the clip from the beginning again.
-            // Calling this every frame with an unchanged state therefore keeps restarting the
-            // loop.
+            // Play starts the clip from the beginning again, so it is called only when the loop
+            // stopped or the clip changes; an unchanged state leaves the playing loop alone.
             if (swimAudioSource.clip == swimFast && !swimAudioSource.isPlaying)
             {
                 swimAudioSource.Play();
                 return;
             }
-            else
+            else if (swimAudioSource.clip != swimFast)
             {
                 swimAudioSource.clip = swimFast;
                 swimAudioSource.Play();
@@ -566,7 +567,7 @@ public class WebSoundManager : MonoBehaviour
                 swimAudioSource.Play();
                 return;
             }
-            else
+            else if (swimAudioSource.clip != swimSick)
             {
                 swimAudioSource.clip = swimSick;
                 swimAudioSource.Play();
@@ -581,7 +582,7 @@ public class WebSoundManager : MonoBehaviour
                 swimAudioSource.Play();
                 return;
             }
-            else
+            else if (swimAudioSource.clip != swimNormal)
             {
                 swimAudioSource.clip = swimNormal;
                 swimAudioSource.Play();

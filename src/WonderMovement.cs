@@ -17,6 +17,9 @@ public class WonderMovement : MonoBehaviour
  
     // Random point
     private Vector3 wayPoint;
+
+    // Where the current direction was picked
+    private Vector3 wanderStart;
  
     void Awake()
     {
@@ -35,9 +38,9 @@ public class WonderMovement : MonoBehaviour
         // Move our position a step closer to the target.
 		m_CashedTransform.position += m_CashedTransform.TransformDirection(wayPoint) * Speed * Time.deltaTime;
  
-        // Picks a new random direction once the object is more than 2 units from the wayPoint
-        // treated as a world point.
-        if ((m_CashedTransform.position - wayPoint).magnitude > 2f)
+        // Picks a new random direction once the object is more than 2 units from where it took the
+        // current one.
+        if ((m_CashedTransform.position - wanderStart).magnitude > 2f)
         {
             Wander();
         }
@@ -48,5 +51,6 @@ public class WonderMovement : MonoBehaviour
     {
         // Both axes in -Range..Range, z kept at 0 for the 2D plane.
         wayPoint = new Vector3(Random.Range(-Range, Range), Random.Range(-Range, Range), 0f);
+        wanderStart = m_CashedTransform.position;
     }
 }

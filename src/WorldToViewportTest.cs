@@ -13,8 +13,9 @@ public class WorldToViewportTest : MonoBehaviour {
     
     // Update is called once per frame
 	void Update () {
-        Vector3 temp = Camera.main.WorldToScreenPoint(transform.position);
-        // Moves the point by half the virtual screen size, e.g. 1280x720 gives (640,360).
+        // Screen pixels scaled to NGUI virtual units, then moved by half the virtual screen size,
+        // e.g. 1280x720 gives (640,360).
+        Vector3 temp = Camera.main.WorldToScreenPoint(transform.position) * (height / Screen.height);
         Vector3 modifiervect = new Vector3(width, height, 0) / 2;
         temp -= modifiervect;
         if (otherTransform != null)

@@ -101,10 +101,9 @@ public class YellowVirus : EnemyRangeVirus {
     }
     public void StopCurrentAnimation()
     {
-        // animator is read before the null check, so a missing Animator throws here.
-        this.initialAnimatorSpeed = this.animator.speed;
         if (this.animator != null)
         {
+            this.initialAnimatorSpeed = this.animator.speed;
             this.animator.animation.Stop();
         }
     }

@@ -35,9 +35,9 @@ public class YummySugarLabel : MonoBehaviour
         }
         else
         {
-            // Disables Update when no player exists, but SetInitialPosition still runs and reads
-            // the null target and cameras.
+            // No player to start over: Update is disabled and there is no position to set.
             enabled = false;
+            return;
         }
         SetInitialPosition();
     }
@@ -61,7 +61,7 @@ public class YummySugarLabel : MonoBehaviour
 	    	UnityEngine.Vector3 desired = UnityEngine.Camera.main.WorldToScreenPoint(target.transform.position);
 	        UnityEngine.Camera uiCamera = NGUITools.FindCameraForLayer(this.gameObject.layer);
 	        UnityEngine.Vector3 uiPos = uiCamera.ScreenToWorldPoint(desired);
-	        base.transform.localPosition = desired;
+	        base.transform.position = uiPos;
     	}
     }
     

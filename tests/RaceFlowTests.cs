@@ -321,13 +321,28 @@ public class RaceFlowTests : IDisposable
 		}
 		string shown = TestSupport.Play("show");
 		string hidden = TestSupport.Play("click HideHintBtn", "show");
+		float blinking = GameObject.Find("BlinkingLight").GetComponent<Animator>().speed;
+		RuntimePlatform platform = Application.platform;
+		Application.platform = RuntimePlatform.Android;
+		string mobile;
+		try
+		{
+			TestSupport.StartHost(2);
+			mobile = TestSupport.Play("show");
+		}
+		finally
+		{
+			Application.platform = platform;
+		}
 
 		Assert.True(high - low > 0.5f, "bobbed " + (high - low));
-		Assert.Equal(0f, GameObject.Find("BlinkingLight").GetComponent<Animator>().speed);
+		Assert.Equal(0f, blinking);
 		Assert.True(dripped);
-		Assert.Contains("MobileHint: ", shown);
-		Assert.DoesNotContain("PCWebHint: ", shown);
-		Assert.DoesNotContain("MobileHint: ", hidden);
+		Assert.Contains("PCWebHint: ", shown);
+		Assert.DoesNotContain("MobileHint: ", shown);
+		Assert.DoesNotContain("PCWebHint: ", hidden);
+		Assert.Contains("MobileHint: ", mobile);
+		Assert.DoesNotContain("PCWebHint: ", mobile);
 	}
 
 	[Fact]

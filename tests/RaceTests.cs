@@ -137,7 +137,7 @@ public class RaceTests
 
 	[Theory]
 	[InlineData(142f, Level.LosingReasonEnum.Acid_Pond_Hit)]
-	[InlineData(197f, Level.LosingReasonEnum.Virus_Hit)]
+	[InlineData(195f, Level.LosingReasonEnum.Virus_Hit)]
 	[InlineData(217f, Level.LosingReasonEnum.Tentacle)]
 	[InlineData(234f, Level.LosingReasonEnum.Acid_Pond_Hit)]
 	public void SteeringDownIntoAKillerLosesTheRace(float diveAt, Level.LosingReasonEnum reason)
