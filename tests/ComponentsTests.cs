@@ -144,6 +144,13 @@ public class ComponentsTests
 		GameObject racer = Obj("Racer", 0f, 0f);
 		racer.AddComponent<Rigidbody2D>();
 		racer.AddComponent<OtherSperm>();
+		// An attacker charges the player who is inside its trigger.
+		player.AddComponent<BoxCollider2D>();
+		GameObject attacker = Obj("Attacker", 0f, -4f);
+		attacker.AddComponent<Rigidbody2D>();
+		attacker.AddComponent<CircleCollider2D>().radius = 25f;
+		attacker.GetComponent<CircleCollider2D>().isTrigger = true;
+		attacker.AddComponent<OtherSperm>().attacker = true;
 
 		string log = TestSupport.Capture(() => Engine.RunSeconds(1f));
 
@@ -152,6 +159,7 @@ public class ComponentsTests
 		Assert.True(lagger == null);
 		Assert.Contains("Racer got route 0 will attack: False", log);
 		Assert.True(racer.transform.position.x > 1f && racer.transform.position.y > 0f, "racer at " + racer.transform.position);
+		Assert.True(attacker.transform.position.x > 10f && attacker.transform.position.y > -3f, "attacker at " + attacker.transform.position);
 	}
 
 	[Fact]
@@ -283,7 +291,8 @@ public class ComponentsTests
 	{
 		MainCamera(new Vector3(0f, 0f, -10f));
 		GameObject uiRoot = Obj("UI Root", 0f, 0f);
-		uiRoot.AddComponent<UIRoot>();
+		// A UI half the screen's pixel height.
+		uiRoot.AddComponent<UIRoot>().manualHeight = 360;
 		GameObject item = Obj("itemitemitem", 0f, 0f);
 		item.transform.parent = uiRoot.transform;
 		WorldToViewportTest viewport = Obj("Tracked", 0f, 0f).AddComponent<WorldToViewportTest>();
@@ -307,9 +316,9 @@ public class ComponentsTests
 		});
 		LevelManager.Instance.CurrentLevel.LevelNumber = levelNumber;
 
-		// The UI point follows the object's screen point, from the middle of a 1280 x 720 UI.
-		Assert.Equal(1280f, viewport.width);
-		Assert.Equal(720f, viewport.height);
+		// The UI point follows the object's screen point, from the middle of a 640 x 360 UI.
+		Assert.Equal(640f, viewport.width);
+		Assert.Equal(360f, viewport.height);
 		Assert.Equal(0f, item.transform.localPosition.x, 3);
 		Assert.Equal(0f, item.transform.localPosition.y, 3);
 		Assert.Contains("Center: (0.5, 0.5, 0.0), Extents: (0.5, 0.5, 0.0)", log);

@@ -370,6 +370,8 @@ public class HomeMenuTests : IDisposable
 
 		Assert.Contains("Level01 (" + level1 + ")", Line(show, "buttons:"));
 		Assert.Contains("Level02 (" + level2 + ")", Line(show, level2 == "Locked" ? "disabled:" : "buttons:"));
+		// Level 2 has never been played, so level 3, gated on it, stays locked.
+		Assert.Contains("Level03 (Locked)", Line(show, "disabled:"));
 	}
 
 	[Theory]

@@ -209,6 +209,8 @@ public class RaceFlowTests : IDisposable
 		Assert.NotNull(GameObject.Find("flashHolder"));
 		TestSupport.Play("wait 3", "release");
 		Level.Energy.reduceUnitsBy(Level.LosingReasonEnum.None, 40f);
+		Parallax3D.InternalTransformData layer = GameObject.Find("Parallax").GetComponent<Parallax3D>().transformationArray[0];
+		bool swapped = layer.inversed;
 
 		string shown = TestSupport.Play("click PauseBtn", "click LatestSavePointBtn", "show");
 
@@ -216,7 +218,21 @@ public class RaceFlowTests : IDisposable
 		Assert.Equal(energyThere, Level.Energy.GetEnergyValue(), 0.5f);
 		Assert.Null(HostGame.FindActive("PausedMenu"));
 		Assert.Equal(1f, Time.timeScale);
+		Assert.True(swapped);
+		Assert.False(layer.inversed);
 		Assert.Contains("ResumeBtn", Line(TestSupport.Play("click PauseBtn", "show"), "buttons"));
+
+		// With the player gone the button spawns a new one there, free to collide; so does a respawn
+		// in the frame the old player is destroyed.
+		TestSupport.Play("click ResumeBtn");
+		PlayerManager.Instance.destroyPlayer();
+		TestSupport.Play("frames 1", "click PauseBtn", "click LatestSavePointBtn", "wait 0.5");
+		Assert.Equal(savePointX, Player.transform.position.x, 0.5f);
+		Assert.True(Player.GetComponent<Collider2D>().enabled);
+		PlayerManager.Instance.destroyPlayer();
+		PlayerManager.Instance.ReCreatePlayer();
+		TestSupport.Play("frames 1");
+		Assert.NotNull(Player);
 	}
 
 	// J24
@@ -274,6 +290,44 @@ public class RaceFlowTests : IDisposable
 	}
 
 	[Fact]
+	public void AParallaxLayerBuiltFromChildSpritesWrapsAsTheCameraPasses()
+	{
+		TestSupport.Fresh();
+		GameObject camera = new GameObject("Camera");
+		camera.tag = "MainCamera";
+		camera.AddComponent<Camera>().fieldOfView = 60f;
+		camera.transform.position = new Vector3(0f, 0f, -10f);
+		// Two pieces 50 wide side by side, x -25 to 75; the layer itself has no renderer.
+		GameObject layer = new GameObject("ChildLayer");
+		layer.transform.position = new Vector3(0f, 0f, 20f);
+		for (int i = 0; i < 2; i++)
+		{
+			GameObject piece = new GameObject("Piece" + (i + 1));
+			piece.transform.parent = layer.transform;
+			piece.transform.position = new Vector3(50f * i, 0f, 20f);
+			piece.transform.localScale = new Vector3(50f, 10f, 1f);
+			piece.AddComponent<SpriteRenderer>().sprite = SceneKit.BlankSprite();
+		}
+		Parallax3D.InternalTransformData data = new Parallax3D.InternalTransformData();
+		data.transform = layer.transform;
+		data.zDistance = 20f;
+		data.randomTransforms = new List<Parallax3D.RandomTransform>();
+		GameObject parallax = new GameObject("Parallax");
+		parallax.SetActive(false);
+		parallax.AddComponent<Parallax3D>().transformationArray.Add(data);
+		parallax.SetActive(true);
+
+		for (int frame = 0; frame < 40; frame++)
+		{
+			camera.transform.position += new Vector3(4f, 0f, 0f);
+			Engine.Step();
+		}
+
+		// Once out of view on the left, the layer leaps to the right of its copy.
+		Assert.True(layer.transform.position.x > 150f, "layer at " + layer.transform.position.x);
+	}
+
+	[Fact]
 	public void TheCullingHelpersShowOnlyTheCoursePiecesNearThePlayer()
 	{
 		StartRace();
@@ -302,6 +356,14 @@ public class RaceFlowTests : IDisposable
 		Assert.Null(GameObject.Find("Plant12"));
 		Assert.True(stoneColliders[0].enabled);
 		Assert.False(stoneColliders[1].enabled);
+
+		// Far on and back again: the first plant goes and comes back.
+		Player.transform.position = new Vector3(200f, 0f, 0f);
+		TestSupport.Play("wait 1");
+		Assert.Null(GameObject.Find("Plant1"));
+		Player.transform.position = new Vector3(0f, 0f, 0f);
+		TestSupport.Play("wait 1");
+		Assert.NotNull(GameObject.Find("Plant1"));
 	}
 
 	[Fact]
@@ -338,6 +400,7 @@ public class RaceFlowTests : IDisposable
 		Assert.True(high - low > 0.5f, "bobbed " + (high - low));
 		Assert.Equal(0f, blinking);
 		Assert.True(dripped);
+		Assert.Equal("Foreground", GameObject.Find("AcidParticles").GetComponent<ParticleSystemRenderer>().sortingLayerName);
 		Assert.Contains("PCWebHint: ", shown);
 		Assert.DoesNotContain("MobileHint: ", shown);
 		Assert.DoesNotContain("PCWebHint: ", hidden);

@@ -4,7 +4,10 @@
  * (J19). Then the rules the race rests on: EnergyModel's raise, reduce and clamp with the lost event
  * at 0, and RaceManager's ranking by distance and finishing positions.
  */
+using System;
+using System.Collections.Generic;
 using System.Linq;
+using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -95,16 +98,33 @@ public class RaceTests
 		TestSupport.Play("wait 2");
 		float turboSpeed = (Player.transform.position.x - x) / 2f;
 		float turboDrain = drained;
+		string cornerSprite = turbo.spriteName;
+		float energyShare = CurrentLevel.Energy.GetEnergyValue() / EnergyModel.MAX_UNITS;
+		float barFill = GameObject.Find("BlueBar").GetComponent<UISprite>().fillAmount;
+		// Sounds switched off mid-swim: the release still stops the swim loop, and no new one starts.
+		UIActionsManager actions = GameObject.Find("Setup").GetComponent<UIActionsManager>();
+		actions.EnableDisableSound();
+		string soundOff = TestSupport.Play("release", "press 900 400", "wait 1");
+		actions.EnableDisableSound();
+		// Turbo option 1: a steady swipe of 6 px a frame is turbo all along, and lifting the finger ends it.
+		SettingsAppliedValues.turboOption = 1;
+		TestSupport.Play("release", "press 900 400", "wait 1", "move 960 400");
+		string swipeSprite = turbo.spriteName;
+		TestSupport.Play("release");
+		SettingsAppliedValues.turboOption = 0;
 
 		Assert.Contains("[FMOD] start event:/sx/sperm/swim_normal", normal);
 		Assert.InRange(normalSpeed, 3f, 6f);
 		Assert.InRange(normalDrain, 1.5f, 2.5f);
 		Assert.Contains("[FMOD] start event:/sx/sperm/swim_fast", fast);
-		Assert.Equal("TurboBtnPressed", turbo.spriteName);
+		Assert.Equal("TurboBtnPressed", cornerSprite);
 		Assert.True(turboSpeed > normalSpeed + 1f);
 		Assert.InRange(turboDrain, 5.5f, 6.5f);
-		Assert.Equal(CurrentLevel.Energy.GetEnergyValue() / EnergyModel.MAX_UNITS,
-			GameObject.Find("BlueBar").GetComponent<UISprite>().fillAmount, 2);
+		Assert.Contains("[FMOD] stop event:/sx/sperm/swim_fast", soundOff);
+		Assert.DoesNotContain("[FMOD] start event:/sx/sperm/swim", soundOff);
+		Assert.Equal("TurboBtnPressed", swipeSprite);
+		Assert.Equal("TurboBtn", turbo.spriteName);
+		Assert.Equal(energyShare, barFill, 2);
 	}
 
 	[Fact]
@@ -114,14 +134,16 @@ public class RaceTests
 		StartSwimming(1);
 		float raised = 0f;
 		CurrentLevel.Energy.OnEnergyIncrement += amount => raised += amount;
+		// The first sugar on the roof is worth two.
+		GameObject.Find("Sugar3").GetComponent<SugarMolecule>().contributionValue = 2;
 
 		// Along the roof: sugars at x 18, 43 and 65, then the group at 83 that shows the yummy label.
 		string eaten = TestSupport.Play("wait 18", "show");
 
 		Assert.Contains("[FMOD] one-shot event:/sx/sperm/eatsugar", eaten);
 		Assert.Contains("Yummy: Yummy!", eaten);
-		Assert.Contains("sugars: 4 (bank 0)", eaten);
-		Assert.Equal(4 * Player.GetComponent<Sperm>().unitsForSugar, raised);
+		Assert.Contains("sugars: 5 (bank 0)", eaten);
+		Assert.Equal(5 * Player.GetComponent<Sperm>().unitsForSugar, raised);
 		Assert.True(GameObject.Find("EnergyGlow").GetComponent<Animator>().GetBool("Pulse"));
 
 		string finished = TestSupport.Play("wait 60", "show");
@@ -188,7 +210,15 @@ public class RaceTests
 		Player.transform.position = GameObject.Find("ArmorPowerUp").transform.position - new Vector3(1f, 0f, 0f);
 		TestSupport.Play("frames 10");
 		Assert.True(Player.GetComponent<VirusTracker>().ArmorOn);
-		Player.transform.position = GameObject.Find("RedVirus").transform.position - new Vector3(1.5f, 0f, 0f);
+		// Once the player has come in range, the red virus wanders off its spot.
+		Transform red = GameObject.Find("RedVirus").transform;
+		Vector3 redStart = red.position;
+		Player.transform.position = redStart - new Vector3(8f, 0f, 0f);
+		TestSupport.Play("frames 1");
+		Player.transform.position = redStart - new Vector3(170f, 0f, 0f);
+		TestSupport.Play("wait 2");
+		Assert.True(Vector3.Distance(red.position, redStart) > 1f, "red virus at " + red.position);
+		Player.transform.position = red.position - new Vector3(1.5f, 0f, 0f);
 		TestSupport.Play("frames 30");
 		Assert.False(Player.GetComponent<Sperm>().DeadSperm);
 
@@ -197,6 +227,29 @@ public class RaceTests
 		rival.GetComponent<Rigidbody2D>().velocity = new Vector2(0f, -5f);
 		TestSupport.Play("frames 30");
 		Assert.False(rival.GetComponent<Collider2D>().enabled);
+	}
+
+	[Fact]
+	public void BothAcidPoolsPutTheirBubblesOnTheirSurfaceWhateverTheirHeightAndScale()
+	{
+		TestSupport.StartHost(2);
+		foreach (Type poolType in new[] { typeof(StickyPoolSimple), typeof(StickyPool) })
+		{
+			GameObject pool = new GameObject("ScaledPool");
+			pool.SetActive(false);
+			pool.transform.position = new Vector3(300f, -6f, 0f);
+			pool.transform.localScale = new Vector3(6f, 2f, 1f);
+			pool.AddComponent<SpriteRenderer>().sprite = SceneKit.BlankSprite();
+			pool.AddComponent<BoxCollider2D>();
+			FieldInfo bubbles = poolType.GetField("explodingBubblesPrefabs");
+			((List<GameObject>)bubbles.GetValue(pool.AddComponent(poolType))).Add(Resources.Load("Race/AcidBubble") as GameObject);
+			pool.SetActive(true);
+
+			// The surface is one unit (half of the twice-scaled sprite) above the pool's centre; a
+			// one-unit bubble is lowered by its scale, so it sits centred on the surface.
+			Transform bubble = pool.GetComponentsInChildren<Transform>().First(child => child.name.StartsWith("AcidBubble"));
+			Assert.Equal(-5f, bubble.position.y, 3);
+		}
 	}
 
 	[Fact]

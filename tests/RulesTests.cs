@@ -93,5 +93,8 @@ public class RulesTests
 		Assert.Equal(4, loaded.LevelNumber);
 		Assert.Equal(2, loaded.PlayerRank);
 		Assert.Equal(40f, (float)loaded.getCorrespondingSavePointModel(10, 2).GetValueForProperty(GameConstants.ENERGY_KEY));
+		// The energy is not stored; starting the loaded level again fills it.
+		loaded.LevelNumber = 5;
+		Assert.Equal(EnergyModel.MAX_UNITS, loaded.Energy.GetEnergyValue());
 	}
 }

@@ -2,7 +2,7 @@
  * Stand-ins for UnityEngine's Renderer, SpriteRenderer, MeshRenderer and ParticleSystemRenderer
  * (not the real library). Nothing is drawn: a renderer has bounds (centred on the object, sized by
  * its lossy scale times the sprite size, or 1x1x1 for non-sprite renderers), sorting settings, a
- * material, and isVisible = its bounds meet Camera.main's view.
+ * material, and isVisible = it has something to draw and its bounds meet Camera.main's view.
  */
 using System;
 using System.Collections.Generic;
@@ -64,7 +64,8 @@ namespace UnityEngine
 		{
 			get
 			{
-				if (!enabled || !gameObject.activeInHierarchy)
+				// A sprite renderer without a sprite draws nothing, so it is never visible.
+				if (!enabled || !gameObject.activeInHierarchy || LocalSize == Vector3.zero)
 					return false;
 				Camera cam = Camera.main;
 				return cam != null && GeometryUtility.TestPlanesAABB(GeometryUtility.CalculateFrustumPlanes(cam), bounds);
