@@ -1,6 +1,6 @@
 /*
- * The web sound backend, played through the host as the web player (J27); then the components that a
- * scene may hold but the game's own scenes don't (J28): each test builds a few objects on the engine
+ * The web sound backend, played through the host as the web player; then the components that a
+ * scene may hold but the game's own scenes don't: each test builds a few objects on the engine
  * stand-in, runs frames with the input the components read, and checks what they do (positions, object
  * counts, Time.timeScale, printed lines).
  */

@@ -1,5 +1,5 @@
 /*
- * The home screen and the level menu (jobs J1 to J13 and J24), played through the host's scenes with
+ * The home screen and the level menu, played through the host's scenes with
  * typed commands; then the rules they rest on: FileReader's sections and comment lines, the level
  * grid's states from PlayerPrefs, and the lives gate on opening a level.
  */
@@ -31,7 +31,7 @@ public class HomeMenuTests : IDisposable
 	// ---- Home (scene 0) ----
 
 	[Fact]
-	public void J1_StartInstallsAnalyticsSendsOpenGameAndPagesAndPlaysMenuMusic()
+	public void StartInstallsAnalyticsSendsOpenGameAndPagesAndPlaysMenuMusic()
 	{
 		// Once per run, as at a new start of the program.
 		typeof(GlobalTransform).GetField("initialized", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, false);
@@ -59,7 +59,7 @@ public class HomeMenuTests : IDisposable
 	}
 
 	[Fact]
-	public void J2_LivesHudShowsCountAndTimerAndClaimsALifeAfter300Seconds()
+	public void LivesHudShowsCountAndTimerAndClaimsALifeAfter300Seconds()
 	{
 		TestSupport.StartHost(0);
 		string full = TestSupport.Play("show");
@@ -81,7 +81,7 @@ public class HomeMenuTests : IDisposable
 	}
 
 	[Fact]
-	public void J3_MusicAndSoundTogglesAreStoredAndMusicStopsAndStarts()
+	public void MusicAndSoundTogglesAreStoredAndMusicStopsAndStarts()
 	{
 		TestSupport.StartHost(0);
 		string off = TestSupport.Play("click OptionsBtn", "click SoundBtn", "show");
@@ -101,7 +101,7 @@ public class HomeMenuTests : IDisposable
 	}
 
 	[Fact]
-	public void J4_OptionsPanelTogglesAndAboutDialogOpensAndCloses()
+	public void OptionsPanelTogglesAndAboutDialogOpensAndCloses()
 	{
 		TestSupport.StartHost(0);
 		string closed = TestSupport.Play("show");
@@ -120,7 +120,7 @@ public class HomeMenuTests : IDisposable
 	[Theory]
 	[InlineData("More levels please", 1)]
 	[InlineData("", 0)]
-	public void J5_FeedbackSubmitSendsTheTextOnceAndNothingWhenEmpty(string text, int events)
+	public void FeedbackSubmitSendsTheTextOnceAndNothingWhenEmpty(string text, int events)
 	{
 		TestSupport.StartHost(0);
 		string open = TestSupport.Play("click OptionsBtn", "click FeedbackBtn", "show");
@@ -138,7 +138,7 @@ public class HomeMenuTests : IDisposable
 	}
 
 	[Fact]
-	public void J6_FacebookConnectSwapsButtonsSendsProfileAndStoresTheLogin()
+	public void FacebookConnectSwapsButtonsSendsProfileAndStoresTheLogin()
 	{
 		TestSupport.StartHost(0);
 		string login = TestSupport.Play("click OptionsBtn", "click FacebookBtn", "frames 1", "show");
@@ -156,7 +156,7 @@ public class HomeMenuTests : IDisposable
 	}
 
 	[Fact]
-	public void J7_EachInvitedFriendAddsALifePastTheCap()
+	public void EachInvitedFriendAddsALifePastTheCap()
 	{
 		Environment.SetEnvironmentVariable("FACEBOOK_STUB_INVITES", "a,b,c");
 		TestSupport.StartHost(0);
@@ -169,7 +169,7 @@ public class HomeMenuTests : IDisposable
 	}
 
 	[Fact]
-	public void J8_ShareLogsInFirstThenPostsAndReportsTheResult()
+	public void ShareLogsInFirstThenPostsAndReportsTheResult()
 	{
 		TestSupport.StartHost(0);
 		string log = TestSupport.Play("click OptionsBtn", "click ShareBtn", "frames 2", "show");
@@ -182,7 +182,7 @@ public class HomeMenuTests : IDisposable
 	}
 
 	[Fact]
-	public void J9_ClearPreferencesWipesTuningSugarBankAndLevelProgress()
+	public void ClearPreferencesWipesTuningSugarBankAndLevelProgress()
 	{
 		TestSupport.StartHost(0);
 		PlayerPrefs.SetFloat("XForceValue", 3f);
@@ -201,7 +201,7 @@ public class HomeMenuTests : IDisposable
 	}
 
 	[Fact]
-	public void J10_PlayOpensTheLevelMenu()
+	public void PlayOpensTheLevelMenu()
 	{
 		TestSupport.StartHost(0);
 
@@ -214,7 +214,7 @@ public class HomeMenuTests : IDisposable
 	// ---- Level menu (scene 1) ----
 
 	[Fact]
-	public void J11_GridShowsANumberedButtonPerLevelAndAFinishUnlocksTheNext()
+	public void GridShowsANumberedButtonPerLevelAndAFinishUnlocksTheNext()
 	{
 		TestSupport.StartHost(1);
 		string fresh = TestSupport.Play("show");
@@ -232,7 +232,7 @@ public class HomeMenuTests : IDisposable
 	}
 
 	[Fact]
-	public void J12_OpeningALevelShowsTheLoadingBarAndLoadsItsScene()
+	public void OpeningALevelShowsTheLoadingBarAndLoadsItsScene()
 	{
 		TestSupport.StartHost(1);
 
@@ -246,7 +246,7 @@ public class HomeMenuTests : IDisposable
 	}
 
 	[Fact]
-	public void J12_NoLivesPanelLeadsToTheSpermBankAndClosesBackToTheMenu()
+	public void NoLivesPanelLeadsToTheSpermBankAndClosesBackToTheMenu()
 	{
 		TestSupport.StartHost(1);
 		LoseAllLives();
@@ -265,7 +265,7 @@ public class HomeMenuTests : IDisposable
 	}
 
 	[Fact]
-	public void J12_AnInviteFromTheNoLivesPanelInARaceRestartsTheLevel()
+	public void AnInviteFromTheNoLivesPanelInARaceRestartsTheLevel()
 	{
 		Environment.SetEnvironmentVariable("FACEBOOK_STUB_INVITES", "11,22");
 		TestSupport.StartHost(2);
@@ -281,7 +281,7 @@ public class HomeMenuTests : IDisposable
 	}
 
 	[Fact]
-	public void J13_HomeButtonAndAndroidBackKeyLeaveTheMenuAndQuitFromHome()
+	public void HomeButtonAndAndroidBackKeyLeaveTheMenuAndQuitFromHome()
 	{
 		TestSupport.StartHost(1);
 		string home = TestSupport.Play("click HomeBtn", "show");
@@ -299,7 +299,7 @@ public class HomeMenuTests : IDisposable
 	}
 
 	[Fact]
-	public void J13_AndroidBackKeyPausesARace()
+	public void AndroidBackKeyPausesARace()
 	{
 		Application.platform = RuntimePlatform.Android;
 		TestSupport.StartHost(3);
@@ -309,10 +309,10 @@ public class HomeMenuTests : IDisposable
 		Assert.False(Engine.QuitRequested);
 	}
 
-	// ---- J24: a real restart of the program ----
+	// ---- A real restart of the program ----
 
 	[Fact]
-	public void J24_ProgressSurvivesARestartOfTheProgram()
+	public void ProgressSurvivesARestartOfTheProgram()
 	{
 		string prefs = Path.Combine(Path.GetTempPath(), "home-menu-restart-" + Guid.NewGuid() + ".prefs");
 		try

@@ -1,7 +1,7 @@
 /*
- * The race's flow after the start, through the host's race scene and typed commands: losing (J20),
- * pause and settings (J21), leaving and restarting (J22), save points (J23), the race's progress in
- * PlayerPrefs (J24), the scene helpers at work in a race (J25) and the performance score (J26). Then
+ * The race's flow after the start, through the host's race scene and typed commands: losing,
+ * pause and settings, leaving and restarting, save points, the race's progress in
+ * PlayerPrefs, the scene helpers at work in a race and the performance score. Then
  * the rules they rest on: the death-reason sentences, when pausing is allowed, the stored settings
  * and the performance bands.
  */
@@ -63,7 +63,7 @@ public class RaceFlowTests : IDisposable
 		return null;
 	}
 
-	// J20
+	// Losing
 	[Fact]
 	public void RunningOutOfEnergyShowsTheLostMenuWithAnEnergySentenceCostsALifeAndIsReported()
 	{
@@ -95,7 +95,7 @@ public class RaceFlowTests : IDisposable
 		Assert.Equal(4, LivesController.Instance.LivesNumber);
 	}
 
-	// J21
+	// Pause and settings
 	[Theory]
 	[InlineData("PauseBtn")]
 	[InlineData("StartLevelBtn")]
@@ -153,7 +153,7 @@ public class RaceFlowTests : IDisposable
 		return values.ToArray();
 	}
 
-	// J22
+	// Leaving and restarting
 	[Fact]
 	public void RestartingSpendsALifeAndStartsTheLevelAgain()
 	{
@@ -196,7 +196,7 @@ public class RaceFlowTests : IDisposable
 		Assert.Contains("level: 3", shown);
 	}
 
-	// J23
+	// Save points
 	[Fact]
 	public void TheLatestSavePointButtonPutsThePlayerBackThereWithItsEnergy()
 	{
@@ -235,7 +235,7 @@ public class RaceFlowTests : IDisposable
 		Assert.NotNull(Player);
 	}
 
-	// J24
+	// The race's progress in PlayerPrefs
 	[Fact]
 	public void TheRacesStarsFinishedFlagSugarBankAndLivesAreReadBackAfterARestart()
 	{
@@ -257,7 +257,7 @@ public class RaceFlowTests : IDisposable
 		Assert.Equal(4, LivesController.Instance.LivesNumber);
 	}
 
-	// J25
+	// The scene helpers at work in a race
 	[Fact]
 	public void TheCameraHelpersActAsThePlayerSwimsByThem()
 	{
@@ -424,7 +424,7 @@ public class RaceFlowTests : IDisposable
 		Assert.False(acid.GetComponent<SpriteRenderer>().enabled);
 	}
 
-	// J26
+	// The performance score
 	[Fact]
 	public void TheScoreSumsTheBandsOfTheIndicatorsSetupInstalled()
 	{

@@ -1,8 +1,8 @@
 /*
- * The race (scenes 2 to 11) played through the host as a player plays it: the level start (J14),
- * swimming (J15), sugar (J16), hazards and power-ups (J17), rivals and rank (J18) and the finish
- * (J19). Then the rules the race rests on: EnergyModel's raise, reduce and clamp with the lost event
- * at 0, and RaceManager's ranking by distance and finishing positions.
+ * The race (scenes 2 to 11) played through the host as a player plays it: the level start,
+ * swimming, sugar, hazards and power-ups, rivals and rank and the finish. Then the rules the race
+ * rests on: EnergyModel's raise, reduce and clamp with the lost event at 0, and RaceManager's ranking
+ * by distance and finishing positions.
  */
 using System;
 using System.Collections.Generic;
