@@ -206,8 +206,8 @@ public class ActivateDeactivateScript : MonoBehaviour {
 						// PhysicsEnableCheck only affects children whose collider was cached.
 						collidersCache.TryGetValue(child.GetInstanceID(),out collider);
 						if (collider != null) {
-							if (!(collider as Collider2D).enabled)
-								(collider as Collider2D).enabled = true;
+							if (!collider.enabled)
+								collider.enabled = true;
 						}
 					}
 				}
@@ -220,8 +220,8 @@ public class ActivateDeactivateScript : MonoBehaviour {
 					}else {
 						collidersCache.TryGetValue(child.GetInstanceID(),out collider);
 						if (collider != null) {
-							if ((collider as Collider2D).enabled)
-								(collider as Collider2D).enabled = false;
+							if (collider.enabled)
+								collider.enabled = false;
 						}
 					}
 				}
@@ -301,8 +301,8 @@ public class ActivateDeactivateScript : MonoBehaviour {
 					}else {
 						collidersCache.TryGetValue(t.GetInstanceID(),out collider);
 						if (collider != null) {
-							if (!(collider as Collider2D).enabled)
-								(collider as Collider2D).enabled = true;
+							if (!collider.enabled)
+								collider.enabled = true;
 						}
 					}
 				}
@@ -315,8 +315,8 @@ public class ActivateDeactivateScript : MonoBehaviour {
 					}else {
 						collidersCache.TryGetValue(t.GetInstanceID(),out collider);
 						if (collider != null) {
-							if ((collider as Collider2D).enabled)
-								(collider as Collider2D).enabled = false;
+							if (collider.enabled)
+								collider.enabled = false;
 						}
 					}
 				}

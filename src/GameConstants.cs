@@ -299,8 +299,7 @@ public class GameConstants
 			break;
 		}
 		
-		var outputString = step1 + "\n" + step2;
-		return outputString ;
+		return step1 + "\n" + step2;
 	}
 	
 	static string GetRandomSentence(List<string> aList)

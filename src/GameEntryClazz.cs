@@ -6,8 +6,6 @@ public static class GameEntryClazz {
 	/// Returns null when no active object has that name.
 	/// </summary>
 	static GameObject safeFind(string s) {
-		GameObject sss = GameObject.Find(s);
-		
-		return sss;
+		return GameObject.Find(s);
 	}
 }
