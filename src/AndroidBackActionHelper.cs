@@ -6,15 +6,15 @@ public class AndroidBackActionHelper : MonoBehaviour {
 	void Update () {
 		if(Application.platform == RuntimePlatform.Android &&  Input.GetKeyDown(KeyCode.Escape))
         {
-             int levelToSearch = Application.loadedLevel;
+             int loadedLevel = Application.loadedLevel;
 
-            if(levelToSearch>GameConstants.LEVEL_MENU){
+            if(loadedLevel>GameConstants.LEVEL_MENU){
                 LevelManager.Instance.PauseGame();
             }
-            else if(levelToSearch==GameConstants.LEVEL_MENU){
+            else if(loadedLevel==GameConstants.LEVEL_MENU){
             	LevelManager.Instance.GoHome();
             }
-            else if(levelToSearch==GameConstants.LEVEL_HOME){
+            else if(loadedLevel==GameConstants.LEVEL_HOME){
             	Application.Quit();
             }
         }

@@ -144,12 +144,12 @@ public class CameraFollow : MonoBehaviour {
 	{
 		if(PlayerManager.Instance.GetPlayer() != null) 
 		{
-			Vector3 pToVPos = mainCamera.WorldToViewportPoint(getPlayerPosition());
+			Vector3 playerViewportPos = mainCamera.WorldToViewportPoint(getPlayerPosition());
 						// Offset that would put the player at viewport point (distanceXFromPlayer,
 						// distanceYFromPlayer), e.g. (0.1, 0.5) keeps the player near the left
 						// edge and vertically centred.
-						Vector3 pToP = getPlayerPosition() - mainCamera.ViewportToWorldPoint(new Vector3(distanceXFromPlayer, distanceYFromPlayer, pToVPos.z));
-						Vector3 cameraDestination = mainTransform.position + pToP;
+						Vector3 offsetToPlayer = getPlayerPosition() - mainCamera.ViewportToWorldPoint(new Vector3(distanceXFromPlayer, distanceYFromPlayer, playerViewportPos.z));
+						Vector3 cameraDestination = mainTransform.position + offsetToPlayer;
 						cameraDestination.x = Mathf.Clamp(cameraDestination.x, minXAndY.x, maxXAndY.x);
 						cameraDestination.y = Mathf.Clamp(cameraDestination.y, minXAndY.y, maxXAndY.y);
 			
@@ -185,12 +185,12 @@ public class CameraFollow : MonoBehaviour {
 	{
 		if(PlayerManager.Instance.GetPlayer() != null) 
 		{
-			Vector3 offscreen = mainCamera.WorldToScreenPoint(PlayerManager.Instance.GetPlayer().position);
+			Vector3 playerScreenPos = mainCamera.WorldToScreenPoint(PlayerManager.Instance.GetPlayer().position);
 			// Renderer height in world units is compared with a screen pixel position, so the
 			// margin is small; near either screen edge the limits snap (smoothTime 0) and the
 			// follow damping is shortened.
-			if(offscreen.y < PlayerManager.Instance.GetPlayer().renderer.bounds.size.y ||
-			   offscreen.y > Screen.height - PlayerManager.Instance.GetPlayer().renderer.bounds.size.y )
+			if(playerScreenPos.y < PlayerManager.Instance.GetPlayer().renderer.bounds.size.y ||
+			   playerScreenPos.y > Screen.height - PlayerManager.Instance.GetPlayer().renderer.bounds.size.y )
 			{
 				// do quick changing of the camera based on the target location
 				smoothTime = 0.0f;
@@ -256,9 +256,9 @@ public class CameraFollow : MonoBehaviour {
 	
 	private void DoCameraLimitsUpdate()
 	{
-		float newCamY = FrustumHeightAtDistance(-mainCamera.transform.position.z);
+		float newHeight = FrustumHeightAtDistance(-mainCamera.transform.position.z);
 		// use the new height and calcaulte the bumper down value
-		float CameraOffset = newCamY - initialHeight;
+		float CameraOffset = newHeight - initialHeight;
 		
 		CameraLimitsUpdater limitsUpdater = PlayerManager.Instance.GetCameraUpdatorScript();
 		if(limitsUpdater != null)

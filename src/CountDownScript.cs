@@ -76,13 +76,13 @@ public class CountDownScript : MonoBehaviour {
 		transform.position = destination;
 	
 		Vector3 playerPos = mainCamera.WorldToViewportPoint(PlayerManager.Instance.GetPlayer().position);
-		float distancomho = 0.1f;
+		float followOffsetX = 0.1f;
 		if (cameraFollowScript != null)
 		{
-			distancomho = cameraFollowScript.distanceXFromPlayer;
+			followOffsetX = cameraFollowScript.distanceXFromPlayer;
 		}
 		// With no CameraFollow, 0.1 of the viewport width is the threshold.
-		if (playerPos.x > distancomho) 
+		if (playerPos.x > followOffsetX) 
 		{
 			ActivateFollowerAndDestroyThis();
 			LevelManager.Instance.EnableRacersCollisions();
@@ -101,8 +101,8 @@ public class CountDownScript : MonoBehaviour {
 		PlayerManager.Instance.ChangePlayerGravityScale(0f);
 		PlayerManager.Instance.ZeroRotation();
 
-		Sperm st = PlayerManager.Instance.GetPlayer().GetComponent<Sperm>();
-		st.DisablePinchEvents();
+		Sperm sperm = PlayerManager.Instance.GetPlayer().GetComponent<Sperm>();
+		sperm.DisablePinchEvents();
 
 		Vector3 pos = PlayerManager.Instance.GetPlayer().position;
 		
@@ -120,8 +120,8 @@ public class CountDownScript : MonoBehaviour {
 	{
 		PlayerManager.Instance.GetPlayer().gameObject.SetActive(true);
 		PlayerManager.Instance.RestorOrgSpermGravityScale();
-		Sperm st = PlayerManager.Instance.GetPlayer().GetComponent<Sperm>();
-		st.EnablePinchEvents();
+		Sperm sperm = PlayerManager.Instance.GetPlayer().GetComponent<Sperm>();
+		sperm.EnablePinchEvents();
 
 		PlayGoSound();
 
@@ -141,8 +141,8 @@ public class CountDownScript : MonoBehaviour {
 		Transform player = PlayerManager.Instance.GetPlayer();
 		if (player != null)
 		{
-			Sperm st = player.GetComponent<Sperm>();
-			st.checkHintTime = true;
+			Sperm sperm = player.GetComponent<Sperm>();
+			sperm.checkHintTime = true;
 		}
 		LevelManager.Instance.LevelPlayStarted();
 
@@ -175,8 +175,8 @@ public class CountDownScript : MonoBehaviour {
 	/// </summary>
 	float calculateFrustumValues(float distance)
 	{
-		float width = 2.0f * distance * Mathf.Tan((Camera.main.fieldOfView * 0.5f) * Mathf.Deg2Rad);
-		return width * Camera.main.aspect;
+		float height = 2.0f * distance * Mathf.Tan((Camera.main.fieldOfView * 0.5f) * Mathf.Deg2Rad);
+		return height * Camera.main.aspect;
 	}
 
 	public void DisplayLevelOneHelper()

@@ -117,15 +117,15 @@ public class EntitySpawner : MonoBehaviour {
 		// the spawn point.
 		seedValue ++;
 		
-		MoveableEntity mesc = spawnedRacer.GetComponent<MoveableEntity>();
+		MoveableEntity moveableEntity = spawnedRacer.GetComponent<MoveableEntity>();
 		
-		if(mesc != null)
+		if(moveableEntity != null)
 		{
-			mesc.IntelligenceFactor = UnityEngine.Random.Range(minIntelligence,maxIntelligence);
-			mesc.OnEntityDestroyedEvent += EntityRemoved;
+			moveableEntity.IntelligenceFactor = UnityEngine.Random.Range(minIntelligence,maxIntelligence);
+			moveableEntity.OnEntityDestroyedEvent += EntityRemoved;
 			if(!keepEntitiesPhysics)
 			{
-				mesc.DisableCollisionWithFloorAndRood();
+				moveableEntity.DisableCollisionWithFloorAndRood();
 			}
 		}
 		

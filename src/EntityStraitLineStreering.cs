@@ -218,7 +218,7 @@ public class EntityStraitLineStreering : MonoBehaviour {
 	private void CheckNearRacers()
     {	
 		// Starts at infinity so the first non-null racer always becomes the target.
-		float distanceFromPlayer = Mathf.Infinity;
+		float closestDistance = Mathf.Infinity;
 
 		for (int i = 0; i < currentRacers.Count; i++)
         {
@@ -227,9 +227,9 @@ public class EntityStraitLineStreering : MonoBehaviour {
 				{
 					float dist = Vector3.Distance(currentRacers[i].position, this.gameObject.transform.position);
 					
-					if (dist < distanceFromPlayer)
+					if (dist < closestDistance)
 					{
-						distanceFromPlayer = dist;
+						closestDistance = dist;
 						target = currentRacers[i];
 					}
 				}

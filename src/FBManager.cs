@@ -350,24 +350,24 @@ public class FBManager
         object obj = null;
         if (dict.TryGetValue ("to", out obj)) 
         {
-            List<object> another = obj as List<object>;
+            List<object> recipients = obj as List<object>;
             Debug.Log("Invite Result:");
-            foreach(object value in another)
+            foreach(object value in recipients)
             {
                 Debug.Log(value.ToString());
             }
-            LivesController.Instance.AddLivesFromFBInvites(another.Count);
-            return another.Count;           
+            LivesController.Instance.AddLivesFromFBInvites(recipients.Count);
+            return recipients.Count;           
         }
         return 0;
     }
     
     static string getDataValueForKey(Dictionary<string, object> dict, string key)
     {
-        object temp;
-        if (dict.TryGetValue(key, out temp))
+        object value;
+        if (dict.TryGetValue(key, out value))
         {
-            return (string) temp;
+            return (string) value;
         }
         else
         {

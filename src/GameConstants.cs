@@ -260,18 +260,18 @@ public class GameConstants
 	/// </summary>
 	public static string GetGameDescription(int playerPlace)
 	{
-		string step1 = string.Empty, step2 = string.Empty;
+		string firstLine = string.Empty, secondLine = string.Empty;
 		
 		switch (playerPlace) 
 		{
 		case 1:
-			step1 = "I'm a first-place swimmer!";
+			firstLine = "I'm a first-place swimmer!";
 			break;
 		case 2:
-			step1 = "I'm a second-place swimmer!";
+			firstLine = "I'm a second-place swimmer!";
 			break;
 		case 3:
-			step1 = "I'm a third-place swimmer!";
+			firstLine = "I'm a third-place swimmer!";
 			break;
 		}
 		// The integer overload of Random.Range excludes the upper bound, so this picks 1 to 6 and
@@ -280,33 +280,33 @@ public class GameConstants
 		switch (rand) 
 		{
 		case 1:
-			step2 = "If only creating life were always this easy. ";
+			secondLine = "If only creating life were always this easy. ";
 			break;
 		case 2:
-			step2 = "Reaching the egg isn't as easy as it sounds!";
+			secondLine = "Reaching the egg isn't as easy as it sounds!";
 			break;
 		case 3:
-			step2 = "Now that's stamina!";
+			secondLine = "Now that's stamina!";
 			break;
 		case 4:
-			step2 = "Have you got what it takes?";
+			secondLine = "Have you got what it takes?";
 			break;
 		case 5:
-			step2 = "Someone better stop me!";
+			secondLine = "Someone better stop me!";
 			break;
 		case 6:
-			step2 = "It's so much more than a race for points...";
+			secondLine = "It's so much more than a race for points...";
 			break;
 		}
 		
-		return step1 + "\n" + step2;
+		return firstLine + "\n" + secondLine;
 	}
 	
-	static string GetRandomSentence(List<string> aList)
+	static string GetRandomSentence(List<string> sentences)
 	{
 		// Upper bound is exclusive, so any index in the list can be picked; an empty list would
 		// throw.
-		return aList[UnityEngine.Random.Range(0, aList.Count)];
+		return sentences[UnityEngine.Random.Range(0, sentences.Count)];
 	}
 	
 	public static string GetDeathReasonString(Level.LosingReasonEnum losingReasonValue)

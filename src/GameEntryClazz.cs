@@ -5,7 +5,7 @@ public static class GameEntryClazz {
 	/// <summary>
 	/// Returns null when no active object has that name.
 	/// </summary>
-	static GameObject safeFind(string s) {
-		return GameObject.Find(s);
+	static GameObject safeFind(string name) {
+		return GameObject.Find(name);
 	}
 }

@@ -60,10 +60,10 @@ public class HerbesVirus : VirusBase
             ResetRotations();
             DisablePhysics();
             // Removes the bobbing so the virus stays put after the hit.
-            UpDownMovement uDM = gameObject.GetComponent<UpDownMovement>();
-            if (uDM != null)
+            UpDownMovement upDownMovement = gameObject.GetComponent<UpDownMovement>();
+            if (upDownMovement != null)
             {
-                Destroy(uDM);
+                Destroy(upDownMovement);
             }
 
 
