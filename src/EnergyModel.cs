@@ -19,7 +19,7 @@ public class EnergyModel{
 	public event  EnrgyChangedDelegate OnEnergyIncrement;
 	
 	public static float MAX_UNITS =100;
-	private float units = 100;
+	private float units = MAX_UNITS;
 	
 	public bool hasEnergyUnits(float val)
 	{
@@ -72,7 +72,7 @@ public class EnergyModel{
 	/// </summary>
 	public void SetUnitsValue(float value)
 	{
-		if(value >=0 && value <= 100)
+		if(value >=0 && value <= MAX_UNITS)
 		units = value;
 	}
 	

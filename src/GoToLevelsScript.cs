@@ -18,6 +18,6 @@ public class GoToLevelsScript : ClickableWithSoundButton
 	void OnClick()
 	{
 		base.OnClick();
-		Application.LoadLevelAsync(1);
+		Application.LoadLevelAsync(GameConstants.LEVEL_MENU);
 	}
 }
