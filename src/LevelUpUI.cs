@@ -32,13 +32,13 @@ public class LevelUpUI : MonoBehaviour
 		NGUITools.SetActive(sMedal, false);
 		NGUITools.SetActive(tMedal, false);
 
-		TickSugarsAtHud();
+		ShowRankMedal();
 	}
 
 	/// <summary>
 	/// Only ranks 1 to 3 get a medal; other ranks leave all three hidden.
 	/// </summary>
-	void TickSugarsAtHud()
+	void ShowRankMedal()
 	{
 		switch(LevelManager.Instance.CurrentLevel.PlayerRank)
 		{

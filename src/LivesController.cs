@@ -80,8 +80,8 @@ public class LivesController
     public string ClaimLife()
     {
         // Negative or zero means at least 300 seconds have passed since the last claim.
-        int timeValue = getTimeLeftToClaimNewLife();
-        if (timeValue <= 0)
+        int secondsLeft = getTimeLeftToClaimNewLife();
+        if (secondsLeft <= 0)
         {
             // The claim time is written before the increment so the next countdown starts from now
             // even when the count is already at the cap.

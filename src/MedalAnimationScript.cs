@@ -25,10 +25,10 @@ public class MedalAnimationScript : MonoBehaviour
 			animator.speed = 0;
 		}
 		// Called from an animation event; the shine follows 0.3 seconds later.
-		StartCoroutine(WaitForSomething());
+		StartCoroutine(ShowShineAfterDelay());
 	}
 
-	IEnumerator WaitForSomething()
+	IEnumerator ShowShineAfterDelay()
 	{
 		yield return new WaitForSeconds(0.3f);
 		NGUITools.SetActive(shineObjectPanel, true);
@@ -41,15 +41,15 @@ public class MedalAnimationScript : MonoBehaviour
 		}
 	}
 
-	IEnumerator WaitAndCreateStar(float i)
+	IEnumerator WaitAndCreateStar(float delay)
 	{
-		yield return new WaitForSeconds(i);
+		yield return new WaitForSeconds(delay);
 
-		GameObject Buttonprefab = Resources.Load("Gui/GuiOutterPrefabs/LevelUpStarsAnimation") as GameObject;
+		GameObject starPrefab = Resources.Load("Gui/GuiOutterPrefabs/LevelUpStarsAnimation") as GameObject;
 
-		GameObject objecttt = NGUITools.AddChild (GuiUtils.GetUIRoot().gameObject, Buttonprefab);
+		GameObject star = NGUITools.AddChild (GuiUtils.GetUIRoot().gameObject, starPrefab);
 		// Each star lands up to 300 units either side of the shine on both axes.
-		objecttt.transform.localPosition = new Vector3(shineGameObject.transform.localPosition.x + Random.Range(-300,300), 
+		star.transform.localPosition = new Vector3(shineGameObject.transform.localPosition.x + Random.Range(-300,300), 
 													   shineGameObject.transform.localPosition.y + Random.Range(-300,300),
 													   0);
 	}

@@ -27,8 +27,8 @@ public class MedalsController : MonoBehaviour {
 		containerPanel = medalsTransform.GetComponent<UIPanel>();
 		containerPanel.alpha = currentAlphaValue;
 
-		Transform tt = medalsTransform.FindChild("MedalLabelHint");
-		positionLabel = tt.gameObject.GetComponent<UILabel>();
+		Transform labelTransform = medalsTransform.FindChild("MedalLabelHint");
+		positionLabel = labelTransform.gameObject.GetComponent<UILabel>();
 		positionLabel.text = "1st";
 	}
 

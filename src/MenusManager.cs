@@ -219,8 +219,8 @@ public class MenusManager : MonoBehaviour
         DeactivateAllMenus();
         ActivateMenu(m_CashedLevelUpMenu);
 
-        var sugarsGameObject = GameObject.Find("WinMedalsPanel");
-        LevelUpUI controller = sugarsGameObject.GetComponent<LevelUpUI>();
+        var winMedalsPanel = GameObject.Find("WinMedalsPanel");
+        LevelUpUI controller = winMedalsPanel.GetComponent<LevelUpUI>();
         if (controller != null)
         {
             controller.StartHudTick();
@@ -581,11 +581,11 @@ public class MenusManager : MonoBehaviour
         }
     }
 
-    private void ActivateMenu(Transform me)
+    private void ActivateMenu(Transform menu)
     {
-        if (me != null)
+        if (menu != null)
         {
-            NGUITools.SetActive(me.gameObject, true);
+            NGUITools.SetActive(menu.gameObject, true);
         }
     }
 

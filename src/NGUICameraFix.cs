@@ -7,13 +7,13 @@ public class NGUICameraFix : MonoBehaviour {
 	// Use this for initialization
 	void Awake () {
 		
-			Do();
+			FitViewportToTargetAspect();
 			
 		
 		
 	}
 	
-	void Do()
+	void FitViewportToTargetAspect()
 	{
 		resolutions = Screen.resolutions;
 
