@@ -397,8 +397,7 @@ public class MenusManager : MonoBehaviour
 
         if (classesToTween.Count == 0 && itemsExecutingCount == 0)
         {
-            bool result = Notifications.GetAndDisplayNextNotification();
-            if (!result)
+            if (!Notifications.GetAndDisplayNextNotification())
             {
                 ShowHideFlag(false);
                 HideAllRacersWinningNotifications();
