@@ -363,7 +363,7 @@ public class LevelManager : MonoBehaviour {
 #region Public Navigation Methods
     public void GoHome()
     {   
-        Application.LoadLevel(0);
+        Application.LoadLevel(GameConstants.LEVEL_HOME);
     }
 
     public bool LoadScene(int levelNumber)
