@@ -189,13 +189,13 @@ public class OldMovableEntity : MonoBehaviour {
 	{
   		// The offset is measured from collisionCenter, the entity's current position; going away
   		// simply flips the offset.
-  		Vector2 target = (targetPos)- collisionCenter;
+  		Vector2 offset = (targetPos)- collisionCenter;
 
   		if(isAway){
-  			target *= -1;
+  			offset *= -1;
   		}
   		// aToTheRightOfB = a.x * b.y - a.y * b.x;
-  		float toTheRight = facing.x * target.y - facing.y * target.x;
+  		float toTheRight = facing.x * offset.y - facing.y * offset.x;
   		if(toTheRight > 0){
     	  turn(1);
   		}else{
@@ -204,7 +204,7 @@ public class OldMovableEntity : MonoBehaviour {
 
   		// Thrust happens only when the target lies in the front half-plane, unless forceThrust is
   		// set; every caller in this class passes true.
-  		float inFront = Vector2.Dot(facing,target);
+  		float inFront = Vector2.Dot(facing,offset);
 
   		if(forceThrust || inFront > 0){
     		thrust();

@@ -32,11 +32,11 @@ public class OneShootMovement : MonoBehaviour
 	void OnDrawGizmos()
 	{
 		// Compute final forces
-		float ii = transform.position.x + distance * Mathf.Sin(xAngle * Mathf.PI / 180) * Mathf.Cos(yAngle * Mathf.PI / 180);
-		float jj = transform.position.y + distance * Mathf.Sin(xAngle * Mathf.PI / 180) * Mathf.Sin(yAngle * Mathf.PI / 180);
-		float kk = transform.position.z + distance * Mathf.Cos(xAngle * Mathf.PI / 180);
+		float endX = transform.position.x + distance * Mathf.Sin(xAngle * Mathf.PI / 180) * Mathf.Cos(yAngle * Mathf.PI / 180);
+		float endY = transform.position.y + distance * Mathf.Sin(xAngle * Mathf.PI / 180) * Mathf.Sin(yAngle * Mathf.PI / 180);
+		float endZ = transform.position.z + distance * Mathf.Cos(xAngle * Mathf.PI / 180);
 
-		finalPositionForce = new Vector3(ii, jj, kk);
+		finalPositionForce = new Vector3(endX, endY, endZ);
 		Debug.DrawLine(transform.position, finalPositionForce, Color.green);
 	}
 	

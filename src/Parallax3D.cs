@@ -148,17 +148,17 @@ public class Parallax3D : MonoBehaviour {
 		public void InitialzeParentValues()
 		{
 			// loop all of this containedTransforms and assign the parent values
-			foreach(RandomTransform st in randomTransforms)
+			foreach(RandomTransform randomTransform in randomTransforms)
 			{
 				// Decorations that already have a parent are skipped, so repeated calls don't bump
 				// the sort order again.
-				if(st.Parent == null)
+				if(randomTransform.Parent == null)
 				{
-					st.ZDistance = this.zDistance;
-					st.Parent = this;
+					randomTransform.ZDistance = this.zDistance;
+					randomTransform.Parent = this;
 					// Each decoration takes the next sort order above the layer, so later entries
 					// draw in front.
-					st.SetSortingLayers();
+					randomTransform.SetSortingLayers();
 				}
 			}
 		}

@@ -71,13 +71,13 @@ public class PathItem
 	
 	public Vector2 ccpRotateByAngle(ref Vector2 v, ref Vector2 pivot, float angle) { 
 		Vector2 r = v - pivot;
-		Vector2 rr = new Vector2(r.x, r.y);
-		float x = rr.x;
+		Vector2 rotated = new Vector2(r.x, r.y);
+		float x = rotated.x;
 		float cosa = Mathf.Cos(angle);
 		float sina = Mathf.Sin(angle);
-		rr.x = x * cosa - rr.y * sina + pivot.x;
-		rr.y = x * sina + rr.y * cosa + pivot.y;
-		return rr;
+		rotated.x = x * cosa - rotated.y * sina + pivot.x;
+		rotated.y = x * sina + rotated.y * cosa + pivot.y;
+		return rotated;
 	}
 	
 	/// <summary>

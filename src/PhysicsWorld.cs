@@ -62,9 +62,9 @@ public class PhysicsWorld : MonoBehaviour {
 		
 		// Removal happens in a second pass because removing from itemsCreated inside its own
 		// foreach would throw.
-		foreach(GameObject x1 in clearingList){
-			x1.SetActive(false);
-			itemsCreated.Remove(x1);
+		foreach(GameObject inst in clearingList){
+			inst.SetActive(false);
+			itemsCreated.Remove(inst);
 		}
 		
 		clearingList.Clear();

@@ -59,7 +59,7 @@ public class PinchSettinngsSliders : MonoBehaviour
 	/// </summary>
 	void applyFirstValues()
 	{
-		string temp = gameObject.name;
+		string objectName = gameObject.name;
 		
 		if(name == "XForceSlider")
 		{
@@ -114,7 +114,7 @@ public class PinchSettinngsSliders : MonoBehaviour
 			value = u_CashedSliderScript.value;
 		}
 		
-		string temp = gameObject.name;
+		string objectName = gameObject.name;
 		
 		if(name == "XForceSlider")
 		{

@@ -96,11 +96,11 @@ public class PlayerManager : MonoBehaviour
             {
                 player = newPlayer.transform;
 
-                CameraLimitsUpdater c = newPlayer.GetComponent<CameraLimitsUpdater>();
+                CameraLimitsUpdater limitsUpdater = newPlayer.GetComponent<CameraLimitsUpdater>();
 
-                if (c == null)
+                if (limitsUpdater == null)
                 {
-                    c = newPlayer.AddComponent<CameraLimitsUpdater>();
+                    limitsUpdater = newPlayer.AddComponent<CameraLimitsUpdater>();
 
 
                 }

@@ -180,7 +180,7 @@ public class RaceManager : MonoBehaviour
     {
     }
 
-    private int tmpNum = 0;
+    private int newPlayerPosition = 0;
 
     void Update()
     {
@@ -192,14 +192,14 @@ public class RaceManager : MonoBehaviour
         // The list is re-sorted every frame by ascending x, so the racer furthest ahead is last.
         RacersTransforms.Sort(distanceComparator);
 
-        tmpNum = getPlayerNumberInRace();
+        newPlayerPosition = getPlayerNumberInRace();
 
-        if (playerRacePosition != tmpNum)
+        if (playerRacePosition != newPlayerPosition)
         {
-            playerRacePosition = tmpNum;
+            playerRacePosition = newPlayerPosition;
             if (OnSpermRankPositionChangedEvent != null)
             {
-                OnSpermRankPositionChangedEvent(tmpNum);
+                OnSpermRankPositionChangedEvent(newPlayerPosition);
             }
         }
 
@@ -211,7 +211,7 @@ public class RaceManager : MonoBehaviour
     /// </summary>
     private int getPlayerNumberInRace()
     {
-        int num = 1;
+        int racePosition = 1;
         //We start from the last item as the race is done backwards
         //it doesn't really take into account number of skipped players
         for (int i = RacersTransforms.Count - 1; i >= 0; i--)
@@ -220,17 +220,17 @@ public class RaceManager : MonoBehaviour
 
             if (racerTransform.CompareTag(GameConstants.PLAYER_OBJ_TAG))
             {
-                return num;
+                return racePosition;
             }
 
-            num++;
+            racePosition++;
         }
         return 0;
     }
 
     private int getNPCNumberInRace(Transform transform)
     {
-        int num = 1;
+        int racePosition = 1;
         //We start from the last item as the race is done backwards
         //it doesn't really take into account number of skipped players
         for (int i = RacersTransforms.Count - 1; i >= 0; i--)
@@ -239,10 +239,10 @@ public class RaceManager : MonoBehaviour
 
             if (racerTransform == transform)
             {
-                return num;
+                return racePosition;
             }
 
-            num++;
+            racePosition++;
         }
         return 0;
     }

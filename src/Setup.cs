@@ -101,12 +101,12 @@ public class Setup : MonoBehaviour
 
     public static float calculateFrustumWidth(float distance, Camera camera) 
     {
-        float frustumWidth;
+        float frustumHeight;
         // fieldOfView is the vertical angle, so this is the frustum height at that distance. For
         // example, 60° at 10 units gives 2·10·tan 30° ≈ 11.55.
-        frustumWidth = 2.0f * distance * Mathf.Tan(camera.fieldOfView * 0.5f * Mathf.Deg2Rad);
+        frustumHeight = 2.0f * distance * Mathf.Tan(camera.fieldOfView * 0.5f * Mathf.Deg2Rad);
         // Multiplying by aspect turns height into width, so 11.55 × 16/9 ≈ 20.53.
-        return frustumWidth * camera.aspect;
+        return frustumHeight * camera.aspect;
     }
 
 	void Update () 

@@ -28,7 +28,7 @@ public class SmokeEffect : MonoBehaviour {
 	// Use this for initialization
 	void Start()
     {
-        GameObject tmp;
+        GameObject cloud;
 
         Vector3 scale = new Vector3();
         // fix scale with the current distance
@@ -39,18 +39,18 @@ public class SmokeEffect : MonoBehaviour {
         // create the 6 clouds and add them to our list. We will move the clouds around from now on.
         for (int i = 0; i < 6; i++)
         {
-            tmp = new GameObject();
-            tmp.transform.parent = this.gameObject.transform;
-            tmp.transform.localScale = scale;
-            SpriteRenderer tmpSprite = tmp.AddComponent<SpriteRenderer>();
+            cloud = new GameObject();
+            cloud.transform.parent = this.gameObject.transform;
+            cloud.transform.localScale = scale;
+            SpriteRenderer cloudSprite = cloud.AddComponent<SpriteRenderer>();
             // Use one sprite for every cloud.
-            tmpSprite.sprite = smoke;
+            cloudSprite.sprite = smoke;
             Color color = Color.white;
             // set the clouds transparancy to the density
             color.a = density;
-            tmpSprite.color = color;
+            cloudSprite.color = color;
             // the size of the sprite is just a bit bigger than the screens height so this rotation is needed for if the cloud is moving vertically. If the cloud is moving horizontally the screen is slightly less high then wide.
-            tmp.transform.Rotate(Vector3.forward * Random.Range(-90f,90f));
+            cloud.transform.Rotate(Vector3.forward * Random.Range(-90f,90f));
 
             // some stuff to make the clouds move around a bit.
             v.x = getRandomXMovementSpeed();
@@ -60,7 +60,7 @@ public class SmokeEffect : MonoBehaviour {
             rot = getRandomRotationSpeed();
             rotationSpeed[i] = rot;
 
-            sprites[i] = tmp;
+            sprites[i] = cloud;
         }
 
         // The six clouds fill the left, right and off-screen right columns, top and bottom, at
