@@ -188,7 +188,7 @@ public class Parallax3D : MonoBehaviour {
 					RandomTransform tempTRansform = randomTransforms[t];
 					// Fisher-Yates swap over the remaining range; LayerIndex is 1-based and
 					// records each entry's new slot.
-					int randomIndex = (int)UnityEngine.Random.Range(t, randomTransforms.Count);
+					int randomIndex = UnityEngine.Random.Range(t, randomTransforms.Count);
 					randomTransforms[t] = randomTransforms[randomIndex];
 					randomTransforms[t].LayerIndex = t+1;
 					randomTransforms[randomIndex] = tempTRansform;
@@ -419,8 +419,7 @@ public class Parallax3D : MonoBehaviour {
 			// Full frustum height at that distance, times aspect gives the width; e.g. 60° FOV at
 			// 10 units gives about 11.55 high and 20.5 wide at 16:9.
 			float frustumHeight = 2.0f * distance * Mathf.Tan(GetMainCamera().fieldOfView * 0.5f * Mathf.Deg2Rad);     
-  		 	float frustumWidth = frustumHeight * GetMainCamera().aspect;
-  		 	return frustumWidth;
+  		 	return frustumHeight * GetMainCamera().aspect;
 		}
 		
 		public InternalTransformData Parent {

@@ -99,9 +99,7 @@ public class PathItem
 		
 		for(int i = 1; i < Path.Count - 1; i++)
 		{
-			Vector2 c = Path[i];
-			
-			Vector2 cPoint = c;
+			Vector2 cPoint = Path[i];
 			Vector2 nextPoint = Path[i+1];
 			Vector2 v1 = cPoint - nextPoint;
 			v1.Normalize();
@@ -128,9 +126,7 @@ public class PathItem
 		List<Vector2> vertRevert = new List<Vector2>();
 		for(int i = 1; i < Path.Count - 1; i++)
 		{
-			Vector2 c = Path[i];
-			
-			Vector2 cPoint = c;
+			Vector2 cPoint = Path[i];
 			Vector2 nextPoint = Path[i+1];
 			Vector2 v1 = cPoint - nextPoint;
 			v1.Normalize();

@@ -488,9 +488,7 @@ public class PlayerManager : MonoBehaviour
 
         if (player != null)
         {
-            CameraFollow cameraScript = Camera.main.gameObject.GetComponent<CameraFollow>();
-
-            return cameraScript;
+            return Camera.main.gameObject.GetComponent<CameraFollow>();
 
         }
 

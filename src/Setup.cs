@@ -177,8 +177,8 @@ public class Setup : MonoBehaviour
                 for (int i = 0; i < obj.list.Count; i++)
                 {
                     // Keys and values are paired by index, so keys[i] names list[i].
-                    string k = (string)obj.keys[i];
-                    JSONObject j = (JSONObject)obj.list[i];
+                    string k = obj.keys[i];
+                    JSONObject j = obj.list[i];
                     Debug.Log(k);
                     switch(k)
                     {
@@ -253,7 +253,7 @@ public class Setup : MonoBehaviour
         {
             for (int i = 0; i < item.list.Count; i++)
             {
-                JSONObject j = (JSONObject)item.list[i];
+                JSONObject j = item.list[i];
                 string k = item.keys[i];
                 switch(k)
                 {
