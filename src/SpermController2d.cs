@@ -43,10 +43,10 @@ public class SpermController2d : MonoBehaviour
         this.Sperm.rigidbody2D.interpolation = RigidbodyInterpolation2D.Interpolate;
         // If an object with this name exists, its Rigidbody2D is interpolated too; if it is
         // missing, this step is skipped.
-        GameObject cancer = GameObject.Find("ST1222");
-        if ( cancer != null )
+        GameObject otherObject = GameObject.Find("ST1222");
+        if ( otherObject != null )
         {
-            Transform camer = cancer.transform;
+            Transform camer = otherObject.transform;
             camer.rigidbody2D.interpolation = RigidbodyInterpolation2D.Interpolate;
         }
     }
@@ -133,13 +133,13 @@ public class SpermController2d : MonoBehaviour
                 pauseSpermAnimation();
             }
         }
-        Vector3 destination = this.Sperm.position;
+        Vector3 newVelocity = this.Sperm.position;
         // Builds a velocity vector from the constant speed and the current vertical velocity, with
         // z zeroed.
-        destination.x = speed;
-        destination.y = this.Sperm.rigidbody2D.velocity.y;
-        destination.z = 0;
-        this.Sperm.rigidbody2D.velocity = destination;
+        newVelocity.x = speed;
+        newVelocity.y = this.Sperm.rigidbody2D.velocity.y;
+        newVelocity.z = 0;
+        this.Sperm.rigidbody2D.velocity = newVelocity;
     }
     public void DampSpeed()
     {

@@ -75,7 +75,7 @@ public class StickyPool : MonoBehaviour {
 
 	FixedJoint joint = null;
 
-	static int count = 0;
+	static int ghostCount = 0;
 
 	List<Vector2> pathPointsList = new List<Vector2> ();
 
@@ -336,20 +336,20 @@ public class StickyPool : MonoBehaviour {
 			return null;
 		}
 
-		GameObject spriteLeftObject = new GameObject("SpriteToStrercher");
-		SpriteRenderer spriteLeftRendererComponent = spriteLeftObject.AddComponent<SpriteRenderer>();
+		GameObject spriteObject = new GameObject("SpriteToStrercher");
+		SpriteRenderer spriteRendererComponent = spriteObject.AddComponent<SpriteRenderer>();
 
 
-		spriteLeftRendererComponent.sprite = spriteToDealWith;
+		spriteRendererComponent.sprite = spriteToDealWith;
 
 		spriteInitialHeight = spriteToDealWith.bounds.size.y;
 		spriteInitialWidthItem = spriteToDealWith.bounds.size.x;
 
-		spriteLeftObject.renderer.sortingLayerID = m_CashedTransform.renderer.sortingLayerID;
+		spriteObject.renderer.sortingLayerID = m_CashedTransform.renderer.sortingLayerID;
 
-		spriteLeftObject.transform.parent = m_CashedTransform;
+		spriteObject.transform.parent = m_CashedTransform;
 
-		return spriteLeftObject.transform;
+		return spriteObject.transform;
 	}
 
 	void ActivateSpriteRenderering()
@@ -452,9 +452,9 @@ public class StickyPool : MonoBehaviour {
 
 		stretchTextureLeftTransform.position = finalPoint;
 
-		float bounds =  stretchTextureLeftTransform.renderer.bounds.size.x;
+		float leftSpriteWidth =  stretchTextureLeftTransform.renderer.bounds.size.x;
 
-		stretchTextureRightTransform.position = finalPoint + new Vector2 (bounds, 0);
+		stretchTextureRightTransform.position = finalPoint + new Vector2 (leftSpriteWidth, 0);
 
 		float angle = Mathf.Atan2 (difference.y, difference.x) * Mathf.Rad2Deg;
 
@@ -481,15 +481,15 @@ public class StickyPool : MonoBehaviour {
 	{
 		Sperm sperm = getCashedSperm ();
 		
-		bool bounds = false;
+		bool inBounds = false;
 		if (sperm != null) {
 			SpriteRenderer spriteRenderer = this.gameObject.GetComponent<SpriteRenderer> ();
 			if (spriteRenderer != null) {
-				bounds = spriteRenderer.bounds.Intersects (sperm.transform.renderer.bounds);
+				inBounds = spriteRenderer.bounds.Intersects (sperm.transform.renderer.bounds);
 			}
 		}
 		
-		if (inBoundsChange != bounds) {
+		if (inBoundsChange != inBounds) {
 			inBoundsChange = !inBoundsChange;
 		}
 	}
@@ -522,7 +522,7 @@ public class StickyPool : MonoBehaviour {
 
 		if(attachedGhost == null)
 		{
-			++count;
+			++ghostCount;
 			attachedGhost = new FollowerTransform(sperm.transform, initialChildTransform.position.y + 1, m_CashedTransform);
 
 		
@@ -586,9 +586,9 @@ public class StickyPool : MonoBehaviour {
 		pathPointsList.Clear();
 		
 		float distanceY = distanceFromToMove.y;
-		int number = 20;
-		for (int i = 1; i < number; i++) {
-			pathPointsList.Add(new Vector2(spermStartPosition.x + distanceFromToMove.x / number * i, distanceFromToMove.y / number * i ));
+		int segmentCount = 20;
+		for (int i = 1; i < segmentCount; i++) {
+			pathPointsList.Add(new Vector2(spermStartPosition.x + distanceFromToMove.x / segmentCount * i, distanceFromToMove.y / segmentCount * i ));
 		}
 		
 		if (pathPointsList.Count < 4) {

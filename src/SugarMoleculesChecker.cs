@@ -34,13 +34,13 @@ public class SugarMoleculesChecker : MonoBehaviour {
 		return;
 	  }
 
-		Transform temp = null;
+		Transform child = null;
 	  
 	  for(int i=0;i<m_CashedTransform.childCount;i++){
-		temp = m_CashedTransform.GetChild(i);
-	  	if(temp.gameObject.activeSelf){
-			if(temp.renderer.bounds.Intersects(PlayerManager.Instance.GetPlayer().renderer.bounds)){
-				OnPlayerHit(temp);
+		child = m_CashedTransform.GetChild(i);
+	  	if(child.gameObject.activeSelf){
+			if(child.renderer.bounds.Intersects(PlayerManager.Instance.GetPlayer().renderer.bounds)){
+				OnPlayerHit(child);
 			}
 		}
 	  }
@@ -52,9 +52,9 @@ public class SugarMoleculesChecker : MonoBehaviour {
         sugarAnimator = transformToCheck.GetComponent<Animator>();
         // The animator flag, not a field, marks a child as taken, so a child that still overlaps
         // during the 0.12-second destroy delay is not counted again.
-        bool valueToCheck = sugarAnimator.GetBool(EATEN_STRING);
+        bool alreadyEaten = sugarAnimator.GetBool(EATEN_STRING);
           
-        if(!valueToCheck){ 
+        if(!alreadyEaten){ 
             // not checked yet
             SugarController.Instance.IncrementSugars(1);
             AudioManager.PlaySoundEvent(GameConstants.GAME_SOUNDS.SUGAR_TAKEN_SOUND);

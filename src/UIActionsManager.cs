@@ -116,10 +116,10 @@ public class UIActionsManager : MonoBehaviour {
 	private void FBInviteHandler(){
 		// Acts when paused, or when no player exists and the game is not paused.
 		if(LevelManager.Instance.CurrentGameState == GameConstants.GameStates.PAUSED || (PlayerManager.Instance.GetPlayer()==null && LevelManager.Instance.CurrentGameState!=GameConstants.GameStates.PAUSED )   ){
-			int levelToSearch = Application.loadedLevel;
+			int loadedLevel = Application.loadedLevel;
         	// Restart happens only inside a playable level, i.e. a scene index above the level
         	// menu.
-        	if(levelToSearch>GameConstants.LEVEL_MENU){
+        	if(loadedLevel>GameConstants.LEVEL_MENU){
             	LevelManager.Instance.CurrentGameState = GameConstants.GameStates.IN_PROGRESS;
             	LevelManager.Instance.CurrentLevel.RestartCurrentLevel ();
         	}
@@ -129,8 +129,8 @@ public class UIActionsManager : MonoBehaviour {
 	}
 	private void FBCancelInviteHandler(){
 		if(LevelManager.Instance.CurrentGameState == GameConstants.GameStates.PAUSED || (PlayerManager.Instance.GetPlayer()==null && LevelManager.Instance.CurrentGameState!=GameConstants.GameStates.PAUSED )   ){
-			int levelToSearch = Application.loadedLevel;
-        	if(levelToSearch>GameConstants.LEVEL_MENU){
+			int loadedLevel = Application.loadedLevel;
+        	if(loadedLevel>GameConstants.LEVEL_MENU){
             	// A cancelled invite from inside a level sends the player back to the level menu
             	// instead of restarting.
             	Application.LoadLevelAsync(GameConstants.LEVEL_MENU);
@@ -142,12 +142,12 @@ public class UIActionsManager : MonoBehaviour {
 	
 	public void FBShareAction(){
 		PlayClickSound();
-		int levelToDescribe = 1;
-		string anywayPage = GameConstants.GetShareLink();
-		string levelToShare = "Spermania: The Race for Life";
-		string message = GameConstants.GetGameDescription(levelToDescribe);
+		int playerPlace = 1;
+		string link = GameConstants.GetShareLink();
+		string linkName = "Spermania: The Race for Life";
+		string message = GameConstants.GetGameDescription(playerPlace);
 		string caption = "Spermania: The Race for Life";
-		FBManager.PostTimeline(anywayPage,levelToShare,  message, caption);
+		FBManager.PostTimeline(link,linkName,  message, caption);
 		GameStatsManager.Instance.FBShareEvent();
 	}
 	
@@ -164,8 +164,8 @@ public class UIActionsManager : MonoBehaviour {
 		ShowHideConfigurationPanel();
 		if(SendUsFeedbackObject==null){
 			// Prefab is instantiated once under the UI root and later only reactivated.
-			GameObject aux = Resources.Load("Gui/GuiOutterPrefabs/SendUsFeedbackDialog") as GameObject;
-			SendUsFeedbackObject = NGUITools.AddChild(GuiUtils.GetUIRoot().gameObject,aux);	
+			GameObject dialogPrefab = Resources.Load("Gui/GuiOutterPrefabs/SendUsFeedbackDialog") as GameObject;
+			SendUsFeedbackObject = NGUITools.AddChild(GuiUtils.GetUIRoot().gameObject,dialogPrefab);	
 		}
 		else
 		{
@@ -195,8 +195,8 @@ public class UIActionsManager : MonoBehaviour {
 		PlayClickSound();
 		ShowHideConfigurationPanel();
 		if(AboutUsDialogObject==null){
-			GameObject aux = Resources.Load("Gui/GuiOutterPrefabs/AboutUsDialog") as GameObject;
-			AboutUsDialogObject = NGUITools.AddChild(GuiUtils.GetUIRoot().gameObject,aux);	
+			GameObject dialogPrefab = Resources.Load("Gui/GuiOutterPrefabs/AboutUsDialog") as GameObject;
+			AboutUsDialogObject = NGUITools.AddChild(GuiUtils.GetUIRoot().gameObject,dialogPrefab);	
 		}
 		else
 		{
@@ -212,19 +212,19 @@ public class UIActionsManager : MonoBehaviour {
 	public void HideNeedMoreSpermDialog(){
 		PlayClickSound();
 		LevelManager.Instance.HideNeedMoreLivesPanel();
-		int levelToSearch = Application.loadedLevel;
-        if(levelToSearch>GameConstants.LEVEL_MENU){
+		int loadedLevel = Application.loadedLevel;
+        if(loadedLevel>GameConstants.LEVEL_MENU){
             Application.LoadLevelAsync(GameConstants.LEVEL_MENU);
         }
 	}
 	
 	public void ShowInternalSpermBankPanel(){
 		PlayClickSound();	
-		Transform transform = LevelManager.Instance.GetSpermBankIsEmptySmallDialog();
+		Transform spermBankDialog = LevelManager.Instance.GetSpermBankIsEmptySmallDialog();
 		
-		if(transform!=null ){
+		if(spermBankDialog!=null ){
 			LevelManager.Instance.HideNeedMoreLivesPanel();
-			NGUITools.SetActive(transform.gameObject,true);
+			NGUITools.SetActive(spermBankDialog.gameObject,true);
 			GameStatsManager.Instance.GoodsPurchasedEvent(null);
 		}
 		// Hides the lives panel a second time whatever the dialog lookup returned.
@@ -246,10 +246,10 @@ public class UIActionsManager : MonoBehaviour {
 	
 	public void CloseInternalSpermBankPanel(){
 		PlayClickSound();
-		Transform transform = LevelManager.Instance.GetSpermBankIsEmptySmallDialog();
+		Transform spermBankDialog = LevelManager.Instance.GetSpermBankIsEmptySmallDialog();
 		
-		if(transform!=null ){
-			NGUITools.SetActive(transform.gameObject,false);
+		if(spermBankDialog!=null ){
+			NGUITools.SetActive(spermBankDialog.gameObject,false);
 		}
 	}
 	
@@ -262,13 +262,13 @@ public class UIActionsManager : MonoBehaviour {
 	
 	public void EnableDisableMusic(){
 		PlayClickSound();
-		bool aux = PersistanceManager.Instance.IsPlayMusic();
-		PersistanceManager.Instance.SetPlayMusic(!aux);
+		bool playMusic = PersistanceManager.Instance.IsPlayMusic();
+		PersistanceManager.Instance.SetPlayMusic(!playMusic);
 		ChangeButtonSprite();
-		// Re-reads the stored flag rather than using !aux, so playback follows what persistence
+		// Re-reads the stored flag rather than using !playMusic, so playback follows what persistence
 		// actually kept.
-		aux = PersistanceManager.Instance.IsPlayMusic();
-		if(aux){
+		playMusic = PersistanceManager.Instance.IsPlayMusic();
+		if(playMusic){
 			AudioManager.EnableMusic();
 		}else{
 			AudioManager.DisableMusic();	
@@ -278,17 +278,17 @@ public class UIActionsManager : MonoBehaviour {
 	private void ChangeButtonSprite(){
 		GameObject uiSoundButton = GameObject.Find("SoundBtn");
 		if(uiSoundButton!=null){
-			SoundButtonScript ss = uiSoundButton.GetComponent<SoundButtonScript>();
-			if(ss!=null){
-				ss.ApplyButtonSprites();
+			SoundButtonScript soundButtonScript = uiSoundButton.GetComponent<SoundButtonScript>();
+			if(soundButtonScript!=null){
+				soundButtonScript.ApplyButtonSprites();
 			}
 		}	
 	}
 	
 	public void EnableDisableSound(){
 		PlayClickSound();
-		bool aux = PersistanceManager.Instance.IsPlaySound();
-		PersistanceManager.Instance.SetPlaySound(!aux);
+		bool playSound = PersistanceManager.Instance.IsPlaySound();
+		PersistanceManager.Instance.SetPlaySound(!playSound);
 	}
 	
 	public void ShowHideConfigurationPanel(){
@@ -303,10 +303,10 @@ public class UIActionsManager : MonoBehaviour {
 	
 	public void GoHome(){
 		PlayClickSound();
-		int levelToSearch = Application.loadedLevel;
+		int loadedLevel = Application.loadedLevel;
         // Leaving a level with a live player costs one life; from menus, or after the player is
         // gone, it is free.
-        if(levelToSearch>GameConstants.LEVEL_MENU  && PlayerManager.Instance.GetPlayer()!=null ){
+        if(loadedLevel>GameConstants.LEVEL_MENU  && PlayerManager.Instance.GetPlayer()!=null ){
             LivesController.Instance.LoseLife();
         }
         Application.LoadLevelAsync(GameConstants.LEVEL_HOME);
@@ -314,8 +314,8 @@ public class UIActionsManager : MonoBehaviour {
 	
 	public void GoToLevels(){
 		PlayClickSound();
-		int levelToSearch = Application.loadedLevel;
-        if(levelToSearch>GameConstants.LEVEL_MENU  && PlayerManager.Instance.GetPlayer()!=null ){
+		int loadedLevel = Application.loadedLevel;
+        if(loadedLevel>GameConstants.LEVEL_MENU  && PlayerManager.Instance.GetPlayer()!=null ){
             LivesController.Instance.LoseLife();
         }
         Application.LoadLevelAsync(GameConstants.LEVEL_MENU);

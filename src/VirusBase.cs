@@ -86,9 +86,9 @@ public class VirusBase : AffectorBase
     {
         // Each listed entry adds its own movement component, so duplicate entries stack several
         // components of the same kind.
-        for (int count = 0; count < this.ToInstallMovementTypes.Count; ++count)
+        for (int i = 0; i < this.ToInstallMovementTypes.Count; ++i)
         {
-            InternalMovementTypesData currentObj = this.ToInstallMovementTypes[count];
+            InternalMovementTypesData currentObj = this.ToInstallMovementTypes[i];
             AbstractVirusEffectMovement movmentClass = null;
             switch (currentObj.toInstallTypeClass)
             {

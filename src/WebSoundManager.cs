@@ -324,9 +324,9 @@ public class WebSoundManager : MonoBehaviour
 	/// </summary>
 	static void CreateAndAttachToScene()
 	{
-		GameObject prefab = new GameObject("DontDestroyMe");
+		GameObject managerObject = new GameObject("DontDestroyMe");
 		
-		instance = prefab.AddComponent<WebSoundManager>();
+		instance = managerObject.AddComponent<WebSoundManager>();
 	}
 
     /// <summary>

@@ -15,12 +15,12 @@ public class WorldToViewportTest : MonoBehaviour {
 	void Update () {
         // Screen pixels scaled to NGUI virtual units, then moved by half the virtual screen size,
         // e.g. 1280x720 gives (640,360).
-        Vector3 temp = Camera.main.WorldToScreenPoint(transform.position) * (height / Screen.height);
-        Vector3 modifiervect = new Vector3(width, height, 0) / 2;
-        temp -= modifiervect;
+        Vector3 uiPosition = Camera.main.WorldToScreenPoint(transform.position) * (height / Screen.height);
+        Vector3 halfSize = new Vector3(width, height, 0) / 2;
+        uiPosition -= halfSize;
         if (otherTransform != null)
         {
-            otherTransform.localPosition = temp;
+            otherTransform.localPosition = uiPosition;
         }
 	}
 
