@@ -46,8 +46,7 @@ public class SpermController2d : MonoBehaviour
         GameObject otherObject = GameObject.Find("ST1222");
         if ( otherObject != null )
         {
-            Transform camer = otherObject.transform;
-            camer.rigidbody2D.interpolation = RigidbodyInterpolation2D.Interpolate;
+            otherObject.transform.rigidbody2D.interpolation = RigidbodyInterpolation2D.Interpolate;
         }
     }
     void Start()

@@ -706,7 +706,7 @@ public class StickyPool : MonoBehaviour {
 			this.toFollowTransform = toFollowTransform;
 			this.minYDistance = minYDistance;
 			this.parentTransform = parent;
-			follower = (GameObject)GameObject.CreatePrimitive(PrimitiveType.Sphere);
+			follower = GameObject.CreatePrimitive(PrimitiveType.Sphere);
 			follower.renderer.enabled = false;
 			follower.gameObject.AddComponent<Rigidbody>();
 			follower.name = StickyPool.GhostTransformName;

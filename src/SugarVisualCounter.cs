@@ -43,7 +43,7 @@ public class SugarVisualCounter : MonoBehaviour
 	public void setSugarCount(int count)
 	{
 		// For example, 30 over 3 seconds gives one step every 0.1 seconds.
-		incTime = countingTime / (float)count;
+		incTime = countingTime / count;
 		targetCount = count;
 		print ("Inc time " + incTime);
 	}

@@ -272,8 +272,7 @@ public class TerrainCullFacility : MonoBehaviour {
 	private float calculateFrustumValues(float distance){
 
 		float frustumHight = 2.0f * distance * Mathf.Tan(m_CashedCamera.fieldOfView * 0.5f * Mathf.Deg2Rad);			
-		float frustumWidth = frustumHight * m_CashedCamera.aspect;	
 		
-		return frustumWidth;		
+		return frustumHight * m_CashedCamera.aspect;		
 	}
 }

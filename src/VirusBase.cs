@@ -93,19 +93,19 @@ public class VirusBase : AffectorBase
             switch (currentObj.toInstallTypeClass)
             {
                 case VirusEffectMovementTypes.RandomMovement:
-                    movmentClass = (AbstractVirusEffectMovement)this.gameObject.AddComponent<RandomeHiccupMovement>();
+                    movmentClass = this.gameObject.AddComponent<RandomeHiccupMovement>();
                     break;
                 case VirusEffectMovementTypes.UpHiccup:
-                    movmentClass = (AbstractVirusEffectMovement)this.gameObject.AddComponent<UpHiccupMovement>();
+                    movmentClass = this.gameObject.AddComponent<UpHiccupMovement>();
                     break;
                 case VirusEffectMovementTypes.LeftRightMovement:
-                    movmentClass = (AbstractVirusEffectMovement)this.gameObject.AddComponent<LeftRightHiccupMovement>();
+                    movmentClass = this.gameObject.AddComponent<LeftRightHiccupMovement>();
                     break;
                 case VirusEffectMovementTypes.DownHiccup:
-                    movmentClass = (AbstractVirusEffectMovement)this.gameObject.AddComponent<DownHiccupMovement>();
+                    movmentClass = this.gameObject.AddComponent<DownHiccupMovement>();
                     break;
                 case VirusEffectMovementTypes.DragXYVelocity:
-                    movmentClass = (AbstractVirusEffectMovement)this.gameObject.AddComponent<DragXYMovement>();
+                    movmentClass = this.gameObject.AddComponent<DragXYMovement>();
                     break;
             }
 
