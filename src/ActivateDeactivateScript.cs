@@ -195,7 +195,7 @@ public class ActivateDeactivateScript : MonoBehaviour {
 			
 			if (child.renderer != null) {
 				// we do the check for every child
-				if (GeometryUtility.TestPlanesAABB(Setup.GetCameraPlans, child.renderer.bounds))
+				if (GeometryUtility.TestPlanesAABB(Setup.GetCameraPlanes, child.renderer.bounds))
 				{
 					// check which type of handle is selected
 					if (selectedHandleType == HandleTypes.WholeEnableCheck)
@@ -237,7 +237,7 @@ public class ActivateDeactivateScript : MonoBehaviour {
 	private void RealFrustumCheckForMainTransform() {
 		if (m_CashedTransform.renderer != null)
 		{
-			if (GeometryUtility.TestPlanesAABB(Setup.GetCameraPlans, m_CashedTransform.renderer.bounds))
+			if (GeometryUtility.TestPlanesAABB(Setup.GetCameraPlanes, m_CashedTransform.renderer.bounds))
 			{
 				// check which type of handle is selected
 				if (selectedHandleType == HandleTypes.PhysicsEnableCheck)

@@ -49,7 +49,7 @@ public class ClaimLifeButtonScript : MonoBehaviour
 		}
 		else
 		{
-			label.text = LivesController.Instance.GetTimeLeftToLaimNewLifeFormattedString();
+			label.text = LivesController.Instance.GetTimeLeftToClaimNewLifeFormattedString();
 		}
 
 		if (numberOfLifesLabel != null)

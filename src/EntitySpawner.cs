@@ -76,7 +76,7 @@ public class EntitySpawner : MonoBehaviour {
 		
 		for(int a=0;a<itemsSpawned.Count;a++)
 		{
-			if(GeometryUtility.TestPlanesAABB(Setup.GetCameraPlans, itemsSpawned[a].renderer.bounds))
+			if(GeometryUtility.TestPlanesAABB(Setup.GetCameraPlanes, itemsSpawned[a].renderer.bounds))
 				{
 				if(!visibleRacers.Contains(itemsSpawned[a]))
 				{

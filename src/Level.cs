@@ -224,7 +224,7 @@ public class Level
 		Debug.Log(savePoints.Count);
 	}
 
-	public void NotifyLevelFinsihed(object sender, EventArgs args)
+	public void NotifyLevelFinished(object sender, EventArgs args)
 	{
 		LevelMetaData thisLevelMetaData = LevelManager.Instance.GetLevelInformation(levelNumber);
 
@@ -279,7 +279,7 @@ public class Level
 
 	/// <summary>
 	/// Raises OnLevelFinished directly, without the star, save and analytics steps of
-	/// NotifyLevelFinsihed, then sets the game-over flag until RestartLevel clears it.
+	/// NotifyLevelFinished, then sets the game-over flag until RestartLevel clears it.
 	/// </summary>
 	public void SetGameOver(){
 

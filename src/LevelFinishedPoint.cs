@@ -88,7 +88,7 @@ public class LevelFinishedPoint : MonoBehaviour {
     private void ActivateLevelFinishedMenus()
     {
         // Notifies the level before the popup delay so listeners react at the moment of the win.
-        LevelManager.Instance.CurrentLevel.NotifyLevelFinsihed(this, null);
+        LevelManager.Instance.CurrentLevel.NotifyLevelFinished(this, null);
 
         achievedIds.Clear();
         StartCoroutine(WaitForTimeAndShowWinPopup(1));

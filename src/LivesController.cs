@@ -72,7 +72,7 @@ public class LivesController
         lives = GetSaveLivesCount();
 
         //Calculate number of life depending on time.
-        CalculateAndAddLivesScienceLastGamePlay();
+        CalculateAndAddLivesSinceLastGamePlay();
     }
     /// <summary>
     /// Collects a single life after the claiming time has passed.
@@ -207,7 +207,7 @@ public class LivesController
     /// <summary>
     /// Unlocks Lives the user might have claimed while it wasn't running the game to assign 
     /// </summary>
-    public void CalculateAndAddLivesScienceLastGamePlay()
+    public void CalculateAndAddLivesSinceLastGamePlay()
     {
         //convert current and last claimedLife time into binary seconds and read the difference.
         var TotalSecondsFromLastLifeClaimed = GetTotalSecondsFromLastLifeClaimed();
@@ -289,7 +289,7 @@ public class LivesController
     /// Called only right after the user claims a new life.
     /// We determine the time left in seconds and format it into a mm:ss string.
     /// </summary>
-    public string GetTimeLeftToLaimNewLifeFormattedString()
+    public string GetTimeLeftToClaimNewLifeFormattedString()
     {
         int totalSeconds = getTimeLeftToClaimNewLife();
         if (totalSeconds > 0)

@@ -25,7 +25,7 @@ public class NextSpermInScript : MonoBehaviour {
 		{
 			return;
 		}
-		label.text = LivesController.Instance.GetTimeLeftToLaimNewLifeFormattedString();
+		label.text = LivesController.Instance.GetTimeLeftToClaimNewLifeFormattedString();
 
 		if(LivesController.Instance.CanClaimLife())
 		{

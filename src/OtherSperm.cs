@@ -40,7 +40,7 @@ public class OtherSperm : MonoBehaviour
     Vector2 currentDirection;
 
     float angle;
-    float angle2;
+    float velocityAngle;
 
     /// <summary>
     /// Setting this also sets speed to a fifth of the value, so 5 gives a speed of 1.
@@ -147,16 +147,16 @@ public class OtherSperm : MonoBehaviour
     /// </summary>
     float getVelocityAngle()
     {
-        angle2 = Vector2.Angle(rigidbody2D.velocity, Vector2.right);
+        velocityAngle = Vector2.Angle(rigidbody2D.velocity, Vector2.right);
 
         Vector3 cross = Vector3.Cross(rigidbody2D.velocity, Vector2.right);
 
         if (cross.z > 0f)
         {
-            angle2 = 360f - angle2;
+            velocityAngle = 360f - velocityAngle;
         }
 
-        return angle2;
+        return velocityAngle;
     }
     
     void OnTriggerEnter2D(Collider2D other)

@@ -53,7 +53,7 @@ public class Setup : MonoBehaviour
     }
 
     //property
-    public static Plane[] GetCameraPlans 
+    public static Plane[] GetCameraPlanes 
     {
         get {return planes;}    
     }

@@ -329,7 +329,7 @@ public class Sperm : MonoBehaviour {
     FingerGestures.OnFingerMoveEnd += new FingerGestures.FingerStationaryEndEventHandler(HandleOnGizmoMoveEnd);
   }
 
-  public void setTickyPoolToHandle(StickyPool pool) {
+  public void setStickyPoolToHandle(StickyPool pool) {
     poolToDealWith = pool;
     LevelManager.Instance.CurrentLevel.Energy.reduceUnitsBy(Level.LosingReasonEnum.Acid_Pond_Hit, unitsForPools);
   }
@@ -347,7 +347,7 @@ public class Sperm : MonoBehaviour {
       r_CashedRigidBody.AddForce(force);
     } else {
       // While forces are not accepted, they are routed to the sticky pool, which must have been
-      // set through setTickyPoolToHandle first.
+      // set through setStickyPoolToHandle first.
       poolToDealWith.applyForcesToRigiBody(force);
     }
     if (deltaForce.magnitude > forceBoastValue) {

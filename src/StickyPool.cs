@@ -561,7 +561,7 @@ public class StickyPool : MonoBehaviour {
 				}
 			}
 
-			sperm.setTickyPoolToHandle(this);
+			sperm.setStickyPoolToHandle(this);
 		}
 	}
 

@@ -83,7 +83,7 @@ public class TerrainCullFacility : MonoBehaviour {
 		{
 			maxAdditionValue = sortedTransforms.Count;
 		}
-		addSomething();
+		ShowNextBatch();
 	}
 	
 	
@@ -111,7 +111,7 @@ public class TerrainCullFacility : MonoBehaviour {
 	/// Shows the next batch starting at indexValue and queues it for the pass-by check; once a
 	/// batch reaches the end of the list, finished stops any further batches.
 	/// </summary>
-	public void addSomething()
+	public void ShowNextBatch()
 	{
 		if(finished)
 		{
@@ -143,7 +143,7 @@ public class TerrainCullFacility : MonoBehaviour {
 		
 		if(transformToCheckWith != m_CashedTransform && transformToCheckWith.parent == m_CashedTransform){
 			sortedTransforms.Add(transformToCheckWith);
-			// Every collected piece starts hidden; only batches from addSomething bring pieces
+			// Every collected piece starts hidden; only batches from ShowNextBatch bring pieces
 			// back.
 			ActivateDeactivate(false,transformToCheckWith);
 		}
@@ -224,7 +224,7 @@ public class TerrainCullFacility : MonoBehaviour {
 					maxAdditionValue = sortedTransforms.Count%indexValue-1;
 				}
 				indexValue +=maxAdditionValue;
-				addSomething(); 
+				ShowNextBatch(); 
 								
 			}else{
 				// Only horizontal progress counts, and moving left makes this negative, which

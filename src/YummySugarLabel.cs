@@ -52,7 +52,7 @@ public class YummySugarLabel : MonoBehaviour
         }
     }
     
-    public void SetInitialPosition11()
+    public void SetInitialPositionThroughUICamera()
     {
     	UnityEngine.Transform myYummy = base.transform.FindChild("Yummy");
     	UnityEngine.Transform target = PlayerManager.Instance.GetPlayer();

@@ -29,7 +29,7 @@ public class RulesTests
 		level.LevelNumber = 5;
 		level.PlayerRank = rank;
 
-		level.NotifyLevelFinsihed(this, EventArgs.Empty);
+		level.NotifyLevelFinished(this, EventArgs.Empty);
 
 		Assert.Equal(expected, PlayerPrefs.GetInt(GameConstants.LEVEL_STARS_NUMBER_PREFEIX + 5));
 		Assert.Equal("true", PlayerPrefs.GetString(GameConstants.LEVEL_FINISHED_PREFEIX + 5));
